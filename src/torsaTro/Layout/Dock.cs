@@ -1,0 +1,13 @@
+namespace torsaTro.Layout
+{
+    public enum Dock
+    {
+        /// <summary>
+        /// Unnumbered, so Left is 0 through Bottom 3 in declaration order.
+        /// </summary>
+        Left,
+        Top,
+        Right,
+        Bottom
+    }
+}

@@ -1,0 +1,56 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using torsaTro.Gen_Classes;
+using torsaTro.Models;
+using Newtonsoft.Json;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+
+namespace torsaTro.Pages.Numerology {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class pgimpyears : ContentPage {
+        public pgimpyears() {
+            InitializeComponent();
+        }
+
+        bool appear;
+        protected override void OnAppearing() {
+
+            if (!appear) {
+
+                if (!clsGen.NetConnected) {
+                    DisplayAlert("Kundli Chakra 2023", "Internet Required to Continue", "Ok");
+                    return;
+                }
+
+                // Read outside the try, so a missing "Prediction" key throws here instead of being
+                // ignored like the parsing errors below.
+                var predictions = Application.Current.Properties["Prediction"].ToString();
+                try {
+                    
+                    var data = (bdshort)Application.Current.Properties["NumerologyInput"];
+
+                    var pred = (from item in JsonConvert.DeserializeObject<List<clsnumprediction>>(predictions)
+                    where item.id.Contains("importantyears")
+                    select item).ToList();
+                    foreach (var item in pred) {
+
+                        // Each match replaces the label text rather than appending, so only the
+                        // last "importantyears" entry is shown.
+                        lbltext.Text = item.prediction + "\n";
+                    }
+                    
+                } catch (Exception) {
+                   
+                }
+
+                // Set only after the read attempt, so a failed connection check leaves it false
+                // and the page retries on the next appearance.
+                appear = true;
+
+            }
+
+        }
+    }
+}
