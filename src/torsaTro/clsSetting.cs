@@ -35,6 +35,21 @@ namespace torsaTro
         public static string alertFile =
     Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), "alertSettings.setting");
 
+        /// <summary>
+        /// When set (scheme and host, e.g. http://127.0.0.1:5000), it replaces the scheme and host of
+        /// every URL the transport methods send; unset, the URLs stay as written.
+        /// </summary>
+        public static string ApiBaseUrl;
+        public static string SmtpHost = "smtp.gmail.com";
+        public static int SmtpPort = 587;
+
+        public static string ApiUrl(string url)
+        {
+            if (string.IsNullOrEmpty(ApiBaseUrl) || !Uri.TryCreate(url, UriKind.Absolute, out Uri u))
+                return url;
+            return ApiBaseUrl.TrimEnd('/') + u.PathAndQuery;
+        }
+
     }
 
     internal class datatatic
