@@ -197,7 +197,7 @@ namespace torsaTro {
 
 					string planetTransitsHdr = clsLanguage.getLanguageString("Transit") + " " + clsLanguage.getLanguageString("Planet Positions") + " (" + birth_details_str + ")";
 
-					if(clsAppSettings.ChartStyle == chartstyle.North) {
+					if(clsAppSettings.ChartStyle == chartstyle.Northern) {
 						// The first chart is oriented on the transit lagna's rashi taken from the
 						// detailed list. The second uses the Rashi of the first chart entry. Both
 						// receive that value plus one.

@@ -19,7 +19,6 @@ using System.Net.Sockets;
 
 using System.Runtime.CompilerServices;
 using torsaTro.Interfaces;
-using Microsoft.CSharp.RuntimeBinder;
 using Newtonsoft.Json.Linq;
 using Debug = System.Diagnostics.Debug;
 using System.Linq;
@@ -96,7 +95,7 @@ namespace torsaTro
             {
                 using (HttpClient hc = new HttpClient())
                 {
-                    HttpResponseMessage response = hc.GetAsync("https://play.google.com/store/apps/details?id=" + AppInfo.PackageName + "&hl=en_CA").Result;
+                    HttpResponseMessage response = hc.GetAsync(clsSetting.ApiUrl("https://play.google.com/store/apps/details?id=" + AppInfo.PackageName + "&hl=en_CA")).Result;
                     // Scrapes the store page's HTML for the div whose own text holds "Current
                     // Version"; the version text sits in a nested child of that div's first
                     // sibling.
@@ -143,7 +142,7 @@ namespace torsaTro
         public static async Task<List<torsatro>> post2(string data, string url)
         {
             HttpClient client = new HttpClient();
-            client.BaseAddress = new Uri(rootUrl_bd);
+            client.BaseAddress = new Uri(clsSetting.ApiUrl(rootUrl_bd));
             var content = new StringContent(data, Encoding.UTF8, "application/json");
             var response = await client.PostAsync(url, content);
             var result = await response.Content.ReadAsStringAsync();
@@ -157,7 +156,7 @@ namespace torsaTro
             {
 
 
-                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(rooturl + url);
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(clsSetting.ApiUrl(rooturl + url));
                 request.Method = "POST";
                 request.ContentType = "application/json";
                 byte[] byteArray = Encoding.UTF8.GetBytes(postData);
@@ -216,7 +215,7 @@ namespace torsaTro
         public static string PostApijson(string url, string postdata, string rooturl = rootUrl_bd,bool blnAtlas=false)
         {
 
-            var client = new RestClient(rooturl + url);
+            var client = new RestClient(clsSetting.ApiUrl(rooturl + url));
             var request = new RestRequest(Method.POST);
             request.AddHeader("Content-Type", "application/json");
             request.AddParameter("application/json", postdata, ParameterType.RequestBody);
@@ -286,7 +285,7 @@ namespace torsaTro
 
         public static string webResponsePost(string postData, string url)
         {
-            var client = new RestClient(url);
+            var client = new RestClient(clsSetting.ApiUrl(url));
             var request = new RestRequest(Method.POST);
             request.AddHeader("Content-Type", "application/json");
             request.AddHeader("Authorization", "Bearer " + ApiKey);
@@ -335,7 +334,7 @@ namespace torsaTro
             try
             {
               
-                var client = new RestClient(url);
+                var client = new RestClient(clsSetting.ApiUrl(url));
                     // -1 turns off the client timeout, so a stalled server blocks this call
                     // indefinitely.
                     client.Timeout = -1;

@@ -48,8 +48,8 @@ namespace torsaTro
                 mail.To.Add(email);                             // Receiver's email address will be added here
 
                 SmtpClient smtp = new SmtpClient();             // SmtpClient object for SMTP protocol
-                smtp.Host = "smtp.gmail.com";                             // For smtp.gmail.com is host name
-                smtp.Port = 587;                                // for gmail, port is 587
+                smtp.Host = clsSetting.SmtpHost;                          // smtp.gmail.com unless the setting says otherwise
+                smtp.Port = clsSetting.SmtpPort;                // for gmail, port is 587
                 smtp.UseDefaultCredentials = false;             // This will end default credentials
                 smtp.EnableSsl = true;                          // For gmail, need to enable ssl
                 smtp.Credentials = new NetworkCredential("otp.sender@mail.example", "YOUR_SMTP_PASSWORD");

@@ -1,8 +1,10 @@
 // Stand-in for Rg.Plugins.Popup's animations: plain types, nothing is animated headless.
+using Rg.Plugins.Popup.Enums;
+
 namespace Rg.Plugins.Popup.Animations
 {
     public interface IPopupAnimation { }
-    public enum MoveAnimationOptions { Center, Left, Right, Top, Bottom }
+
     public class MoveAnimation : IPopupAnimation
     {
         public MoveAnimationOptions PositionIn { get; set; }

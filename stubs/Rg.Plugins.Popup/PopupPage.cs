@@ -1,5 +1,7 @@
 // Stand-in for Rg.Plugins.Popup's PopupPage (the real package is not served).
+using System;
 using Rg.Plugins.Popup.Animations;
+using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 
 namespace Rg.Plugins.Popup.Pages
@@ -9,6 +11,18 @@ namespace Rg.Plugins.Popup.Pages
         public static readonly BindableProperty AnimationProperty = BindableProperty.Create(nameof(Animation), typeof(IPopupAnimation), typeof(PopupPage));
         public IPopupAnimation Animation { get => (IPopupAnimation)GetValue(AnimationProperty); set => SetValue(AnimationProperty, value); }
         public bool CloseWhenBackgroundIsClicked { get; set; } = true;
-        public bool HasSystemPadding { get; set; } = true;
+        public bool BackgroundInputTransparent { get; set; }
+
+        public event EventHandler BackgroundClicked;
+
+        // What the screen calls when the user taps outside the popup's content.
+        public void SendBackgroundClick()
+        {
+            BackgroundClicked?.Invoke(this, EventArgs.Empty);
+            if (OnBackgroundClicked())
+                _ = PopupNavigation.Instance.RemovePageAsync(this);
+        }
+
+        protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
     }
 }

@@ -7,11 +7,8 @@ using torsaTro.ContentViews;
 using GARVOZA.ContentViews;
 using torsaTro;
 using Xamarin.Essentials;
-using torsaTro.PopUps;
 using Rg.Plugins.Popup.Extensions;
-using GARVOZA.PopUps;
 using Newtonsoft.Json;
-using JALLELIN.DTO;
 
 namespace GARVOZA.Pages {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
@@ -59,7 +56,7 @@ namespace GARVOZA.Pages {
 		public pgGhatChakra (CtrlBirthdetails vg, CtrlGhat gt) {
 			// The popup opens and closes within the synchronous constructor, since the data in gt
 			// is already loaded and no await happens in between.
-			Modal.ShowAllPopup ();
+			torsaTro.Gen_Classes.clsGen.startindicator ();
 			InitializeComponent ();
 
 			birthDetails = vg;
@@ -68,7 +65,7 @@ namespace GARVOZA.Pages {
 			setDetails ();
 			setGhat ();
 
-			Modal.CloseAllPopup ();
+			torsaTro.Gen_Classes.clsGen.stopindicator ();
 		}
 
 		private void InitializeComponent () {
@@ -341,14 +338,14 @@ namespace GARVOZA.Pages {
 		/// When getChakra throws, the popup closing after the await never runs.
 		/// </summary>
 		public async void callApis () {
-			Modal.ShowAllPopup ();
+			torsaTro.Gen_Classes.clsGen.startindicator ();
 
 			await getChakra ();
 
 			// Nothing on this page starts the indicator. The line only makes sure it is stopped
 			// after a reload.
 			this.activity.IsRunning = false;
-			Modal.CloseAllPopup ();
+			torsaTro.Gen_Classes.clsGen.stopindicator ();
 		}
 
 		public async System.Threading.Tasks.Task getChakra () {

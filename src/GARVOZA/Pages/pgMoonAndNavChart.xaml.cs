@@ -144,7 +144,7 @@ namespace GARVOZA.Pages
                 clsAstroCalc.lstPP=astro.getpp(clsAstroCalc.pp,true);
 
                  astro.getBhavMiddle(clsAstroCalc.ppF2,true);
-                if (clsAppSettings.ChartStyle == chartstyle.North)
+                if (clsAppSettings.ChartStyle == chartstyle.Northern)
                     {
                         try
                         {
@@ -244,7 +244,7 @@ namespace GARVOZA.Pages
                 // With addcolor set, str must be a numeric planet index into plnames, and the
                 // translated text set above is replaced.
                 lbl.Text =  this.plnames[Convert.ToInt16(str)];
-                lbl.TextColor = Color.FromRgb(clsGen.getPlanetColor(str).Red, clsGen.getPlanetColor(str).Green, clsGen.getPlanetColor(str).Blue);
+                lbl.TextColor = Color.FromRgb(clsGen.getPlanetColor(str).R, clsGen.getPlanetColor(str).G, clsGen.getPlanetColor(str).B);
             }
             Grid.SetRow(lbl, row);
             Grid.SetColumn(lbl, col);

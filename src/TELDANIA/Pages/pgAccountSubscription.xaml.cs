@@ -33,7 +33,7 @@ namespace TELDANIA.Pages
 
         private void btnLinkAccounts_Clicked(object sender, EventArgs e)
         {
-            Navigation.PushAsync(new pgTorsatroSettings());
+            Navigation.PushAsync(new torsaTro_Lordenex.Pages.pgSetting());
         }
         /// <summary>
         /// This hides the page's own PropertyChanged, so only handlers on this event hear changes

@@ -5,10 +5,8 @@ using System.Runtime.CompilerServices;
 using torsaTro.Gen_Classes;
 using torsaTro.Popups;
 using Newtonsoft.Json;
-using Plugin.StoreReview;
 using Rg.Plugins.Popup.Services;
 using SkiaSharp;
-using SkiaSharp.Views.Forms;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -524,7 +522,7 @@ namespace torsaTro.ContentViews
             string Result = await popup.PopupClosedTask;
             // Closing is not awaited. The popup's fields are read right away, and nothing changes
             // unless blnSearch is set.
-            _ = PopupNavigation.PopAllAsync(true);
+            _ = PopupNavigation.Instance.PopAllAsync(true);
             if (popup.blnSearch)
             {
                 clearAllRectangle();

@@ -1,24 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using torsaTro.AstroClasses;
+using torsaTro.Gen_Classes;
+using torsaTro.Models;
+using torsaTro.Popups;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using System.IO;
 
-using Android.App;
-using Android.Graphics;
-
 using System.Xml.Serialization;
 
-using static torsaTro.DependencyServices;
-
-using torsaTro.ViewModel;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
-using Plugin.Permissions;
-using Plugin.Permissions.Abstractions;
-using Android.Media;
-using Java.IO;
 using Xamarin.Essentials;
-using Android.Provider;
 using Stream = System.IO.Stream;
 
 namespace torsaTro.ContentViews
@@ -32,6 +26,73 @@ namespace torsaTro.ContentViews
             // Fields named in the XAML, such as lblMD1 and lblStart1, stay null until this call
             // builds the layout.
             InitializeComponent();
+        }
+
+        // Birth record the tables were built for; the first period starts at its date.
+        torsatro bd;
+        // Period tables from AstroClass.Dasavimyogini: column 0 is the position in DashaPlSeq,
+        // column 1 the end date.
+        string[,] mahaDasha;
+        string[,,] antarDasha;
+        string[,,,] pratyantarDasha;
+        string[,,,,] sookshamDasha;
+        int[] DashaPlSeq;
+        string[] PlNames;
+        List<Dictionary<string, string>> lst;
+        // Planet index as text -> the houses it signifies, as a comma list ("3,5,11").
+        Dictionary<string, string> dictsignification = new Dictionary<string, string>();
+        // Label name prefixes of the four planet columns, then the date columns.
+        string[] lblnames = new string[] { "MD", "AD", "PD", "SD", "Start", "End" };
+        List<BoxView> lstboxview = new List<BoxView>();
+        popupDashaSearch popup;
+        int mdindex, antrindex, pantarindex, sookshmantr, indexDasha;
+        int currentPlottedDasha = -1;
+        int clickedPlanetIndex = -1;
+
+        /// <summary>
+        /// Turns a position in the dasha order into the planet index used by PlNames.
+        /// </summary>
+        private int getDashaPLName(int index)
+        {
+            return DashaPlSeq[index];
+        }
+
+        private void getSignifications()
+        {
+            dictsignification = new Dictionary<string, string>();
+            for (int i = 0; i < 13; i++)
+                dictsignification.Add(i.ToString(), string.Join(",", clsSignificators.getSignificationPL(i, lst, 0, false)));
+        }
+
+        /// <summary>
+        /// level 1 to 4: maha, antar, pratyantar, sookshma.
+        /// </summary>
+        private void setHeading(int level)
+        {
+            string[] headings = new string[] { "Maha Dasha", "Antar Dasha", "Pratyantar Dasha", "Sookshma Dasha" };
+            tb.Text = clsLanguage.getLanguageString(headings[level - 1]);
+        }
+
+        /// <summary>
+        /// Hides the antar, pratyantar and sookshma columns; the plot methods open the ones they
+        /// fill.
+        /// </summary>
+        private void CollapsedAllCol()
+        {
+            colAD.Width = new GridLength(0);
+            colPD.Width = new GridLength(0);
+            colSD.Width = new GridLength(0);
+            lblHAD.IsVisible = false;
+            lblHPD.IsVisible = false;
+            lblHSD.IsVisible = false;
+        }
+
+        /// <summary>
+        /// Redraws the level now shown.
+        /// </summary>
+        private void PlotCurrentDasha()
+        {
+            PlotDasha();
         }
     }
 

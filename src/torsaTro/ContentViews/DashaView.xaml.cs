@@ -5,14 +5,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Forms;
-using torsaTro.DBClasses;
 using System.Text.RegularExpressions;
-using torsaTro.Base;
 using Newtonsoft.Json;
-using Xamarin;
 using Xamarin.Essentials;
-using CircleProgress;
-using torsaTro.CustomClasses;
 
 namespace torsaTro.ContentViews
 {
@@ -411,7 +406,7 @@ namespace torsaTro.ContentViews
 
         private string GetPlnameWithSignification(string plname, string stackname)
         {
-            int plindex = significations.getindexofPlanet(plname);
+            int plindex = Array.IndexOf(PlNames, plname);
             var rowplanets = lst.FirstOrDefault(x => x["Planets"] != null && x["Planets"].Contains(plindex.ToString()));
             int NL = Convert.ToInt16(rowplanets["NakshatraLord"]);
             int SL = Convert.ToInt16(rowplanets["SubLord"]);

@@ -7,12 +7,24 @@ using System.ComponentModel;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Xamarin.Forms.Internals;
 
 namespace torsaTro.ContentViews
 {
     //This class is used to show North Indian chart.
     public partial class NorthChart1 : ContentView , INotifyPropertyChanged
     {
+        //The views InitializeComponent builds; the rest of the class reaches them by these names.
+        private RenderGrid mainStack;
+        private Label lblChartName, lblD, lblM;
+        private CheckBox chkboxHouse, chkboxDeg, chkboxMin;
+        private Grid maingrid;
+        private Label lblh1, lblh2, lblh3, lblh4, lblh5, lblh6, lblh7, lblh8, lblh9, lblh10, lblh11, lblh12;
+        private AbsoluteLayout absolute;
+        private CachedImage imgchartT;
+        private Label lblhouse1, lblhouse2, lblhouse3, lblhouse4, lblhouse5, lblhouse6, lblhouse7, lblhouse8, lblhouse9, lblhouse10, lblhouse11, lblhouse12;
+        private StackLayout stkDetailed;
+
         //Builds the layout of the view: a header row with the chart name and the display options,
         //the chart image with the house labels and the detail panel below it.
         private void InitializeComponent()
@@ -201,6 +213,13 @@ namespace torsaTro.ContentViews
             mainStack.Children.Add(stkDetailed);
 
             Content= mainStack;
+
+            //The house labels are also looked up by name (FindByName("lblhouse" + i)).
+            INameScope names = NameScope.GetNameScope(this) ?? new NameScope();
+            NameScope.SetNameScope(this, names);
+            Label[] houses = { lblhouse1, lblhouse2, lblhouse3, lblhouse4, lblhouse5, lblhouse6, lblhouse7, lblhouse8, lblhouse9, lblhouse10, lblhouse11, lblhouse12 };
+            for (int i = 0; i < houses.Length; i++)
+                names.RegisterName("lblhouse" + (i + 1), houses[i]);
 
         }
     }

@@ -27,7 +27,7 @@ namespace torsaTro.ContentViews
             // shown.
             removeAllLines();
 
-            // The stack must hold a Label with ClassId "Rem", as PlanetLabel builds; its StyleId
+            // The stack must hold a Label with ClassId "Rem", as generateandSetLabel builds; its StyleId
             // carries the planet index text.
             var text = stk.Children.OfType<Label>().FirstOrDefault(x => x.ClassId == "Rem").StyleId;
 
@@ -55,7 +55,7 @@ namespace torsaTro.ContentViews
             this.absolute.Children.Remove(x);         
         }
 
-        private async void PlanetLabel(string text, AbsoluteLayout absolute, double x, double y)
+        private async void generateandSetLabel(string text, double x, double y, AbsoluteLayout absolute, bool crowded = false)
         {
             if(! clsAppSettings.ShowAllPlanets)
             {
@@ -161,7 +161,7 @@ namespace torsaTro.ContentViews
 
             // Neither request is set on lbl, so both stay -1, which AbsoluteLayout treats as
             // auto-size.
-            absolute.Children.Add(stkmain, new Rectangle(x - 15, y, lbl.HeightRequest, lbl.WidthRequest), AbsoluteLayoutFlags.None);
+            absolute.Children.Add(stkmain, new Xamarin.Forms.Rectangle(x - 15, y, lbl.HeightRequest, lbl.WidthRequest), AbsoluteLayoutFlags.None);
 
             if (this.type == Gen_Classes.Tooltype.LagnaChartDetailed) {
 
@@ -170,7 +170,7 @@ namespace torsaTro.ContentViews
 
                 tap.Tapped += delegate (object s, EventArgs e)
                 {
-                    drawline(stkmain);
+                    Showchart(stkmain);
                 };
 
                 lbl.GestureRecognizers.Add(tap);

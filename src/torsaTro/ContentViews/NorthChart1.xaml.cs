@@ -1,8 +1,6 @@
-using torsaTro.GeneralSettings;
 using torsaTro.Gen_Classes;
 using Plugin.Media;
 using Plugin.Media.Abstractions;
-using PortableLibrary;
 using Supremes;
 using System;
 using System.Collections.Generic;

@@ -28,10 +28,10 @@ namespace torsaTro.ContentViews
             outerGrid.Padding = new Thickness(0);
             outerGrid.ColumnSpacing = 0;
 
-            l1.Padding = new Thickness(0);
-            l2.Padding = new Thickness(0);
-            l3.Padding = new Thickness(0);
-            l4.Padding = new Thickness(0);
+            l1.Margin = new Thickness(0);
+            l2.Margin = new Thickness(0);
+            l3.Margin = new Thickness(0);
+            l4.Margin = new Thickness(0);
 
             l1.StrokeThickness = thickness;
             l2.StrokeThickness = thickness;

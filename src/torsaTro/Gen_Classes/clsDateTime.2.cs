@@ -4,7 +4,7 @@ namespace torsaTro.Gen_Classes
     /// Holds each birth date and time part as unchecked text. Fields start null, and any string,
     /// including empty, is stored as given.
     /// </summary>
-    public class clsDateTime
+    public partial class clsDateTime
     {
         string date;
         string month;

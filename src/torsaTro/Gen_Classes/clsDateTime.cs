@@ -4,7 +4,7 @@ using Xamarin.Forms;
 
 namespace torsaTro.Gen_Classes
 {
-	public class clsDateTime :INotifyPropertyChanged
+	public partial class clsDateTime :INotifyPropertyChanged
 	{
 		public clsDateTime ()
 		{
@@ -13,14 +13,6 @@ namespace torsaTro.Gen_Classes
 		public DateTime currdate {set;get;}
 		public int testmode = 0;
 		public string dateday{ get { return dob.Day.ToString (); } }
-		public event PropertyChangedEventHandler PropertyChanged;
-
-		void NotifyPropertyChanged (string propName)
-		{
-			if (this.PropertyChanged != null) {
-				this.PropertyChanged (this, new PropertyChangedEventArgs (propName));
-			}
-		}
 		public int percentageYearComplete
 		{
 			get { 
@@ -51,23 +43,11 @@ namespace torsaTro.Gen_Classes
 		public int age{ 
 			get{ 
 				DateTime bday = new DateTime (dob.Year, dob.Month, dob.Day); 
-				DateTime nbdate ;
-				DateTime temp ;
-				DateTime temp2 ;
-				int i = 0;
-				// Steps back one year at a time from now until the birthday in that year is not
-				// after that moment; i ends one past the steps taken.
-				do{ 
-					nbdate=DateTime.Now.AddYears(-i);
-					temp= new DateTime (nbdate.Year,dob.Month, dob.Day);
-					i += 1;
-				}while (temp>nbdate);
-			// Subtracts the extra increment plus one, then adds one back if the birthday in the
-			// year the loop stopped at has already passed today.
-			int age=i-2;
-			temp2 = new DateTime (nbdate.Year,bday.Month,bday.Day);
-			if (temp2.Date <= DateTime.Now.Date)
-					age = age + 1;
+				// Whole years from the birth date; AddYears puts a 29 February birthday on
+				// 28 February in other years.
+				int age = DateTime.Now.Year - bday.Year;
+				if (bday.AddYears (age) > DateTime.Now.Date)
+					age = age - 1;
 				return age;
 			}
 		} 

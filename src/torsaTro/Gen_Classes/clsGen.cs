@@ -1153,7 +1153,7 @@ namespace torsaTro.Gen_Classes
         }
         public static string removeSpecialCharacter(string text)
         {
-            return Regex.Replace(text, @"^[A-Za-z]", "");
+            return Regex.Replace(text, @"[^A-Za-z0-9 ]", "");
         }
         public static async Task<bool> checkPermission()
         {

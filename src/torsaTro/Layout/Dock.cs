@@ -1,4 +1,4 @@
-namespace torsaTro.Layout
+namespace torsaTro.Layouts
 {
     public enum Dock
     {

@@ -13,6 +13,7 @@ namespace torsaTro.Models
         string _lbltext;
         string _direction;
         string _Signify;
+        Color _signifyColor;
         /// <summary>
         /// Only creates the two commands. The sensor does not start until StartCommand runs.
         /// </summary>

@@ -4,17 +4,22 @@ using Xamarin.Forms.Xaml;
 
 namespace torsaTro.Pages
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AskQuestions : ContentPage
     {
         /// <summary>
-        /// The page builds its whole layout in code; the named controls and handlers it wires up
-        /// are declared in the other part of this partial class.
+        /// The page builds its whole layout in code; the named controls it assigns are declared
+        /// here, and the handlers it wires up are in the other part of this partial class.
         /// </summary>
-        public AskQuestions()
-        {
-            InitializeComponent();
-        }
+        Entry entname, rntemail, entMob, entLatt, entLong;
+        RadioButton rbtnMale;
+        Button btnsearchplace;
+        Picker pkrsub, pkr1, pkr2, pkr3, pkr4;
+        DatePicker dpkr1, dpkr2, dpkr3, dpkr4;
+        TimePicker tpkr1, tpkr2, tpkr3, tpkr4;
+        CachedImage img;
+        Expander expander;
+        Label lblofferdiscount, lbloldAmount, lblnewAmount;
+        ActivityIndicator activity;
 
         private void InitializeComponent()
         {
@@ -35,7 +40,7 @@ namespace torsaTro.Pages
             frameStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.FillAndExpand });
             frameStyle.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Center });
             frameStyle.Setters.Add(new Setter { Property = VisualElement.HeightRequestProperty, Value = 50d });
-            frameStyle.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(5, 2, 5, 2) });
+            frameStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(5, 2, 5, 2) });
             frameStyle.Setters.Add(new Setter { Property = View.MarginProperty, Value = new Thickness(0) });
 
             var resources = new ResourceDictionary();
@@ -269,6 +274,15 @@ namespace torsaTro.Pages
             pkr4 = new Picker();
             dpkr4 = new DatePicker();
             tpkr4 = new TimePicker();
+
+            // The event rows are looked up by name (FindByName), so their names are registered
+            // in the page's name scope as XAML would.
+            Xamarin.Forms.Internals.INameScope nameScope = new Xamarin.Forms.Internals.NameScope();
+            Xamarin.Forms.Internals.NameScope.SetNameScope(this, nameScope);
+            nameScope.RegisterName("pkr1", pkr1); nameScope.RegisterName("dpkr1", dpkr1); nameScope.RegisterName("tpkr1", tpkr1);
+            nameScope.RegisterName("pkr2", pkr2); nameScope.RegisterName("dpkr2", dpkr2); nameScope.RegisterName("tpkr2", tpkr2);
+            nameScope.RegisterName("pkr3", pkr3); nameScope.RegisterName("dpkr3", dpkr3); nameScope.RegisterName("tpkr3", tpkr3);
+            nameScope.RegisterName("pkr4", pkr4); nameScope.RegisterName("dpkr4", dpkr4); nameScope.RegisterName("tpkr4", tpkr4);
 
             var eventRows = new StackLayout();
             eventRows.Children.Add(CreateEventRow(pkr1, dpkr1, tpkr1, "1"));

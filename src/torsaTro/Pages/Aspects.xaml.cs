@@ -46,7 +46,7 @@ namespace torsaTro.Pages
             for (int i = 1; i <= 13; i++)
             {
                 grid.ColumnDefinitions.Add(new ColumnDefinition());
-                var plnt = Gen_Classes.clsGen.getPlnetLangwise(i - 1);
+                var plnt = Gen_Classes.clsGen.getPlnetLangwise(i - 1, true);
                 var clr = Gen_Classes.clsGen.getPlanetColor((i - 1).ToString());
                 var plntlbl = new Label()
                 {

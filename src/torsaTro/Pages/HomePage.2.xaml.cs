@@ -3,7 +3,6 @@ using torsaTro.Gen_Classes;
 using torsaTro.Interfaces;
 using torsaTro.Models;
 using torsaTro.Popups;
-using JALLELIN.Gen_Classes;
 using JALLELIN.Pages.CustomPages;
 using JALLELIN.Pages.MessagingPages;
 using JALLELIN.Popups;
@@ -231,9 +230,9 @@ namespace torsaTro.Pages
             getAvakhada(ref str, json_torsatro);
             getGhat(ref str, json_torsatro);
             str += footer;
-            // The text and the raw birth JSON go to kundliShare. No indicator is started or
+            // The raw birth JSON and the text go to shareKundali. No indicator is started or
             // stopped in this handler.
-            kundliShare(str, json_torsatro);
+            shareKundali(json_torsatro, str);
         }
 
         /// <summary>

@@ -9,17 +9,10 @@ using Newtonsoft.Json;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static torsaTro.CormandClasses.clsCormand;
 using torsaTro.Gen_Classes;
 using torsaTro.Interfaces;
 using torsaTro.ContentViews;
 using torsaTro.Models;
-using torsaTro.Pages.AppSettingPages;
-using torsaTro.Pages.GrahPravesh;
-using torsaTro.Pages.Horoscope;
-using torsaTro.Pages.Muhurata;
-using torsaTro.Pages.PopupPages;
-using torsaTro.Pages.Vastu_Pages;
 
 namespace torsaTro.Pages
 {
@@ -57,7 +50,7 @@ namespace torsaTro.Pages
             if (list != null)
             {
 
-                if (clsAppSettings.ChartStyle == chartstyle.North)
+                if (clsAppSettings.ChartStyle == chartstyle.Northern)
                 {
                     // The first entry's Rashi is passed on plus one, so a Rashi of 0 gives 1. An
                     // empty list makes list[0] throw here.

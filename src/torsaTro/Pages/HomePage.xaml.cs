@@ -1,10 +1,6 @@
-using torsaTro.Elements;
-using torsaTro.Extensions;
 using torsaTro.Gen_Classes;
 using torsaTro.Interfaces;
 using torsaTro.Models;
-using torsaTro.Models.Medical;
-using torsaTro.Pages.Core;
 using torsaTro.Pages.DashaPages;
 using torsaTro.Pages.LalKitab;
 using torsaTro.Pages.Numerology;
@@ -14,7 +10,6 @@ using Plugin.Media;
 using Plugin.Media.Abstractions;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
-using Supremes.Parsers;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +24,45 @@ namespace torsaTro.Pages
 
     public partial class HomePage : ContentPage
     {
+        int backcount = 0;
+        bool appear = false;
+        PopupBD popup;
+        bool blnOpen = false;
+        TaskCompletionSource<bool> taskCompletionSource = new TaskCompletionSource<bool>();
+
+        public HomePage()
+        {
+            InitializeComponent();
+            LoadApplicationSettings();
+            if (clsGen.isUserLogin == true && App.userdet != null)
+            {
+                usrname.Text = App.userdet.Name;
+            }
+            else
+            {
+                usrname.Text = clsGen.daysRemaining;
+            }
+            appear = true;
+        }
+
+        /// <summary>
+        /// Shows the birth-data popup and waits for it to close. On "Ok" the popup itself has
+        /// already set clsAstroCalc.pp (PopupBD.getStartupVals), which the callers check next.
+        /// </summary>
+        async Task chkPopResult()
+        {
+            await PopupNavigation.Instance.PushAsync(popup, true);
+            await popup.PopupClosedTask;
+        }
+
+        /// <summary>
+        /// Reloads the page text in the chosen language.
+        /// </summary>
+        void LoadPgLanguage()
+        {
+            Title = clsLanguage.getLanguageString("Home");
+        }
+
         void rbtn1_CheckedChanged(Object sender, CheckedChangedEventArgs e)
         {
 
@@ -398,7 +432,7 @@ namespace torsaTro.Pages
 
         void western_Tapped(object sender, System.EventArgs e)
         {
-            Navigation.PushAsync(new torsaTro.Test.Testpage());
+            Navigation.PushAsync(new pgWesternWheel());
         }
 
         void Dailylagna_Tapped(object sender, System.EventArgs e)
@@ -803,7 +837,7 @@ namespace torsaTro.Pages
 
         /// <summary>
         /// Builds a plain-text horoscope with an optional header and footer and hands it to
-        /// kundliShare. It needs a network connection.
+        /// shareKundali. It needs a network connection.
         /// </summary>
         async void kundlishare_Tapped(object sender, System.EventArgs e)
         {
@@ -819,7 +853,7 @@ namespace torsaTro.Pages
 
                 // Every key read below must exist in the stored JSON. Convert.ToBoolean accepts
                 // only "True" or "False" in any letter case. A failure here is not caught, because
-                // only kundliShare below is wrapped.
+                // only shareKundali below is wrapped.
                 var dict = JsonConvert.DeserializeObject<Dictionary<string, string>>(Preferences.Get("HeaderFooter", ""));
                 if (Convert.ToBoolean(dict["header"]))
                 {
@@ -878,7 +912,7 @@ namespace torsaTro.Pages
             try
             {
                 // Exceptions from sharing are discarded, so a failed share is silent.
-                kundliShare(resultKundli, bdData);
+                shareKundali(bdData, resultKundli);
             }
             catch
             {

@@ -2,8 +2,6 @@ using System;
 using torsaTro.Gen_Classes;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static torsaTro.Constants;
-using static torsaTro.Mdl_Gen;
 using static System.Convert;
 using static System.String;
 using static System.Math;

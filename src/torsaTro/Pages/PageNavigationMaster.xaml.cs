@@ -59,7 +59,7 @@ namespace torsaTro.Pages
                     new PageNavigationMasterMenuItem { Id = 2, Title=Gen_Classes.clsLanguage.getLanguageString("Horoscope"),Icon="panchang.png",TargetType=typeof(bdnew),icon="goforward.png"},
                     new PageNavigationMasterMenuItem { Id = 3, Title=Gen_Classes.clsLanguage.getLanguageString("Numerology"),Icon="num.png",TargetType=typeof(numerology),icon="goforward.png"},
                     new PageNavigationMasterMenuItem { Id = 4, Title=Gen_Classes.clsLanguage.getLanguageString("Match Making"),Icon="match.png",TargetType=typeof(match),icon="goforward.png"},
-                    new PageNavigationMasterMenuItem { Id = 5, Title=Gen_Classes.clsLanguage.getLanguageString("Settings"),Icon="setting.png",TargetType=typeof(settings),icon="goforward.png"},
+                    new PageNavigationMasterMenuItem { Id = 5, Title=Gen_Classes.clsLanguage.getLanguageString("Settings"),Icon="setting.png",TargetType=typeof(torsaTro_Lordenex.Pages.pgSetting),icon="goforward.png"},
                     new PageNavigationMasterMenuItem { Id = 6, Title=username,Icon="user.png",TargetType=typeof(userProfile),icon="goforward.png"},
                 });
             }

@@ -69,7 +69,7 @@ namespace torsaTro.Pages
 
             clsLanguage lang = new clsLanguage();
 
-            if (clsAppSettings.DefaultLanguage != Languages.English)
+            if (clsAppSettings.DefaultLanguage != language.English)
                 lang.LoadLanguage(mainGrid);
 
 

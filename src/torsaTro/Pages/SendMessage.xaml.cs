@@ -67,7 +67,7 @@ namespace torsaTro.Pages
                         var data = JsonConvert.SerializeObject(mesage);
                         // The call is synchronous, so the UI thread waits for the reply before any
                         // toast appears.
-                        var response = clsApi.PostApijson("message/send", data, url: "https://api.astro-service.example/",true);
+                        var response = clsApi.PostApijson("message/send", data, rooturl: "https://api.astro-service.example/",true);
                         var res = false;
                         try
                         {

@@ -10,7 +10,6 @@ using Plugin.Media;
 using Xamarin.Essentials;
 using Plugin.Geolocator;
 using RestSharp;
-using torsaTro.DataStore;
 
 namespace torsaTro.Pages
 {

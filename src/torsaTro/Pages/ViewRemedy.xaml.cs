@@ -1,4 +1,3 @@
-using Android.Content;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -9,7 +9,6 @@ using torsaTro.Service;
 using System.Data;
 using torsaTro.Interfaces;
 using System.Collections.ObjectModel;
-using torsaTro.Email;
 using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
@@ -32,6 +31,704 @@ namespace torsaTro.Pages
         string torsatrofolder;
         bool appear;
         clsLanguage lang = new clsLanguage();
+        #endregion
+        #region controls
+        private Grid maingrid;
+        private torsaTro.Render.RenderEntry entName;
+        private RadioButton rbtnMale;
+        private Label lblMale;
+        private RadioButton rbtnFemale;
+        private Label lblFemale;
+        private Label lblDate;
+        private Button btnDate;
+        private Label lblMonth;
+        private Button btnMonth;
+        private Label lblYear;
+        private Button btnyear;
+        private Label lblHour;
+        private Button btnHour;
+        private Label lblMinutes;
+        private Button btnMinutes;
+        private Label lblSeconds;
+        private Button btnSeconds;
+        private Button btnSearchPlace;
+        private Label lblLatt;
+        private torsaTro.Render.RenderEntry entLatt1;
+        private torsaTro.Render.RenderEntry entLatt2;
+        private Picker pkrLattSign;
+        private Label lblLong;
+        private torsaTro.Render.RenderEntry entLongt1;
+        private torsaTro.Render.RenderEntry entLong2;
+        private Picker pkrLongSign;
+        private Label lblZone;
+        private torsaTro.Render.RenderEntry entZone1;
+        private torsaTro.Render.RenderEntry entZone2;
+        private Picker pkrzonesign;
+        private Picker pkrWarSign;
+        private Picker pkrWtHours;
+        private Picker pkrWtMin;
+        private Label lblLang;
+        private Picker PkrLang;
+        private Picker pkrAyan;
+        private Label lblNew;
+        private Label lblOpen;
+        private Label lblSave;
+        private StackLayout stkRecent;
+        private Label lblRecentTorsatro;
+        private ListView lstviewRecent;
+        private torsaTro.DateTimePicker.Date dateview;
+        private torsaTro.DateTimePicker.Month Monthview;
+        private torsaTro.DateTimePicker.Year yearview;
+        private torsaTro.DateTimePicker.Hour hourview;
+        private torsaTro.DateTimePicker.Minutes minutesview;
+        private torsaTro.DateTimePicker.Seconds secondsview;
+        private ActivityIndicator activity;
+        #endregion
+        #region layout
+        /// <summary>
+        /// Builds the whole layout in code. The picker overlays are added to maingrid after
+        /// mainStack, so they draw above the form when shown; all start hidden.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            Appearing += ContentPage_Appearing;
+
+            // Title bar
+            var titleView = new StackLayout { Orientation = StackOrientation.Horizontal };
+            titleView.Children.Add(new Label
+            {
+                Text = "Enter Birth Data",
+                TextColor = Color.White,
+                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(Label)),
+                HorizontalOptions = LayoutOptions.StartAndExpand
+            });
+            var imgHome = new FFImageLoading.Forms.CachedImage
+            {
+                HeightRequest = 25,
+                WidthRequest = 25,
+                Source = ImageSource.FromFile("home_White.png"),
+                HorizontalOptions = LayoutOptions.End,
+                Margin = new Thickness(0, 0, 10, 0)
+            };
+            var homeTap = new TapGestureRecognizer();
+            homeTap.Tapped += imgHome_Tapped;
+            imgHome.GestureRecognizers.Add(homeTap);
+            titleView.Children.Add(imgHome);
+            NavigationPage.SetTitleView(this, titleView);
+
+            maingrid = new Grid
+            {
+                Margin = new Thickness(0, 20, 0, 0),
+                Padding = new Thickness(5, 0)
+            };
+            var mainStack = new StackLayout();
+
+            // Name and gender
+            var nameRow = new StackLayout { Orientation = StackOrientation.Horizontal };
+            nameRow.Children.Add(new FFImageLoading.Forms.CachedImage
+            {
+                Source = ImageSource.FromFile("user.png"),
+                HeightRequest = 30,
+                WidthRequest = 30
+            });
+            entName = new torsaTro.Render.RenderEntry
+            {
+                Placeholder = "Enter Name",
+                ReturnType = ReturnType.Next
+            };
+            nameRow.Children.Add(new Frame
+            {
+                Padding = new Thickness(0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Content = entName
+            });
+            rbtnMale = new RadioButton
+            {
+                GroupName = "gennder",
+                IsChecked = true,
+                HorizontalOptions = LayoutOptions.Start,
+                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(RadioButton))
+            };
+            nameRow.Children.Add(rbtnMale);
+            lblMale = new Label
+            {
+                Text = "Male",
+                HorizontalOptions = LayoutOptions.Start,
+                Margin = new Thickness(-10, 0, 0, 0),
+                VerticalOptions = LayoutOptions.Center
+            };
+            nameRow.Children.Add(lblMale);
+            rbtnFemale = new RadioButton
+            {
+                GroupName = "gennder",
+                Margin = new Thickness(0, 0, 0, 0),
+                HorizontalOptions = LayoutOptions.Start,
+                FontSize = Device.GetNamedSize(NamedSize.Medium, typeof(RadioButton))
+            };
+            nameRow.Children.Add(rbtnFemale);
+            lblFemale = new Label
+            {
+                Text = "Female",
+                HorizontalOptions = LayoutOptions.Start,
+                Margin = new Thickness(-10, 0, 0, 0),
+                VerticalOptions = LayoutOptions.Center
+            };
+            nameRow.Children.Add(lblFemale);
+            mainStack.Children.Add(nameRow);
+
+            // Date and time
+            StackLayout DateTimeColumn(Label caption, Button button, string path, double width, EventHandler clicked)
+            {
+                button.SetBinding(Button.TextProperty, path);
+                button.BackgroundColor = Color.LightBlue;
+                button.FontSize = 18;
+                button.Clicked += clicked;
+                var column = new StackLayout
+                {
+                    HorizontalOptions = LayoutOptions.Center,
+                    WidthRequest = width
+                };
+                column.Children.Add(caption);
+                column.Children.Add(button);
+                return column;
+            }
+
+            var dateRow = new StackLayout { Orientation = StackOrientation.Horizontal };
+            dateRow.Children.Add(new FFImageLoading.Forms.CachedImage
+            {
+                Source = ImageSource.FromFile("cal.png"),
+                HeightRequest = 30,
+                WidthRequest = 30
+            });
+            var dateParts = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Margin = new Thickness(0, 0, 0, 0)
+            };
+            lblDate = new Label { Text = "Date", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            btnDate = new Button();
+            dateParts.Children.Add(DateTimeColumn(lblDate, btnDate, "Date", 45, btnDate_Clicked));
+            lblMonth = new Label { Text = "Month", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            btnMonth = new Button();
+            dateParts.Children.Add(DateTimeColumn(lblMonth, btnMonth, "Month", 45, btnMonth_Clicked));
+            lblYear = new Label { Text = "Year", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            btnyear = new Button();
+            dateParts.Children.Add(DateTimeColumn(lblYear, btnyear, "Year", 70, btnyear_Clicked));
+            lblHour = new Label { Text = "Hour", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            btnHour = new Button();
+            dateParts.Children.Add(DateTimeColumn(lblHour, btnHour, "Hour", 45, btnHour_Clicked));
+            lblMinutes = new Label { Text = "Minutes", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            btnMinutes = new Button();
+            dateParts.Children.Add(DateTimeColumn(lblMinutes, btnMinutes, "Minutes", 55, btnMinutes_Clicked));
+            lblSeconds = new Label { Text = "Seconds", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            btnSeconds = new Button();
+            dateParts.Children.Add(DateTimeColumn(lblSeconds, btnSeconds, "Seconds", 55, btnSeconds_Clicked));
+            dateRow.Children.Add(dateParts);
+            mainStack.Children.Add(dateRow);
+
+            // Place
+            var placeRow = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Margin = new Thickness(0, 0, 10, 0)
+            };
+            placeRow.Children.Add(new FFImageLoading.Forms.CachedImage
+            {
+                Source = ImageSource.FromFile("loc.png"),
+                VerticalOptions = LayoutOptions.Center,
+                HeightRequest = 30,
+                WidthRequest = 30
+            });
+            btnSearchPlace = new Button
+            {
+                Text = "Search Place",
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                CornerRadius = 10,
+                Padding = new Thickness(0),
+                TextColor = Color.White,
+                Background = new SolidColorBrush(Color.FromHex("#0194f4"))
+            };
+            btnSearchPlace.Clicked += btnSearchPlace_Clicked;
+            placeRow.Children.Add(btnSearchPlace);
+            var btnCurrentLocation = new Button
+            {
+                Text = "Current Location",
+                CornerRadius = 10,
+                FontSize = 10,
+                TextColor = Color.White,
+                Background = new SolidColorBrush(Color.FromHex("#0194f4"))
+            };
+            btnCurrentLocation.Clicked += getCurrentLocation_Click;
+            placeRow.Children.Add(btnCurrentLocation);
+            mainStack.Children.Add(placeRow);
+
+            // Coordinates
+            torsaTro.Render.RenderEntry CoordinateEntry() => new torsaTro.Render.RenderEntry
+            {
+                HorizontalTextAlignment = TextAlignment.Center,
+                MaxLength = 3,
+                WidthRequest = 40
+            };
+
+            Picker SignPicker(string first, string second)
+            {
+                var picker = new Picker
+                {
+                    WidthRequest = 25,
+                    HorizontalTextAlignment = TextAlignment.Center
+                };
+                picker.Items.Add(first);
+                picker.Items.Add(second);
+                return picker;
+            }
+
+            var coordinateRow = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Margin = new Thickness(0, 0, 0, 0)
+            };
+
+            var latitudeColumn = new StackLayout { HorizontalOptions = LayoutOptions.CenterAndExpand };
+            lblLatt = new Label { Text = "Latitude", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            latitudeColumn.Children.Add(lblLatt);
+            var latitudeInputs = new StackLayout { Orientation = StackOrientation.Horizontal };
+            entLatt1 = CoordinateEntry();
+            latitudeInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = entLatt1
+            });
+            entLatt2 = CoordinateEntry();
+            latitudeInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(-5, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = entLatt2
+            });
+            pkrLattSign = SignPicker("N", "S");
+            latitudeInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(-5, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = pkrLattSign
+            });
+            latitudeColumn.Children.Add(latitudeInputs);
+            coordinateRow.Children.Add(latitudeColumn);
+
+            var longitudeColumn = new StackLayout { HorizontalOptions = LayoutOptions.CenterAndExpand };
+            lblLong = new Label { Text = "Longitude", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            longitudeColumn.Children.Add(lblLong);
+            var longitudeInputs = new StackLayout { Orientation = StackOrientation.Horizontal };
+            entLongt1 = CoordinateEntry();
+            longitudeInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(5, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Content = entLongt1
+            });
+            entLong2 = CoordinateEntry();
+            longitudeInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(-5, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = entLong2
+            });
+            pkrLongSign = SignPicker("E", "W");
+            longitudeInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(-5, 0, 0, 0),
+                BorderColor = Color.LightGray,
+                Content = pkrLongSign
+            });
+            longitudeColumn.Children.Add(longitudeInputs);
+            coordinateRow.Children.Add(longitudeColumn);
+
+            var zoneColumn = new StackLayout
+            {
+                HorizontalOptions = LayoutOptions.CenterAndExpand,
+                IsVisible = false
+            };
+            lblZone = new Label { Text = "Zone", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            zoneColumn.Children.Add(lblZone);
+            var zoneInputs = new StackLayout { Orientation = StackOrientation.Horizontal };
+            entZone1 = CoordinateEntry();
+            zoneInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(5, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                Content = entZone1
+            });
+            entZone2 = CoordinateEntry();
+            zoneInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(-5, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = entZone2
+            });
+            pkrzonesign = SignPicker("E", "W");
+            zoneInputs.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 0, 0, 0),
+                Margin = new Thickness(-5, 0, 0, 0),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = pkrzonesign
+            });
+            zoneColumn.Children.Add(zoneInputs);
+            coordinateRow.Children.Add(zoneColumn);
+            mainStack.Children.Add(coordinateRow);
+
+            // Options and actions
+            var optionsStack = new StackLayout();
+            var settingsStack = new StackLayout { Margin = new Thickness(0, 5, 0, 0) };
+
+            var transitRow = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Padding = new Thickness(10, 5, 10, 0)
+            };
+            transitRow.Children.Add(new Label { Text = "DST/War", VerticalOptions = LayoutOptions.Center });
+
+            pkrWarSign = new Picker
+            {
+                SelectedIndex = 0,
+                WidthRequest = 50,
+                HorizontalTextAlignment = TextAlignment.Center,
+                FontSize = 16
+            };
+            pkrWarSign.Items.Add("+");
+            pkrWarSign.Items.Add("-");
+            var warSignStack = new StackLayout();
+            warSignStack.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 1),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = pkrWarSign
+            });
+            transitRow.Children.Add(warSignStack);
+
+            pkrWtHours = new Picker
+            {
+                SelectedIndex = 0,
+                WidthRequest = 50,
+                HorizontalTextAlignment = TextAlignment.Center,
+                FontSize = 16
+            };
+            pkrWtHours.SelectedIndexChanged += PkrChartStyle_SelectedIndexChanged;
+            var warHoursStack = new StackLayout();
+            warHoursStack.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 1),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = pkrWtHours
+            });
+            transitRow.Children.Add(warHoursStack);
+
+            pkrWtMin = new Picker
+            {
+                SelectedIndex = 0,
+                WidthRequest = 50,
+                HorizontalTextAlignment = TextAlignment.Center,
+                FontSize = 16
+            };
+            pkrWtMin.SelectedIndexChanged += PkrChartStyle_SelectedIndexChanged;
+            var warMinutesStack = new StackLayout();
+            warMinutesStack.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 1),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = pkrWtMin
+            });
+            transitRow.Children.Add(warMinutesStack);
+
+            var btnTransit = new Button
+            {
+                Text = "Transit Place",
+                HeightRequest = 30,
+                CornerRadius = 10,
+                FontSize = 10,
+                TextColor = Color.White
+            };
+            btnTransit.Clicked += Button_Clicked;
+            btnTransit.BackgroundColor = Color.FromHex("#0194f4");
+            btnTransit.HorizontalOptions = LayoutOptions.EndAndExpand;
+            transitRow.Children.Add(btnTransit);
+            settingsStack.Children.Add(transitRow);
+
+            var languageRow = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                Padding = new Thickness(10, 0, 10, 5)
+            };
+            var languageColumn = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand };
+            lblLang = new Label { Text = "Language", HorizontalOptions = LayoutOptions.CenterAndExpand };
+            languageColumn.Children.Add(lblLang);
+            PkrLang = new Picker
+            {
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HorizontalTextAlignment = TextAlignment.Center,
+                FontSize = 16
+            };
+            PkrLang.SelectedIndexChanged += PkrLang_SelectedIndexChanged;
+            PkrLang.SelectedIndex = 0;
+            PkrLang.WidthRequest = 80;
+            PkrLang.Items.Add("English");
+            PkrLang.Items.Add("Hindi");
+            languageColumn.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 1),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = PkrLang
+            });
+            languageRow.Children.Add(languageColumn);
+
+            var ayanColumn = new StackLayout { HorizontalOptions = LayoutOptions.FillAndExpand };
+            ayanColumn.Children.Add(new Label { Text = "Ayanamasa", HorizontalOptions = LayoutOptions.CenterAndExpand });
+            pkrAyan = new Picker
+            {
+                SelectedIndex = 0,
+                HorizontalOptions = LayoutOptions.FillAndExpand,
+                HorizontalTextAlignment = TextAlignment.Center,
+                FontSize = 16
+            };
+            pkrAyan.SelectedIndexChanged += PkrAyan_SelectedIndexChanged;
+            pkrAyan.Items.Add("NC Lahiri");
+            pkrAyan.Items.Add("Sri Sanatan");
+            pkrAyan.Items.Add("KP I");
+            pkrAyan.Items.Add("KP II");
+            pkrAyan.Items.Add("BV Raman");
+            pkrAyan.Items.Add("Manu");
+            pkrAyan.Items.Add("Sayan");
+            pkrAyan.Items.Add("SPS");
+            ayanColumn.Children.Add(new Frame
+            {
+                Padding = new Thickness(0, 1),
+                HasShadow = true,
+                BorderColor = Color.LightGray,
+                Content = pkrAyan
+            });
+            languageRow.Children.Add(ayanColumn);
+            settingsStack.Children.Add(languageRow);
+            optionsStack.Children.Add(settingsStack);
+
+            optionsStack.Children.Add(new BoxView { HeightRequest = 1, Color = Color.LightGray });
+
+            var toolbar = new StackLayout
+            {
+                Orientation = StackOrientation.Horizontal,
+                HorizontalOptions = LayoutOptions.FillAndExpand
+            };
+
+            var newItem = new StackLayout { HorizontalOptions = LayoutOptions.CenterAndExpand };
+            var newTap = new TapGestureRecognizer();
+            newTap.Tapped += newbd_Tapped;
+            newItem.GestureRecognizers.Add(newTap);
+            newItem.Children.Add(new FFImageLoading.Forms.CachedImage
+            {
+                Source = ImageSource.FromFile("new_icon.png"),
+                HeightRequest = 30,
+                WidthRequest = 30
+            });
+            lblNew = new Label
+            {
+                Text = "New",
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalTextAlignment = TextAlignment.Center,
+                Margin = new Thickness(0, -10, 0, 0)
+            };
+            newItem.Children.Add(lblNew);
+            toolbar.Children.Add(newItem);
+
+            var openItem = new StackLayout { HorizontalOptions = LayoutOptions.CenterAndExpand };
+            var openTap = new TapGestureRecognizer();
+            openTap.Tapped += openButton_Tapped;
+            openItem.GestureRecognizers.Add(openTap);
+            openItem.Children.Add(new FFImageLoading.Forms.CachedImage
+            {
+                Source = ImageSource.FromFile("open_file.png"),
+                HeightRequest = 30,
+                WidthRequest = 30
+            });
+            lblOpen = new Label
+            {
+                Text = "Open",
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalTextAlignment = TextAlignment.Center,
+                Margin = new Thickness(0, -10, 0, 0)
+            };
+            openItem.Children.Add(lblOpen);
+            toolbar.Children.Add(openItem);
+
+            var saveItem = new StackLayout { HorizontalOptions = LayoutOptions.CenterAndExpand };
+            var saveTap = new TapGestureRecognizer();
+            saveTap.Tapped += saveButton_Tapped;
+            saveItem.GestureRecognizers.Add(saveTap);
+            saveItem.Children.Add(new FFImageLoading.Forms.CachedImage
+            {
+                Source = ImageSource.FromFile("saveicon.png"),
+                HeightRequest = 30,
+                WidthRequest = 30,
+                Background = new SolidColorBrush(Color.Transparent)
+            });
+            lblSave = new Label
+            {
+                Text = "Save",
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalTextAlignment = TextAlignment.Center,
+                Margin = new Thickness(0, -10, 0, 0)
+            };
+            saveItem.Children.Add(lblSave);
+            toolbar.Children.Add(saveItem);
+
+            var showItem = new StackLayout
+            {
+                HorizontalOptions = LayoutOptions.CenterAndExpand,
+                Margin = new Thickness(-10, 0, 0, 0)
+            };
+            var showTap = new TapGestureRecognizer();
+            showTap.Tapped += showKundli_Tapped;
+            showItem.GestureRecognizers.Add(showTap);
+            showItem.Children.Add(new FFImageLoading.Forms.CachedImage
+            {
+                Source = ImageSource.FromFile("kundicon.png"),
+                HeightRequest = 30,
+                Aspect = Aspect.Fill,
+                WidthRequest = 50
+            });
+            showItem.Children.Add(new Label
+            {
+                Text = "Show",
+                VerticalOptions = LayoutOptions.Center,
+                HorizontalTextAlignment = TextAlignment.Center,
+                Margin = new Thickness(0, -10, 0, 0)
+            });
+            toolbar.Children.Add(showItem);
+            optionsStack.Children.Add(toolbar);
+
+            optionsStack.Children.Add(new BoxView { HeightRequest = 1, Color = Color.LightGray });
+            mainStack.Children.Add(optionsStack);
+
+            // Recent entries
+            stkRecent = new StackLayout { Margin = new Thickness(10, 0, 0, 0) };
+            var recentHeader = new StackLayout { Orientation = StackOrientation.Horizontal };
+            lblRecentTorsatro = new Label
+            {
+                Text = "Recent Torsatro:",
+                FontSize = 18,
+                FontAttributes = FontAttributes.Bold,
+                TextColor = Color.Blue,
+                TextDecorations = TextDecorations.Underline
+            };
+            recentHeader.Children.Add(lblRecentTorsatro);
+            stkRecent.Children.Add(recentHeader);
+            lstviewRecent = new ListView { HeightRequest = 100 };
+            lstviewRecent.ItemSelected += lstviewRecent_ItemSelected;
+            stkRecent.Children.Add(lstviewRecent);
+            mainStack.Children.Add(stkRecent);
+
+            maingrid.Children.Add(mainStack);
+
+            // Pickers shown over the form
+            dateview = new torsaTro.DateTimePicker.Date { Margin = new Thickness(40, 50) };
+            dateview.btnDateChange += dateview_btnDateChange;
+            dateview.btnClose += dateview_btnClose;
+            dateview.btnNextChange += dateview_btnNextChange;
+            dateview.IsVisible = false;
+            dateview.HorizontalOptions = LayoutOptions.Center;
+            dateview.VerticalOptions = LayoutOptions.Center;
+            maingrid.Children.Add(dateview);
+
+            Monthview = new torsaTro.DateTimePicker.Month
+            {
+                Margin = new Thickness(40, 50),
+                IsVisible = false
+            };
+            Monthview.btnClose += Monthview_btnClose;
+            Monthview.HorizontalOptions = LayoutOptions.Center;
+            Monthview.btnNextChange += Monthview_btnNextChange;
+            Monthview.btnPreviousChange += Monthview_btnPreviousChange;
+            Monthview.btnMonthChange += Monthview_btnMonthChange;
+            Monthview.VerticalOptions = LayoutOptions.Center;
+            maingrid.Children.Add(Monthview);
+
+            yearview = new torsaTro.DateTimePicker.Year { Margin = new Thickness(20, 50) };
+            yearview.btnClose += yearview_btnClose;
+            yearview.IsVisible = false;
+            yearview.HorizontalOptions = LayoutOptions.Center;
+            yearview.btnNextChange += yearview_btnNextChange;
+            yearview.btnYearChange += yearview_btnYearChange;
+            yearview.btnPreviousChange += yearview_btnPreviousChange;
+            yearview.VerticalOptions = LayoutOptions.Center;
+            maingrid.Children.Add(yearview);
+
+            hourview = new torsaTro.DateTimePicker.Hour
+            {
+                Margin = new Thickness(40, 50),
+                IsVisible = false,
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center
+            };
+            hourview.btnHourChange += hourview_btnHourChange;
+            hourview.btnClose += hourview_btnClose;
+            hourview.btnNextChange += hourview_btnNextChange;
+            hourview.btnPreviousChange += hourview_btnPreviousChange;
+            maingrid.Children.Add(hourview);
+
+            minutesview = new torsaTro.DateTimePicker.Minutes
+            {
+                Margin = new Thickness(40, 50),
+                IsVisible = false,
+                HorizontalOptions = LayoutOptions.Center
+            };
+            minutesview.btnNextChange += minutesview_btnNextChange;
+            minutesview.btnClose += minutesview_btnClose;
+            minutesview.btnPreviousChange += minutesview_btnPreviousChange;
+            minutesview.btnMinutes += minutesview_btnMinutes;
+            minutesview.VerticalOptions = LayoutOptions.Center;
+            maingrid.Children.Add(minutesview);
+
+            secondsview = new torsaTro.DateTimePicker.Seconds { Margin = new Thickness(20, 50) };
+            secondsview.btnClose += secondsview_btnClose;
+            secondsview.IsVisible = false;
+            secondsview.HorizontalOptions = LayoutOptions.Center;
+            secondsview.btnPreviousChange += secondsview_btnPreviousChange;
+            secondsview.VerticalOptions = LayoutOptions.Center;
+            secondsview.btnSeconds += secondsview_btnSeconds;
+            maingrid.Children.Add(secondsview);
+
+            activity = new ActivityIndicator
+            {
+                HorizontalOptions = LayoutOptions.Center,
+                VerticalOptions = LayoutOptions.Center
+            };
+            maingrid.Children.Add(activity);
+
+            Content = new ScrollView { Content = maingrid };
+        }
         #endregion
         #region FUCTIONS & METHODS
 

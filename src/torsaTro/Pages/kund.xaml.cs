@@ -133,7 +133,7 @@ namespace torsaTro.Pages
                 {
                     l2 = astro.getNavamsaValues(bd2, clsGen.getselectLangIndex());
                 };
-                if (clsAppSettings.ChartStyle == chartstyle.North)
+                if (clsAppSettings.ChartStyle == chartstyle.Northern)
                 {
                     // The ascendant sign index from the first lagna row is passed with one added,
                     // so a Rashi of 0 becomes 1. A missing first row or non-numeric Rashi throws

@@ -603,5 +603,20 @@ namespace torsaTro.Pages
             // was active at save time.
             bd.ayanmasa = clsAppSettings.Ayanamsha;
         }
+        private void setBDValuesSecondPerson(torsatro bd)
+        {
+            bd.Name = EntFName.Text;
+            bd.Date = btnDateFemale.Text;
+            bd.Month = btnMonthFemale.Text;
+            bd.Year = btnyearFemale.Text;
+            bd.Hour = Ftime.Time.Hours.ToString();
+            bd.Minutes = Ftime.Time.Minutes.ToString();
+            bd.Seconds = Ftime.Time.Seconds.ToString();
+            bd.gender = rbtnMale2.IsChecked ? "Male" : "Female";
+            bd.Zone = entTimezoneFemale.Text;
+            bd.Lattitude = entLattFemale.Text;
+            bd.Longitude = entLongFemale.Text;
+            bd.ayanmasa = clsAppSettings.Ayanamsha;
+        }
     }
 }

@@ -60,6 +60,7 @@ namespace torsaTro.Pages
 
 
         Random rnd = new Random();
+        Dictionary<string, Color> dictColor;
 
 
         public openTorsatro(string gender = "")

@@ -7,10 +7,8 @@ using Xamarin.Essentials;
 using torsaTro.Models;
 using torsaTro.AstroClasses;
 using Newtonsoft.Json;
-using torsaTro.DB;
 using torsaTro.Gen_Classes;
 using torsaTro.ContentViews;
-using torsaTro.Locations;
 using GARVOZA.ContentViews;
 
 namespace torsaTro.Pages;

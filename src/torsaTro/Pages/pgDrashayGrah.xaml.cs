@@ -1,6 +1,5 @@
 using torsaTro.AstroClasses;
 using torsaTro.ContentViews;
-using torsaTro.DB;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
 using Newtonsoft.Json;

@@ -91,7 +91,7 @@ public partial class pgKotaChakra : ContentPage
 			if (addkotchakra1)
 			{
 				// Only the design 1 chart is kept in a field; design 2 is held by the stack alone.
-				this.kot1 = new kotaChakra1(clsAstroCalc.pp);
+				this.kot1 = new kotaChakra1(clsAstroCalc.GetNakNumSBC(clsAstroCalc.pp[1], true), false, 0, 1);
 				this.stkkotchakra.Children.Add(kot1);
 			}
 			else

@@ -7,7 +7,6 @@ using Xamarin.Forms.Xaml;
 using torsaTro.Gen_Classes;
 using torsaTro.AstroClasses;
 using System.Threading.Tasks;
-using torsaTro.Resources;
 using Newtonsoft.Json;
 
 

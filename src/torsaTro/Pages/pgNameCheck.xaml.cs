@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using torsaTro.Gen_Classes;
@@ -25,7 +24,6 @@ namespace torsaTro.Pages
         async void setResult()
         {
             await clsGen.startindicator();
-            birthDetails bm = clsAstroCalc.currentBirthdta;
             string ret = getResult(entName.Text, pkrGender.SelectedItem.ToString());
 
             // Deserializes the service's JSON into a list of clsName rows for the list view.

@@ -5,7 +5,6 @@ using System.Linq;
 using torsaTro.AstroClasses;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
-using static torsaTro.Pages.Transit;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

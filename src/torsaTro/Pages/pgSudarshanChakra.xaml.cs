@@ -112,9 +112,9 @@ namespace torsaTro.Pages
             var diamondSun = lagnachart.FirstOrDefault(x => x["Planets"].Contains("1"));
 
 
-            if (clsAppSettings.ChartStyle == chartstyle.North)
+            if (clsAppSettings.ChartStyle == chartstyle.Northern)
             {
-                NorthChartSudarshan ucnorth = new NorthChartSudarshan(lagnachart, Convert.ToInt32(diamondLagna["Rashi"]) + 1, warsign, false, szW, szW, Tooltype.lagnachart, true, false);
+                NorthChart1 ucnorth = new NorthChart1(lagnachart, Convert.ToInt32(diamondLagna["Rashi"]) + 1, warsign, false, szW, szW, Tooltype.lagnachart, true, false);
                 gridLagnaChart.Children.Add(ucnorth);
             }
             else if (clsAppSettings.ChartStyle == chartstyle.South)

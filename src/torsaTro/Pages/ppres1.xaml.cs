@@ -64,7 +64,7 @@ namespace torsaTro.Pages
                         // Element i is written to grid row i+1, so element 0 lands beside "Asc"
                         // (row 1) and element 1 beside "Sun" (row 2). The service's array order
                         // must match the planet rows in the XAML.
-                        dynamic eachItem = JObject.Parse(arrResponse[i].ToString());
+                        JObject eachItem = JObject.Parse(arrResponse[i].ToString());
 
                         if (eachItem == null) { return; }
 

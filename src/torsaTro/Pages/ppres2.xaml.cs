@@ -33,7 +33,7 @@ namespace torsaTro.Pages
                 jsonVal = JArray.Parse(result);
                 for (int i = 0; i < jsonVal.Count; i++)
                 {
-                    dynamic data = JObject.Parse((jsonVal[i]).ToString());
+                    JObject data = JObject.Parse((jsonVal[i]).ToString());
 
                     if (data == null)
                     {

@@ -88,7 +88,7 @@ namespace torsaTro.Pages
             string js = JsonConvert.SerializeObject(reguser);
 
             string baseurl = "https://api.astroservice.example/loginregister/register";
-            var client = new RestClient(baseurl);
+            var client = new RestClient(clsSetting.ApiUrl(baseurl));
             var request = new RestRequest(Method.POST);
             request.AddHeader("Content-Type", "application/x-www-form-urlencoded");
             request.AddParameter("Name", reguser.Name);

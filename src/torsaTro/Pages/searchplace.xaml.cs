@@ -1598,7 +1598,7 @@ namespace torsaTro.Pages
             {
                 item.country = selectedCountry.Country.ToString();
                 item.zone = selectedCountry.Zone.ToString().Substring(0, selectedCountry.Zone.Length - 1);
-                item.zonesign = selectedCountry.Zone.ToString().Substring(0, selectedCountry.Zone.Length - 1);
+                item.zonesign = selectedCountry.Zone.ToString().Substring(selectedCountry.Zone.Length - 1);
 
                 item.Timezone = selectedCountry.TimeZone;
             }

@@ -19,6 +19,215 @@ namespace torsaTro.Popups
 {
 	public partial class PopupBD : Rg.Plugins.Popup.Pages.PopupPage
 	{
+		// popupPage says where the chart opens after Ok (0 horoscopePage, 3 and 4 PredictionCarosl,
+		// 1 kund, 5 lalKitabtabbed, 6 pgLalkitabVarshphal, 7 pgGrahParibhasha; 8, 11 and 12 keep
+		// the values only).
+		int popupPage;
+		public int horoscopeIndex;
+		public torsatro bd = new torsatro();
+		public bool blnSecondPerson;
+		public string JsoncResult;
+		List<torsatro> lstRecent = new List<torsatro>();
+		TaskCompletionSource<string> taskCompletionSource = new TaskCompletionSource<string>();
+		// "Ok" after a submit, "Place" or "Open" when a page was opened to choose from, "Cancel".
+		public Task<string> PopupClosedTask { get { return taskCompletionSource.Task; } }
+
+		public PopupBD(int popupPage)
+		{
+			InitializeComponent();
+			this.popupPage = popupPage;
+			for (int i = 0; i < 24; i++)
+			{
+				pkrWtHours.Items.Add(i.ToString());
+			}
+			for (int i = 0; i < 60; i++)
+			{
+				pkrWtMin.Items.Add(i.ToString());
+			}
+		}
+		protected override void OnAppearing()
+		{
+			base.OnAppearing();
+			// The same popup may be pushed again (matchMakingBD), so each showing gets a new result.
+			if (taskCompletionSource.Task.IsCompleted)
+			{
+				taskCompletionSource = new TaskCompletionSource<string>();
+			}
+			if (bd == null)
+			{
+				bd = new torsatro();
+			}
+			// A record chosen on openTorsatro or a place chosen on searchplace is taken once.
+			if (Application.Current.Properties.ContainsKey("SelectedTorsaTro"))
+			{
+				bd = JsonConvert.DeserializeObject<torsatro>(Application.Current.Properties["SelectedTorsaTro"].ToString());
+				Application.Current.Properties.Remove("SelectedTorsaTro");
+			}
+			if (bd.Year == null)
+			{
+				setDefaultValues();
+			}
+			if (Application.Current.Properties.ContainsKey("selectedPlace"))
+			{
+				setPlace((placeList)Application.Current.Properties["selectedPlace"]);
+				Application.Current.Properties.Remove("selectedPlace");
+			}
+			setEntryValues();
+			try
+			{
+				lstRecent = JsonConvert.DeserializeObject<List<torsatro>>(Preferences.Get("Recentopen", "[]")) ?? new List<torsatro>();
+			}
+			catch (Exception)
+			{
+				lstRecent = new List<torsatro>();
+			}
+			lstviewRecent.ItemsSource = null;
+			lstviewRecent.ItemsSource = lstRecent;
+		}
+		/// <summary>
+		/// Now for the date and time; the default place saved from searchplace, else Delhi.
+		/// </summary>
+		void setDefaultValues()
+		{
+			DateTime dt = DateTime.Now;
+			bd.Date = dt.Day.ToString();
+			bd.Month = dt.Month.ToString();
+			bd.Year = dt.Year.ToString();
+			bd.Hour = dt.Hour.ToString();
+			bd.Minutes = dt.Minute.ToString();
+			bd.Seconds = dt.Second.ToString();
+			bd.gender = "Male";
+			bd.WartimeSign = "+";
+			if (Preferences.ContainsKey("DefaultPlace"))
+			{
+				setPlace(JsonConvert.DeserializeObject<placeList>(Preferences.Get("DefaultPlace", "")));
+			}
+			else
+			{
+				bd.Place = "Delhi";
+				bd.City = "Delhi";
+				bd.Country = "India";
+				bd.Lattitude = "28.40N";
+				bd.Longitude = "77.13E";
+				bd.TimeZone = "5.30";
+			}
+		}
+		void setPlace(placeList pd)
+		{
+			bd.Place = pd.placename;
+			bd.City = pd.cityname;
+			bd.Country = pd.country;
+			bd.Lattitude = pd.latitude + pd.latsign;
+			bd.Longitude = pd.longitude + pd.longsign;
+			bd.TimeZone = pd.Timezone;
+		}
+		void setEntryValues()
+		{
+			entName.Text = bd.Name;
+			pkrGender.SelectedItem = bd.gender == "Female" ? "Female" : "Male";
+			entDate.Text = bd.Date;
+			entMonth.Text = bd.Month;
+			entYear.Text = bd.Year;
+			entHour.Text = bd.Hour;
+			entMinutes.Text = bd.Minutes;
+			entSeconds.Text = bd.Seconds;
+			btnSearchPlace.Text = bd.Place + "," + bd.City + "," + bd.Country;
+			pkrWarSign.SelectedItem = bd.WartimeSign == "-" ? "-" : "+";
+			pkrWtHours.SelectedIndex = bd.WarTimeHour;
+			pkrWtMin.SelectedIndex = bd.WarTimeMin;
+		}
+		/// <summary>
+		/// Copies the form into bd (and Properties["bd"]); false when the name is empty or the date
+		/// and time are not a real date and time, with an alert unless blnSilent.
+		/// </summary>
+		bool setBdValues(bool blnSilent)
+		{
+			if (string.IsNullOrWhiteSpace(entName.Text))
+			{
+				if (!blnSilent) DisplayAlert("Kundli Chakra 2023", "Please Enter Name", "Ok");
+				return false;
+			}
+			try
+			{
+				new DateTime(Convert.ToInt32(entYear.Text), Convert.ToInt32(entMonth.Text), Convert.ToInt32(entDate.Text), Convert.ToInt32(entHour.Text), Convert.ToInt32(entMinutes.Text), Convert.ToInt32(entSeconds.Text));
+			}
+			catch (Exception)
+			{
+				if (!blnSilent) DisplayAlert("Kundli Chakra 2023", "Invalid Date", "Ok");
+				return false;
+			}
+			DateTime dt = DateTime.Now;
+			bd.Name = entName.Text;
+			bd.gender = pkrGender.SelectedItem?.ToString() ?? "Male";
+			bd.Date = entDate.Text;
+			bd.Month = entMonth.Text;
+			bd.Year = entYear.Text;
+			bd.Hour = entHour.Text;
+			bd.Minutes = entMinutes.Text;
+			bd.Seconds = entSeconds.Text;
+			bd.WarTimeHour = pkrWtHours.SelectedIndex < 0 ? 0 : pkrWtHours.SelectedIndex;
+			bd.WarTimeMin = pkrWtMin.SelectedIndex < 0 ? 0 : pkrWtMin.SelectedIndex;
+			bd.WartimeSign = pkrWarSign.SelectedItem?.ToString() ?? "+";
+			bd.ayanmasa = clsAppSettings.Ayanamsha;
+			bd.TransitDate = dt.Day.ToString();
+			bd.TransitMonth = dt.Month.ToString();
+			bd.TransitYear = dt.Year.ToString();
+			bd.TransitHour = dt.Hour.ToString();
+			bd.TransitMinutes = dt.Minute.ToString();
+			bd.TransitSeconds = dt.Second.ToString();
+			if (string.IsNullOrWhiteSpace(bd.TransitLongitude))
+			{
+				bd.TransitLattitude = "28.40N";
+				bd.TransitLongitude = "77.13E";
+				bd.TransitTimeZone = "5.30";
+			}
+			Application.Current.Properties["bd"] = JsonConvert.SerializeObject(bd);
+			return true;
+		}
+		private void btnOk_Clicked(object sender, EventArgs e)
+		{
+			DependencyService.Get<IActivityIndicator>().ShowLoadingPage("Loading...");
+			submitBd();
+		}
+		private async void btnCancel_Clicked(object sender, EventArgs e)
+		{
+			taskCompletionSource.TrySetResult("Cancel");
+			await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+		}
+		private async void btnSearchPlace_Clicked(object sender, EventArgs e)
+		{
+			// The caller shows the popup again when the place page closes (matchMakingBD "Place").
+			setBdValues(true);
+			searchplace opensearchplace = new searchplace();
+			opensearchplace.SavingType = 0;
+			await Navigation.PushAsync(opensearchplace);
+			taskCompletionSource.TrySetResult("Place");
+			await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+		}
+		private async void btnOpen_Clicked(object sender, EventArgs e)
+		{
+			if (Preferences.ContainsKey("LoginCredential"))
+			{
+				await clsGen.checkPermission();
+				await Navigation.PushAsync(new openTorsatro(""));
+				taskCompletionSource.TrySetResult("Open");
+				await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+			}
+			else
+			{
+				await Navigation.PushAsync(new loginuser(true));
+				await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+			}
+		}
+		private void lstviewRecent_ItemSelected(object sender, SelectedItemChangedEventArgs e)
+		{
+			if (lstviewRecent.SelectedItem != null)
+			{
+				bd = (torsatro)lstviewRecent.SelectedItem;
+				setEntryValues();
+			}
+			lstviewRecent.SelectedItem = null;
+		}
 		private async void submitBd()
 		{
 			// This copy is taken before setBdValues(false) refreshes bd from the form. Comparing
@@ -41,7 +250,7 @@ namespace torsaTro.Popups
 						// The cached list keeps the order that getStartupVals writes: ppraw, ppF2,
 						// varga, lagnachart, Tithi, navamsachart, then torsatro. Reading by index
 						// depends on that order staying the same.
-						List<dynamic> lstdb = JsonConvert.DeserializeObject<List<dynamic>>(asd);
+						List<string> lstdb = JsonConvert.DeserializeObject<List<string>>(asd);
 						clsAstroCalc.pp = JsonConvert.DeserializeObject<double[]>(lstdb[0]);
 						clsAstroCalc.ppF2= JsonConvert.DeserializeObject<double[]>(lstdb[1]);
 						clsAstroCalc.varga = JsonConvert.DeserializeObject<int[,]>(lstdb[2]);

@@ -59,7 +59,7 @@ namespace torsaTro.Popups
 			gridLagnaChart.Children.Clear();
 
 
-			if (clsAppSettings.ChartStyle == chartstyle.North)
+			if (clsAppSettings.ChartStyle == chartstyle.Northern)
 			{
 				// The second argument is the Rashi of the first chart entry plus one.
 				chart = new NorthChart1(lstchart, Convert.ToInt32(lstchart[0]["Rashi"]) + 1, lagnaheading, false, 275, 300, Tooltype.LagnaChartDetailed, false, false, false);

@@ -14,7 +14,6 @@ using System.Collections.Generic;
 using torsaTro.ContentViews;
 using torsaTro.Gen_Classes;
 using Xamarin.Forms.Internals;
-using Entry = torsaTro.ContentViews.Entry;
 using Path = System.IO.Path;
 using Button = Xamarin.Forms.Button;
 using Newtonsoft.Json;

@@ -27,7 +27,7 @@ namespace torsaTro.Service
                 string returnData="";
                 try
                 {
-                    HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create("https://api.torsatro.example/" + url);
+                    HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(clsSetting.ApiUrl("https://api.torsatro.example/" + url));
                     httpWebRequest.Method = "POST";
                     httpWebRequest.ContentType = "application/x-www-form-urlencoded";
            
@@ -83,7 +83,7 @@ namespace torsaTro.Service
                 {
                     // This call goes to a different host from the other methods and sends no
                     // auth_token.
-                    HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create("https://astro.torsatro.example/" + url);
+                    HttpWebRequest httpWebRequest = (HttpWebRequest)WebRequest.Create(clsSetting.ApiUrl("https://astro.torsatro.example/" + url));
                     httpWebRequest.Method = "POST";
 
                     httpWebRequest.ContentType = "application/Json";
@@ -139,7 +139,7 @@ namespace torsaTro.Service
         public static async Task<string[]> post2(string data,  string url)
         {
             var httpClient = new HttpClient();
-            httpClient.BaseAddress = new Uri("https://api.torsatro.example/");
+            httpClient.BaseAddress = new Uri(clsSetting.ApiUrl("https://api.torsatro.example/"));
 
             var content = new StringContent(data, Encoding.UTF8, "application/json");
             var response = await httpClient.PostAsync(url, content);
@@ -177,7 +177,7 @@ namespace torsaTro.Service
         public static async Task<List<Models.placeList>> getPlacePost()
         {
             var httpClient = new HttpClient();
-            httpClient.BaseAddress = new Uri("https://api.torsatro.example/");
+            httpClient.BaseAddress = new Uri(clsSetting.ApiUrl("https://api.torsatro.example/"));
 
             
           
@@ -201,7 +201,7 @@ namespace torsaTro.Service
         {
 
             var httpClient = new HttpClient();
-            var response = await httpClient.GetStringAsync("https://api.torsatro.example/bd/getall");
+            var response = await httpClient.GetStringAsync(clsSetting.ApiUrl("https://api.torsatro.example/bd/getall"));
            var data=   JsonConvert.DeserializeObject<List<Models.torsatro>>(response);
             return data;
 
@@ -215,7 +215,7 @@ namespace torsaTro.Service
             string returnData = "";
 try
 {
-            WebRequest wrObjGet = WebRequest.Create("https://api.torsatro.example/" + url +postdata);
+            WebRequest wrObjGet = WebRequest.Create(clsSetting.ApiUrl("https://api.torsatro.example/" + url +postdata));
             HttpWebResponse response = (HttpWebResponse)wrObjGet.GetResponse();
             StreamReader sr = new StreamReader(response.GetResponseStream());
                 returnData= sr.ReadToEnd().ToString();
@@ -234,7 +234,7 @@ try
         /// </summary>
         public static async Task<List<Models.countryList>> getCountryList()
         {
-            var requestUrl = new Uri("https://api.torsatro.example/atlas/getcountry");
+            var requestUrl = new Uri(clsSetting.ApiUrl("https://api.torsatro.example/atlas/getcountry"));
 
             try
             {
@@ -269,7 +269,7 @@ try
             string s = "";
             try
             {
-                WebRequest wrObjGet = WebRequest.Create(requestUrl);
+                WebRequest wrObjGet = WebRequest.Create(clsSetting.ApiUrl(requestUrl));
               
                 
                     HttpWebResponse response = (HttpWebResponse)wrObjGet.GetResponse();
@@ -296,7 +296,7 @@ try
         /// </summary>
         public static async Task<List<Models.placeList>> getPlaceList(string place,string country)
         {
-            var requestUrl = new Uri("https://api.torsatro.example/atlas/find?places=" + place + "&country=" + country);
+            var requestUrl = new Uri(clsSetting.ApiUrl("https://api.torsatro.example/atlas/find?places=" + place + "&country=" + country));
 
             try
             {
@@ -320,7 +320,7 @@ try
         /// </summary>
         public static async Task< List<Models.placeList>> getStateList(string country)
         {
-            var requestUrl = new Uri("https://api.torsatro.example/atlas/getstate?country=" + country);
+            var requestUrl = new Uri(clsSetting.ApiUrl("https://api.torsatro.example/atlas/getstate?country=" + country));
 
             try
             {

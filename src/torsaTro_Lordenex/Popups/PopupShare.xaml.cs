@@ -133,7 +133,7 @@ namespace torsaTro_Lordenex.Popups
             }
             if (lagnachart != null)
             {
-                if (clsAppSettings.ChartStyle == torsaTro.Models.chartstyle.North)
+                if (clsAppSettings.ChartStyle == torsaTro.Models.chartstyle.Northern)
                 {
                     // The first row's Rashi is passed plus one. A Rashi of 0 in that row is passed
                     // as 1.

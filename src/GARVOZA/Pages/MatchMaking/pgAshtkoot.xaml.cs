@@ -50,7 +50,7 @@ namespace GARVOZA.Pages.MatchMaking
                         // web call in SetAshkoot therefore also runs on that thread.
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            if (clsAppSettings.DefaultLanguage != Languages.English)
+                            if (clsAppSettings.DefaultLanguage != language.English)
                                 LoadDefaultLabels();
                             setData();
                         });
@@ -74,7 +74,7 @@ namespace GARVOZA.Pages.MatchMaking
             // XAML defaults.
             bdMM = JsonConvert.DeserializeObject<torsaTro.Models.clsTorsatroMM>(Xamarin.Forms.Application.Current.Properties["bdMM"].ToString());
             SetAshkoot(bdMM);
-            if (clsAppSettings.DefaultLanguage != Languages.English)
+            if (clsAppSettings.DefaultLanguage != language.English)
                 LoadResultLabels();
 
         }

@@ -7,10 +7,8 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 using bdshort = torsaTro.Models.bdshort;
-using torsaTro.Models.FilterModel;
 using torsaTro.Interfaces;
 using System.Threading.Tasks;
-using torsaTro.Gen_Classes.CMethod;
 using torsaTro;
 
 namespace GARVOZA.Pages.MatchMaking

@@ -6,7 +6,6 @@ using System;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using static JALLELIN.clsStartup;
 
 namespace JALLELIN.Pages.CustomPages
 {

@@ -2,18 +2,14 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Xamarin.Forms.PlatformConfiguration;
-using Xamarin.Forms.PlatformConfiguration.AndroidSpecific;
 using System.Runtime.CompilerServices;
 using Rg.Plugins.Popup.Extensions;
 using Rg.Plugins.Popup.Services;
-using JALLELIN.Classes;
 using Xamarin.Essentials;
 using FFImageLoading.Forms;
 using System.Net.Http;
 using Supremes.Nodes;
 using Plugin.ContactService;
-using JALLELIN.Popups.Messages;
-using JALLELIN.Popups.Calculators;
 using JALLELIN.Popups.Message;
 
 namespace JALLELIN.Pages.MessagingPages

@@ -74,6 +74,7 @@ namespace JALLELIN.Popups.Message
         List<linkedAccounts> _linkedAccounts;
 
         Random rnd = new Random();
+        Dictionary<string, Color> dictColor;
         public popupOpenBD(string gender = "")
         {
             InitializeComponent();

@@ -129,9 +129,9 @@ namespace JALLELIN.Popups.Message
         {
             if (bd != null)
             {
-                // The chosen chart is also stored as JSON in the application resources under "bd"
-                // before the calculation state is set.
-                Xamarin.Forms.Application.Current.Resources["bd"] = JsonConvert.SerializeObject(bd);
+                // The chosen chart is also stored as JSON in the application properties under "bd"
+                // (where the chart pages read it) before the calculation state is set.
+                Xamarin.Forms.Application.Current.Properties["bd"] = JsonConvert.SerializeObject(bd);
                 await clsGen.startindicator();
                 // Returns to the root so the horoscope page ends up directly above it.
                 await Navigation.PopToRootAsync();

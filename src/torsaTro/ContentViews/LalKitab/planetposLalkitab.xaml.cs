@@ -6,12 +6,7 @@ using torsaTro.Models;
 using torsaTro.Gen_Classes;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Plugin.ContactService;
-using SkiaSharp;
-using Xamarin.Essentials;
 using Newtonsoft.Json;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 
 namespace torsaTro.ContentViews.Lalkitab
 {

@@ -66,7 +66,7 @@ namespace torsaTro.ContentViews.LalKitab
                 setLabel(indexrashiucchGrah, i + 1, 4);
 
                 //DEB
-                var indexrashiMalikApexDeb = clsLalkitab.arrrashiMalikGrah[i];
+                var indexrashiMalikApexDeb = clsLalkitab.arrrashineechGrah[i];
                 setLabel(indexrashiMalikApexDeb, i + 1, 5);
 
                 //KISMAT

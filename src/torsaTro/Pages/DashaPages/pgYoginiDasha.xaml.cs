@@ -2,7 +2,6 @@ using torsaTro.ContentViews;
 using torsaTro.Gen_Classes;
 using torsaTro.Interfaces;
 using torsaTro.Models;
-using torsaTro.Pages.Calculations;
 using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;

@@ -1,7 +1,6 @@
 using torsaTro.ContentViews;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
-using torsaTro.Pages.Calculations;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

@@ -57,16 +57,16 @@ namespace torsaTro.Pages.LalKitab
             var lagna = clsAstroCalc.lagnachart.Select(x => new Dictionary<string, string>(x)).ToList();
             var dicpp = astro.getpp(clsAstroCalc.pp);
 
-            if(clsAppSettings.ChartStyle==chartstyle.North)
+            if(clsAppSettings.ChartStyle==chartstyle.Northern)
 			{
                 // The first row is read as the ascendant. Its Rashi plus one is passed as the
                 // chart's starting sign.
                 int lagnarashi = Convert.ToInt32(lagna[0]["Rashi"]);
-                gridLagnaChart.Children.Add(new NorthChart1(lagna, lagnarashi + 1, lagnaTitle,tooltype:Tooltype.lagnachart));
+                gridLagnaChart.Children.Add(new NorthChart1(lagna, lagnarashi + 1, lagnaTitle,charttype:Tooltype.lagnachart));
 
-                chart = new NorthChart1(lagna, lagnarashi + 1, lagnachr,tooltype:Tooltype.lagnachart);
+                chart = new NorthChart1(lagna, lagnarashi + 1, lagnachr,charttype:Tooltype.lagnachart);
                 //Calculate lalkitab moon chart
-                var moonchart = lagna;
+                var moonchart = lagna.Select(x => new Dictionary<string, string>(x)).ToList();
                 // This throws if no row has Planets "2", because FirstOrDefault then returns null.
                 int moonrasi = Convert.ToInt32(moonchart.FirstOrDefault(x => x["Planets"] == "2")["Rashi"]);
 
@@ -87,7 +87,7 @@ namespace torsaTro.Pages.LalKitab
 
                 // Zero is passed as the starting sign here, and both charts are then renumbered to
                 // start at 1 once they are in their grids.
-                var mchart = new NorthChart1(moonchart, 0, lagnachr1,tooltype:Tooltype.lagnachart);
+                var mchart = new NorthChart1(moonchart, 0, lagnachr1,charttype:Tooltype.lagnachart);
 
                 gridLalkitabLagnaChart.Children.Add(chart);
                 gridMoonChart.Children.Add(mchart);
@@ -96,11 +96,11 @@ namespace torsaTro.Pages.LalKitab
             }
             else if(clsAppSettings.ChartStyle == chartstyle.South)
 			{                
-                gridLalkitabLagnaChart.Children.Add(new SouthChart(lagna, lagnachr, tooltype: Tooltype.lagnachart));
+                gridLalkitabLagnaChart.Children.Add(new SouthChart(lagna, lagnachr, charttype: Tooltype.lagnachart));
                 // The South style passes lagna unchanged and uses Tooltype.moonchart, with no
                 // shift applied on this page.
-                gridMoonChart.Children.Add(new SouthChart(lagna, lagnachr1, tooltype: Tooltype.moonchart));
-                gridLagnaChart.Children.Add(new SouthChart(lagna, title: lagnaTitle, tooltype: Tooltype.lagnachart));
+                gridMoonChart.Children.Add(new SouthChart(lagna, lagnachr1, charttype: Tooltype.moonchart));
+                gridLagnaChart.Children.Add(new SouthChart(lagna, Heading: lagnaTitle, charttype: Tooltype.lagnachart));
             }
 
 

@@ -1,7 +1,6 @@
 using torsaTro.AstroClasses;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
-using torsaTro.SplashAd;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -37,7 +36,7 @@ namespace torsaTro.Pages.LalKitab
         protected override void OnAppearing()
         {
 
-            // The request and card building run only while appear is false.
+            // The request and card building run only on the first appearance.
             if (!appear)
             {
                 bd = clsAstroCalc.currentBirthdta;
@@ -75,33 +74,34 @@ namespace torsaTro.Pages.LalKitab
                         string pln1 = arrplnames[Convert.ToInt32(result[0, 1])];
                         string pln2 = arrplnames[Convert.ToInt32(result[0, 2])];
 
-                        addTevaDetails("Andhe Grah" + pln1 + " - " + pln2, result[0, 3]);
+                        addTevaDetails("Andhe Grah " + pln1 + " - " + pln2, result[0, 3]);
                     }
                     string[,] result1 = JsonConvert.DeserializeObject<String[,]>(res1);
                     if (result1[0, 0] == "true")
                     {
                         string pln1 = arrplnames[Convert.ToInt32(result1[0, 1])];
                         string pln2 = arrplnames[Convert.ToInt32(result1[0, 2])];
-                        addTevaDetails("Ratandh Grah" + pln1 + " - " + pln2, result1[0, 3]);
+                        addTevaDetails("Ratandh Grah " + pln1 + " - " + pln2, result1[0, 3]);
                     }
                     string[,] result2 = JsonConvert.DeserializeObject<String[,]>(res2);
                     if (result2[0, 0] == "true")
                     {
 
                         string pln1 = arrplnames[Convert.ToInt32(result2[0, 1])];
-                        addTevaDetails("Dharmi Grah " + pln1, result1[0, 2]);
+                        addTevaDetails("Dharmi Grah " + pln1, result2[0, 2]);
                     }
                     string[,] result3 = JsonConvert.DeserializeObject<String[,]>(res3);
                     if (result3[0, 0] == "true")
                     {
-                        string pln1 = arrplnames[Convert.ToInt32(result1[0, 1])];
-                        string pln2 = arrplnames[Convert.ToInt32(result1[0, 2])];
-                        addTevaDetails("Ratandh Teva" + pln1 + " - " + pln2, result1[0, 3]);
+                        string pln1 = arrplnames[Convert.ToInt32(result3[0, 1])];
+                        string pln2 = arrplnames[Convert.ToInt32(result3[0, 2])];
+                        addTevaDetails("Dharmi Teva " + pln1 + " - " + pln2, result3[0, 3]);
                     }
                 }
                 catch (Exception ex)
                 {
                 }
+                appear = true;
 
             }
         }
@@ -125,6 +125,7 @@ namespace torsaTro.Pages.LalKitab
                 stk1.Children.Add(lbl2);
             }
             frm1.Content = stk1;
+            stkMain.Children.Add(frm1);
         }
 
     }

@@ -6,7 +6,6 @@ using Xamarin.Forms.Xaml;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
 using Rg.Plugins.Popup.Services;
-using Xamarin.Essentials;
 using torsaTro.DateTimePicker;
 
 namespace torsaTro.Pages.Numerology {
@@ -165,24 +164,24 @@ namespace torsaTro.Pages.Numerology {
 			List<string> nos2 = loshu2.nos.Select (x => x).ToList ();
 			List<string> no1s = loshu1.nos.Select (x => x).ToList ();
 			List<string> nos1 = loshu2.nos.Select (x => x).ToList ();
-			// Keeps the second person's numbers that the first person's grid lacks; Find returns
-			// null when no match is found.
+			// Keeps the second person's missing numbers that the first person's grid has, i.e. the
+			// numbers the first person supplies; Find returns null when no match is found.
 			nos1.RemoveAll (p => no1s.Find(p2 => p2 == p) != null);
 			// With no numbers supplied, the frame is hidden and its text cleared, so an earlier
 			// result does not stay on screen.
 			if (nos1.Count > 0) {
-				lbl.Text =  "Number Fulfilled by Partner " + EntName1.Text + " for " + EntName.Text + " : "+  string.Join (",",nos1);
+				lbl.Text =  "Number Fulfilled by Partner " + EntName.Text + " for " + EntName1.Text + " : "+  string.Join (",",nos1);
 				frm.IsVisible = true;
 			} else {
 				frm.IsVisible = false;
 				lbl.Text = "";
 			}
-			// Mirror of the step above: keeps the first person's numbers absent from the second
-			// grid, shown in the page-level frame below the grids.
+			// Mirror of the step above: the first person's missing numbers that the second person
+			// supplies, shown in the page-level frame below the grids.
 			nos.RemoveAll (p => nos2.Find(p2 => p2 == p) != null);
 			if (nos.Count > 0) {
 				framelbl.IsVisible = true;
-				lblfulfilled.Text =  "Number Fulfilled by Partner " + EntName.Text + " for " + EntName1.Text + " : "+ string.Join (",",nos);
+				lblfulfilled.Text =  "Number Fulfilled by Partner " + EntName1.Text + " for " + EntName.Text + " : "+ string.Join (",",nos);
 			} else {
 				framelbl.IsVisible = false;
 				lblfulfilled.Text = "";

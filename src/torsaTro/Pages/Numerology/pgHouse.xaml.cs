@@ -44,6 +44,7 @@ namespace torsaTro.Pages.Numerology
                 numero.Year = "2000";
             }
             username = numero.Name;
+            name = numero.Name;
             dd = numero.Date;
             mm = numero.Month;
             yy = numero.Year;
@@ -65,6 +66,18 @@ namespace torsaTro.Pages.Numerology
             lblhCompt.Text = "✔️ : "+torsaTro.Gen_Classes.clsLanguage.getLanguageString("Compatible");
             lblhunhcomp.Text = "❌: " + torsaTro.Gen_Classes.clsLanguage.getLanguageString("Uncompatible");
             lblhnuteral.Text = "N: " + torsaTro.Gen_Classes.clsLanguage.getLanguageString("Neutral");
+        }
+        /// <summary>
+        /// Relabels the page for another kind of number (pgMatchVehicle passes "Vehicle"); the
+        /// check itself is the same.
+        /// </summary>
+        protected void setNumberKind(string kind)
+        {
+            lblth.Text = torsaTro.Gen_Classes.clsLanguage.getLanguageString(kind + " Compatibility");
+            lblh.Text = lblth.Text;
+            lblhhno.Text = torsaTro.Gen_Classes.clsLanguage.getLanguageString(kind + " No");
+            lblhhno1.Text = lblhhno.Text;
+            enthouseno.Placeholder = "Enter " + kind + " No";
         }
         protected override void OnAppearing()
         {
@@ -125,16 +138,12 @@ namespace torsaTro.Pages.Numerology
         }
         private async void editBd_CLick(object sender, EventArgs e)
         {
-            // The name field is never assigned on this page, so the popup opens with a null name
-            // rather than the shown one.
             var popup = new Popups.bdShortInput { dd = dd, mm = mm, yy = yy, name = name, appear=false };
             await PopupNavigation.Instance.PushAsync(popup);
             string result = await popup.PopupClosedTask;
             if (result == "save")
             {
-                // These locals hide the field and are not stored back, so the saved name reaches
-                // only the label.
-                string name = popup.name;
+                name = popup.name;
                 string dob = popup.DOB;
                 lblName.Text = popup.name;
                 lblDOB.Text = popup.dd + "/" + popup.mm + "/" + popup.yy;
@@ -144,8 +153,10 @@ namespace torsaTro.Pages.Numerology
                 appear();
             }
             // Every open popup is closed whatever the result, including when the edit is
-            // cancelled.
-            await PopupNavigation.Instance.PopAllAsync();
+            // cancelled; the popup may have closed itself already, and PopAllAsync throws on an
+            // empty stack.
+            if (PopupNavigation.Instance.PopupStack.Count > 0)
+                await PopupNavigation.Instance.PopAllAsync();
         }
         private void imgHome_Tapped(object sender, EventArgs e)
         {

@@ -6,7 +6,6 @@ using torsaTro.Interfaces;
 using torsaTro.Models;
 using torsaTro.Popups;
 using Rg.Plugins.Popup.Services;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -268,10 +267,14 @@ namespace torsaTro.Pages.Numerology
             await popup.PopupClosedTask;
             lblName.Text = popup.name;
             lblDOB.Text = popup.DOB;
-            // Only the name number is recomputed here; birthno and lifepathno keep the values from
-            // the constructor, and numero is not updated, so the next popup opens with the earlier
-            // details.
+            // numero keeps the edited details, so the numbers and the next popup follow them.
+            numero.Name = popup.name;
+            numero.Date = popup.dd;
+            numero.Month = popup.mm;
+            numero.Year = popup.yy;
             lblvibrationno.Text = clsNumerology.getNameNum(lblName.Text, true);
+            lifepathno.Text = clsNumerology.calNumberTotal(numero.Date + numero.Month + numero.Year).ToString();
+            birthno.Text = clsNumerology.calNumberTotal(numero.Date).ToString();
         }
 
 

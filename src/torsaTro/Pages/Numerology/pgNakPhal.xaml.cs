@@ -2,7 +2,6 @@ using torsaTro.ContentViews;
 using Newtonsoft.Json;
 using System;
 using System.Threading.Tasks;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using torsaTro.Gen_Classes;
@@ -48,7 +47,7 @@ namespace torsaTro.Pages.Numerology
             {
                 lblpf.Text = clsLanguage.getLanguageString("Physical Features");
                 lblcharacter.Text = clsLanguage.getLanguageString("Character & Events");
-                lbleducation.Text = clsLanguage.getLanguageString("Education & Professsion");
+                lbleducation.Text = clsLanguage.getLanguageString("Education & Profession");
                 lblfamily.Text = clsLanguage.getLanguageString("Family Life");
                 lblhealth.Text = clsLanguage.getLanguageString("Health");
                 setData();

@@ -1,7 +1,6 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using Plugin.Geolocator;
 
 using torsaTro.Gen_Classes;
 using Newtonsoft.Json;
@@ -41,7 +40,7 @@ namespace torsaTro.Pages.Numerology
             }
             catch (Exception e)
             {
-                clsNumerology.getnumPRedictionres();
+                torsaTro.AstroClasses.clsPredictions.getDailyPredictionres();
             }
             try
             {

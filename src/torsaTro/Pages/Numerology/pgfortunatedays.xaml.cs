@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Xamarin.Essentials;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
 using Newtonsoft.Json;

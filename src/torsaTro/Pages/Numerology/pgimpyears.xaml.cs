@@ -36,9 +36,7 @@ namespace torsaTro.Pages.Numerology {
                     select item).ToList();
                     foreach (var item in pred) {
 
-                        // Each match replaces the label text rather than appending, so only the
-                        // last "importantyears" entry is shown.
-                        lbltext.Text = item.prediction + "\n";
+                        lbltext.Text += item.prediction + "\n";
                     }
                     
                 } catch (Exception) {

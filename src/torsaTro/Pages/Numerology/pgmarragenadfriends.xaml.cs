@@ -5,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using torsaTro.Models;
 using Newtonsoft.Json;
-using Xamarin.Essentials;
 
 
 namespace torsaTro.Pages.Numerology

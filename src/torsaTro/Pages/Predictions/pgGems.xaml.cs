@@ -1,15 +1,10 @@
 using System;
 using System.Reflection;
-using Rg.Plugins.Popup.Events;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using torsaTro.AppMessage;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
-using torsaTro.Mob_Classes;
-using Xamarin.Essentials;
 using Newtonsoft.Json;
-using Rg.Plugins.Popup.Views;
 using torsaTro.AstroClasses;
 using torsaTro.ContentViews;
 
@@ -38,7 +33,7 @@ namespace torsaTro.Pages.Predictions {
                 var lagnachartdata = clsAstroCalc.lagnachart;
                 // Clearing first keeps a single chart in the grid whatever style is chosen.
                 gridLagnaChart.Children.Clear();
-                if (clsAppSettings.ChartStyle == chartstyle.North) {
+                if (clsAppSettings.ChartStyle == chartstyle.Northern) {
                     // The starting sign passed here is the Rashi of the first entry plus one, so a
                     // stored Rashi of 0 is drawn as sign 1.
                     lagnachart = new NorthChart1(lagnachartdata, Convert.ToInt32(lagnachartdata[0]["Rashi"]) + 1, chartTitle, false, 0, 300, Tooltype.lagnachart, false, false, false);

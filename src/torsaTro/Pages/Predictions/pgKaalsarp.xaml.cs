@@ -64,7 +64,7 @@ namespace torsaTro.Pages.Predictions
 
 				// Cleared first so a repeated call never stacks a second chart.
 				gridLagnaChart.Children.Clear();
-				if (clsAppSettings.ChartStyle == Models.chartstyle.North)
+				if (clsAppSettings.ChartStyle == Models.chartstyle.Northern)
 				{
 					// Second argument is the first entry's Rashi value plus one, e.g. stored 0
 					// becomes 1.

@@ -3,7 +3,6 @@ using System.Collections.ObjectModel;
 using System.Threading.Tasks;
 using torsaTro.Gen_Classes;
 using torsaTro.Models;
-using torsaTro.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,0 +1,41 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using torsaTro.Models;
+using Rg.Plugins.Popup.Pages;
+using Xamarin.Forms.Xaml;
+
+namespace torsaTro_Lordenex.Popups
+{
+	/// <summary>
+	/// Lists the records the server marked deleted during a sync and asks whether they are
+	/// removed from this device too (openTorsatro, popupOpenBD).
+	/// </summary>
+	[XamlCompilation(XamlCompilationOptions.Compile)]
+	public partial class deleteConfirmation : PopupPage
+	{
+		TaskCompletionSource<bool> taskCompletionSource = new TaskCompletionSource<bool>();
+		/// <summary>
+		/// Completes with true for Delete, false for No.
+		/// </summary>
+		public Task<bool> PopupClosedTask => taskCompletionSource.Task;
+
+		public deleteConfirmation(List<torsatro> lstbd)
+		{
+			InitializeComponent();
+			lstTorsatro.ItemsSource = lstbd;
+		}
+
+		void btnDelete_Clicked(object sender, EventArgs e)
+		{
+			taskCompletionSource.TrySetResult(true);
+			Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+		}
+
+		void btnNo_Clicked(object sender, EventArgs e)
+		{
+			taskCompletionSource.TrySetResult(false);
+			Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+		}
+	}
+}

@@ -1,0 +1,24 @@
+// Stand-in for the phone: starts the server stand-in, sets up the headless platform and starts the
+// app as a phone's app host does (`new App()`), then shows the text screen on standard input/output.
+using ApiServer;
+using Xamarin.Forms;
+
+namespace Phone
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            var server = ApiServerHost.Start(Environment.GetEnvironmentVariable("TORSATRO_API") ?? "http://127.0.0.1:0");
+            HeadlessPlatform.Setup(server.Url);
+            Console.WriteLine("(server stand-in on " + server.Url + ")");
+            HeadlessPlatform.Loop.BeginInvoke(() =>
+            {
+                var app = new torsaTro.App();
+                app.SendStart();
+            });
+            HeadlessPlatform.Screen.Run(Console.In, Console.Out);
+            server.Stop();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for Xamarin.Essentials.MainThread: hands the action to Xamarin.Forms' UI loop (run by the phone stand-in).
+using System;
+
+namespace Xamarin.Essentials
+{
+    public static class MainThread
+    {
+        public static void BeginInvokeOnMainThread(Action action) => Xamarin.Forms.Device.BeginInvokeOnMainThread(action);
+    }
+}

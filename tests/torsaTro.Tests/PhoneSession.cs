@@ -1,0 +1,77 @@
+// Test helper: one headless phone (the stand-in in stubs/Phone) and one server stand-in for the
+// whole run; every call into the app runs on the phone's UI thread.
+using System.Collections.Concurrent;
+using ApiServer;
+using Phone;
+using Xamarin.Forms;
+
+namespace torsaTro.Tests
+{
+    public static class PhoneSession
+    {
+        static readonly BlockingCollection<Action> work = new BlockingCollection<Action>();
+        public static readonly ApiServerHost Server = ApiServerHost.Start();
+
+        static PhoneSession()
+        {
+            var dir = Path.Combine(Path.GetTempPath(), "torsaTro-tests-" + Guid.NewGuid().ToString("N"));
+            var ready = new ManualResetEventSlim();
+            new Thread(() =>
+            {
+                HeadlessPlatform.Setup(Server.Url, dir);
+                ready.Set();
+                foreach (var a in work.GetConsumingEnumerable()) a();
+            }) { IsBackground = true, Name = "phone UI" }.Start();
+            ready.Wait();
+        }
+
+        public static Screen Screen => HeadlessPlatform.Screen;
+
+        /// <summary>Runs f on the phone's UI thread and returns its result.</summary>
+        public static T On<T>(Func<T> f)
+        {
+            T result = default;
+            Exception error = null;
+            using var done = new ManualResetEventSlim();
+            work.Add(() => { try { result = f(); } catch (Exception e) { error = e; } finally { done.Set(); } });
+            done.Wait();
+            if (error != null) throw new Exception(error.Message, error);
+            return result;
+        }
+
+        public static void On(Action a) => On(() => { a(); return 0; });
+
+        /// <summary>Starts the app as the phone does, on a fresh device, and returns the first screen.</summary>
+        public static string StartApp()
+        {
+            return On(() =>
+            {
+                Xamarin.Essentials.Preferences.Clear();
+                Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
+                var app = new App();
+                app.SendStart();
+                Screen.Settle();
+                return Screen.Render();
+            });
+        }
+
+        /// <summary>Acts on the screen (tap N, type N TEXT, pick N INDEX, back) and returns the new screen.</summary>
+        public static string Act(string command) => On(() => { Screen.Act(command); return Screen.Render(); });
+
+        public static string Tap(string caption, string kind = null) => On(() =>
+        {
+            int n = Screen.Find(caption, kind);
+            if (n == 0) throw new Exception("no control \"" + caption + "\" on:\n" + Screen.Render());
+            Screen.Act("tap " + n);
+            return Screen.Render();
+        });
+
+        public static string Type(string caption, string text) => On(() =>
+        {
+            int n = Screen.Find(caption);
+            if (n == 0) throw new Exception("no control \"" + caption + "\" on:\n" + Screen.Render());
+            Screen.Act("type " + n + " " + text);
+            return Screen.Render();
+        });
+    }
+}
