@@ -16,9 +16,10 @@ namespace torsaTro.Tests
         {
             var dir = Path.Combine(Path.GetTempPath(), "torsaTro-tests-" + Guid.NewGuid().ToString("N"));
             var ready = new ManualResetEventSlim();
+            var url = Server.Url; // read here: the UI thread must not wait on this type's initializer
             new Thread(() =>
             {
-                HeadlessPlatform.Setup(Server.Url, dir);
+                HeadlessPlatform.Setup(url, dir);
                 ready.Set();
                 foreach (var a in work.GetConsumingEnumerable()) a();
             }) { IsBackground = true, Name = "phone UI" }.Start();

@@ -392,7 +392,7 @@ namespace torsaTro.ContentViews
         {
             colAD.Width = new GridLength(65);
             lblHAD.IsVisible = true;
-            setHeading(3);
+            setHeading(2);
             string[,,] adDasha = (string[,,])antarDasha.Clone();
             int ar = adDasha.GetLength(1);
             int plno = getDashaPLName(index);

@@ -55,6 +55,8 @@ namespace torsaTro.ContentViews
             this.absolute.Children.Remove(x);         
         }
 
+        // setPlanets passes crowded = true for every label of a house holding four or more; the
+        // label is built the same either way.
         private async void generateandSetLabel(string text, double x, double y, AbsoluteLayout absolute, bool crowded = false)
         {
             if(! clsAppSettings.ShowAllPlanets)

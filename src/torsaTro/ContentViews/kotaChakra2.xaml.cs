@@ -28,7 +28,7 @@ namespace torsaTro.ContentViews
             plandnak = new Dictionary<string, string>();
             // The Moon's mansion comes from GetNakNumSBC, but planets are placed with GetNakNum.
             // The two must number mansions 1..28 alike, or planets land in the wrong cell.
-            int livennak = AstroClasses.clsAstroCalc.GetNakNumSBC(pp[1], true);
+            int livennak = AstroClasses.clsAstroCalc.GetNakNumSBC(pp[3], true);
             string nakno = livennak.ToString();
             // Keys are planet indexes 0..12 taken from pp[1..13], so pp needs at least 14 entries.
             // Key "0" is the planet at pp[1].

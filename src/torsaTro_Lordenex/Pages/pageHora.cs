@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Newtonsoft.Json;
 using torsaTro;
 using torsaTro.Gen_Classes;
@@ -49,15 +50,20 @@ namespace torsaTro_Lordenex.Pages
                 string s = clsApi.PostApijson("panchang/hora?lang=" + clsGen.getselectLangIndex().ToString(), JsonConvert.SerializeObject(bd), "https://astro-api.example/", false);
                 string[,] rows = JsonConvert.DeserializeObject<string[,]>(s);
                 string[] planets = torsaTro.AstroClasses.clsAstroCalc.getPlanetNames();
-                stk.Children.Add(new Label { Text = clsLanguage.getLanguageString("Day Hora"), FontAttributes = FontAttributes.Bold });
+                var lst = new List<Label>();
+                lst.Add(new Label { Text = clsLanguage.getLanguageString("Day Hora"), FontAttributes = FontAttributes.Bold });
                 for (int i = 1; i <= 12; i++)
                 {
-                    stk.Children.Add(new Label { Text = clsLanguage.getLanguageString(planets[Convert.ToInt32(rows[i, 0])]) + "    " + rows[i, 1] });
+                    lst.Add(new Label { Text = clsLanguage.getLanguageString(planets[Convert.ToInt32(rows[i, 0])]) + "    " + rows[i, 1] });
                 }
-                stk.Children.Add(new Label { Text = clsLanguage.getLanguageString("Night Hora"), FontAttributes = FontAttributes.Bold });
+                lst.Add(new Label { Text = clsLanguage.getLanguageString("Night Hora"), FontAttributes = FontAttributes.Bold });
                 for (int i = 13; i <= 24; i++)
                 {
-                    stk.Children.Add(new Label { Text = clsLanguage.getLanguageString(planets[Convert.ToInt32(rows[i, 0])]) + "    " + rows[i, 1] });
+                    lst.Add(new Label { Text = clsLanguage.getLanguageString(planets[Convert.ToInt32(rows[i, 0])]) + "    " + rows[i, 1] });
+                }
+                foreach (var lbl in lst)
+                {
+                    stk.Children.Add(lbl);
                 }
             }
             catch (Exception)
