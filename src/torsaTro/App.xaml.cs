@@ -39,6 +39,7 @@ namespace torsaTro
                 Device.SetFlags(new[] { "Expander_Experimental", "RadioButton_Experimental", "SwipeView_Experimental", "Shapes_Experimental", "Brush_Experimental" });
 
                 InitializeComponent();
+                new clsConnectivity();
 
                     if (blnAppExpried)
                     {

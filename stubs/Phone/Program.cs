@@ -18,7 +18,8 @@ namespace Phone
                 app.SendStart();
             });
             HeadlessPlatform.Screen.Run(Console.In, Console.Out);
-            server.Stop();
+            // the app's process ends with its screen, as a phone app's does
+            Environment.Exit(0);
         }
     }
 }

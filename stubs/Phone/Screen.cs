@@ -102,6 +102,7 @@ namespace Phone
         {
             for (int i = 0; i < 5; i++)
             {
+                EnablePlatform();
                 loop.Pump(Quiet, Timeout, until);
                 var page = CurrentPage;
                 if (page == shown) return;
@@ -111,6 +112,30 @@ namespace Phone
                 page?.SendAppearing();
                 if (page != null) try { page.Layout(new Rectangle(0, 0, 360, 640)); } catch { }
             }
+        }
+
+        static readonly PropertyInfo platformEnabled = typeof(VisualElement).GetProperty("IsPlatformEnabled", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+
+        /// <summary>
+        /// Marks every page as shown on the platform, as a renderer would, so that the alerts and
+        /// action sheets a page raises reach the screen.
+        /// </summary>
+        void EnablePlatform()
+        {
+            void go(Page p)
+            {
+                if (p == null) return;
+                if (!(bool)platformEnabled.GetValue(p)) platformEnabled.SetValue(p, true);
+                foreach (var m in p.Navigation.ModalStack) go(m);
+                switch (p)
+                {
+                    case NavigationPage n: foreach (var c in n.Navigation.NavigationStack) go(c); break;
+                    case FlyoutPage f: go(f.Flyout); go(f.Detail); break;
+                    case MultiPage<Page> m: foreach (var c in m.Children) go(c); break;
+                }
+            }
+            go(Application.Current?.MainPage);
+            foreach (var p in PopupNavigation.Instance.PopupStack) go(p);
         }
 
         public string Render()
@@ -341,3 +366,4 @@ namespace Phone
         }
     }
 }
+
