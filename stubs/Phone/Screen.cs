@@ -91,7 +91,7 @@ namespace Phone
                 {
                     case NavigationPage n when n.CurrentPage != null: p = n.CurrentPage; break;
                     case FlyoutPage f when f.Detail != null: p = f.IsPresented ? f.Flyout : f.Detail; break;
-                    case MultiPage<Page> m when m.CurrentPage != null: p = m.CurrentPage; break;
+                    case IPageContainer<Page> c when c.CurrentPage != null: p = c.CurrentPage; break;
                     default: return p;
                 }
             }
@@ -131,7 +131,7 @@ namespace Phone
                 {
                     case NavigationPage n: foreach (var c in n.Navigation.NavigationStack) go(c); break;
                     case FlyoutPage f: go(f.Flyout); go(f.Detail); break;
-                    case MultiPage<Page> m: foreach (var c in m.Children) go(c); break;
+                    case TabbedPage or CarouselPage: foreach (var c in ((IElementController)p).LogicalChildren.OfType<Page>()) go(c); break;
                 }
             }
             go(Application.Current?.MainPage);
@@ -159,13 +159,18 @@ namespace Phone
             var page = CurrentPage;
             if (page == null) return "(no page)\n";
             sb.AppendLine("== " + page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? "" : ": " + page.Title));
-            var tabs = (Application.Current.MainPage as NavigationPage)?.CurrentPage as MultiPage<Page> ?? Application.Current.MainPage as MultiPage<Page>;
-            if (tabs != null && PopupNavigation.Instance.PopupStack.Count == 0)
-                foreach (var child in tabs.Children)
+            var main = Application.Current.MainPage;
+            var tabs = (main as NavigationPage)?.CurrentPage ?? main;
+            if (PopupNavigation.Instance.PopupStack.Count == 0 && (tabs is TabbedPage || tabs is CarouselPage))
+            {
+                var current = ((IPageContainer<Page>)tabs).CurrentPage;
+                foreach (var child in ((IElementController)tabs).LogicalChildren.OfType<Page>())
                 {
                     var c = child;
-                    Add(sb, new Control { Kind = "tab", Caption = (c.Title ?? c.GetType().Name) + (c == tabs.CurrentPage ? " (shown)" : ""), Tap = () => tabs.CurrentPage = c });
+                    Add(sb, new Control { Kind = "tab", Caption = (string.IsNullOrEmpty(c.Title) ? c.GetType().Name : c.Title) + (c == current ? " (shown)" : ""),
+                        Tap = () => { if (tabs is TabbedPage t) t.CurrentPage = c; else ((CarouselPage)tabs).CurrentPage = (ContentPage)c; } });
                 }
+            }
             foreach (var ti in page.ToolbarItems)
             {
                 var t = ti;
