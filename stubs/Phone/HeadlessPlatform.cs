@@ -34,6 +34,7 @@ namespace Phone
             Device.Register();
             Screen = new Screen(Loop, Device);
             torsaTro.clsSetting.ApiBaseUrl = apiBaseUrl;
+            torsaTro.clsSetting.SmtpHost = "127.0.0.1"; // the app's mail goes to this machine, never out
         }
 
         public static string DataFolder()
