@@ -228,6 +228,9 @@ namespace Phone
                 case Button b:
                     Add(sb, new Control { Kind = "button", Caption = b.Text, Element = b, Tap = () => ((IButtonController)b).SendClicked() });
                     return;
+                case ImageButton ib:
+                    Add(sb, new Control { Kind = "button", Caption = "image " + (ib.Source as FileImageSource)?.File, Element = ib, Tap = () => ((IButtonController)ib).SendClicked() });
+                    return;
                 case RadioButton r:
                     Add(sb, new Control { Kind = "radio", Caption = r.Content + (r.IsChecked ? " (on)" : " (off)"), Element = r, Tap = () => r.IsChecked = true });
                     return;

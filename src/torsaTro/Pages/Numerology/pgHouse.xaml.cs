@@ -153,10 +153,8 @@ namespace torsaTro.Pages.Numerology
                 appear();
             }
             // Every open popup is closed whatever the result, including when the edit is
-            // cancelled; the popup may have closed itself already, and PopAllAsync throws on an
-            // empty stack.
-            if (PopupNavigation.Instance.PopupStack.Count > 0)
-                await PopupNavigation.Instance.PopAllAsync();
+            // cancelled.
+            await PopupNavigation.Instance.PopAllAsync();
         }
         private void imgHome_Tapped(object sender, EventArgs e)
         {
