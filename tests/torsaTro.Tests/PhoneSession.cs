@@ -59,6 +59,13 @@ namespace torsaTro.Tests
         /// <summary>Acts on the screen (tap N, type N TEXT, pick N INDEX, back) and returns the new screen.</summary>
         public static string Act(string command) => On(() => { Screen.Act(command); return Screen.Render(); });
 
+        /// <summary>Lets the app run until the screen shows text (work off the UI thread may take a while).</summary>
+        public static string WaitFor(string text) => On(() =>
+        {
+            Screen.Settle(() => Screen.Render().Contains(text));
+            return Screen.Render();
+        });
+
         public static string Tap(string caption, string kind = null) => On(() =>
         {
             int n = Screen.Find(caption, kind);
