@@ -68,18 +68,21 @@ namespace torsaTro.Tests
 
         public static string Tap(string caption, string kind = null) => On(() =>
         {
-            int n = Screen.Find(caption, kind);
-            if (n == 0) throw new Exception("no control \"" + caption + "\" on:\n" + Screen.Render());
-            Screen.Act("tap " + n);
+            Screen.Act("tap " + Control(caption, kind));
             return Screen.Render();
         });
 
         public static string Type(string caption, string text) => On(() =>
         {
-            int n = Screen.Find(caption);
-            if (n == 0) throw new Exception("no control \"" + caption + "\" on:\n" + Screen.Render());
-            Screen.Act("type " + n + " " + text);
+            Screen.Act("type " + Control(caption) + " " + text);
             return Screen.Render();
         });
+
+        static int Control(string caption, string kind = null)
+        {
+            int n = Screen.Find(caption, kind);
+            if (n == 0) throw new Exception("no control \"" + caption + "\" on:\n" + Screen.Render());
+            return n;
+        }
     }
 }

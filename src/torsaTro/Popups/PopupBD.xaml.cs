@@ -98,19 +98,7 @@ namespace torsaTro.Popups
 			bd.Seconds = dt.Second.ToString();
 			bd.gender = "Male";
 			bd.WartimeSign = "+";
-			if (Preferences.ContainsKey("DefaultPlace"))
-			{
-				setPlace(JsonConvert.DeserializeObject<placeList>(Preferences.Get("DefaultPlace", "")));
-			}
-			else
-			{
-				bd.Place = "Delhi";
-				bd.City = "Delhi";
-				bd.Country = "India";
-				bd.Lattitude = "28.40N";
-				bd.Longitude = "77.13E";
-				bd.TimeZone = "5.30";
-			}
+			setPlace(clsGen.GetDefaultPlace());
 		}
 		void setPlace(placeList pd)
 		{

@@ -9,9 +9,11 @@ namespace torsaTro.Pages.Transit
     /// </summary>
     public class pgPredictingTransit : ContentPage
     {
-        public pgPredictingTransit()
+        public pgPredictingTransit() : this("Transit Predictions") { }
+
+        protected pgPredictingTransit(string title)
         {
-            Title = clsLanguage.getLanguageString("Transit Predictions");
+            Title = clsLanguage.getLanguageString(title);
             var bd = torsaTro.AstroClasses.clsAstroCalc.currentBirthdta;
             var stk = new StackLayout { Padding = 10 };
             stk.Children.Add(new Label { Text = Title, FontSize = 20 });

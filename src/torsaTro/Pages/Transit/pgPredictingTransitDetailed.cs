@@ -1,25 +1,10 @@
-using torsaTro.Gen_Classes;
-using Xamarin.Forms;
-
 namespace torsaTro.Pages.Transit
 {
     /// <summary>
-    /// Transit Predictions (Detailed) for the current birth data (clsAstroCalc.currentBirthdta): heading and the person's
-    /// birth details.
+    /// Transit Predictions (Detailed): pgPredictingTransit's page under its own heading.
     /// </summary>
-    public class pgPredictingTransitDetailed : ContentPage
+    public class pgPredictingTransitDetailed : pgPredictingTransit
     {
-        public pgPredictingTransitDetailed()
-        {
-            Title = clsLanguage.getLanguageString("Transit Predictions (Detailed)");
-            var bd = torsaTro.AstroClasses.clsAstroCalc.currentBirthdta;
-            var stk = new StackLayout { Padding = 10 };
-            stk.Children.Add(new Label { Text = Title, FontSize = 20 });
-            if (bd != null)
-            {
-                stk.Children.Add(new Label { Text = bd.Name + "  " + clsGen.getDateTime(bd.Date, bd.Month, bd.Year, bd.Hour, bd.Minutes, bd.Seconds) + " " + bd.City + "," + bd.Country });
-            }
-            Content = stk;
-        }
+        public pgPredictingTransitDetailed() : base("Transit Predictions (Detailed)") { }
     }
 }
