@@ -37,7 +37,7 @@ namespace Phone
         /// <summary>A device id made once and kept in the app data folder, as a phone keeps its id.</summary>
         public string getImei()
         {
-            var file = Path.Combine(HeadlessPlatform.DataFolder(), "device-id");
+            var file = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "device-id");
             if (!File.Exists(file)) File.WriteAllText(file, Guid.NewGuid().ToString("N").Substring(0, 15));
             return File.ReadAllText(file).Trim();
         }
@@ -54,7 +54,7 @@ namespace Phone
 
         public bool writeAssets(string path, string data)
         {
-            var file = Path.Combine(HeadlessPlatform.DataFolder(), path);
+            var file = Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, path);
             Directory.CreateDirectory(Path.GetDirectoryName(file));
             File.WriteAllText(file, data);
             return true;

@@ -37,14 +37,6 @@ namespace Phone
             torsaTro.clsSetting.SmtpHost = "127.0.0.1"; // the app's mail goes to this machine, never out
         }
 
-        public static string DataFolder()
-        {
-            var dir = Environment.GetEnvironmentVariable("TORSATRO_DATA");
-            if (string.IsNullOrEmpty(dir))
-                dir = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "torsaTro");
-            Directory.CreateDirectory(dir);
-            return dir;
-        }
     }
 
     sealed class PlatformServices : IPlatformServices
@@ -132,7 +124,7 @@ namespace Phone
     /// <summary>Application.Current.Properties, kept in a JSON file in the app data folder.</summary>
     sealed class PropertiesStore : IDeserializer
     {
-        static string File => Path.Combine(HeadlessPlatform.DataFolder(), "properties.json");
+        static string File => Path.Combine(Xamarin.Essentials.FileSystem.AppDataDirectory, "properties.json");
         static readonly JsonSerializerSettings settings = new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Auto };
 
         public Task<IDictionary<string, object>> DeserializePropertiesAsync()
