@@ -8,7 +8,7 @@ using Microsoft.Extensions.Logging;
 
 namespace ApiServer
 {
-    public sealed class ApiServerHost
+    public sealed partial class ApiServerHost
     {
         public WebApplication App { get; private set; }
         public string Url { get; private set; }

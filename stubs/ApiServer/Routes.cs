@@ -15,9 +15,20 @@ namespace ApiServer
         public static void Map(WebApplication app, ApiServerHost host)
         {
             var accounts = host.Accounts;
+            RoutesChartData.Map(app, host);
+            RoutesAccounts.Map(app, host);
+            RoutesBirth.Map(app, host);
+            RoutesCharts.Map(app, host);
+            RoutesDasha.Map(app, host);
+            RoutesMatch.Map(app, host);
+            RoutesNumerology.Map(app, host);
+            RoutesMessaging.Map(app, host);
+            RoutesHome.Map(app, host);
 
-            // The trial (licence) check always refuses: the app then asks for a login.
-            app.MapPost("/loginregister/TrialMode", () => "Login Mandatory");
+            // The trial (licence) check always refuses: the app then asks for a login; a blocked
+            // device is refused as blocked.
+            app.MapPost("/loginregister/TrialMode", async (HttpRequest req) =>
+                accounts.IsBlocked((string)JObject.Parse(await Body(req))["device_id"]) ? "Device Blocked" : "Login Mandatory");
 
             app.MapPost("/loginregister/SaveException", async (HttpRequest req) =>
             {
@@ -43,6 +54,9 @@ namespace ApiServer
             app.MapPost("/loginregister/loginapp", async (HttpRequest req) =>
             {
                 var u = JObject.Parse(await Body(req));
+                // A blocked device is answered in the device-trial form the app checks it in.
+                if (accounts.IsBlocked((string)u["device_id"]))
+                    return Reply("Success", JsonConvert.SerializeObject(new[] { "Device Trial Active", "Device Blocked" }));
                 var a = accounts.Find((string)u["Email"]);
                 if (a == null || a.Password != (string)u["Password"])
                     return Reply("Error", "Unauthorised: wrong email or password");
@@ -64,15 +78,24 @@ namespace ApiServer
             {
                 var a = accounts.ById((string)JObject.Parse(await Body(req))["Userid"]);
                 if (a == null || !a.Paid) return "[]";
-                return JsonConvert.SerializeObject(new[] { new { Userid = a.Userid, Status = 1,
-                    StartDate = DateTime.Today.AddDays(-1), EndDate = DateTime.Today.AddYears(1) } });
+                lock (a.Orders)
+                    return JsonConvert.SerializeObject(a.Orders.Where(o => o.Payment_Status).Select(o =>
+                    {
+                        var p = Accounts.Plans.First(x => x.Plan_Id == o.Plan_id);
+                        return new
+                        {
+                            Userid = a.Userid, Subid = "S" + o.id, Pid = p.Plan_Id, Orderid = o.request_id,
+                            StartDate = o.Start_Date, EndDate = o.End_Date, Status = DateTime.Now < o.End_Date ? 1 : 0,
+                            AppPlan = new { Planid = p.Plan_Id, PlanName = p.Plan_Name, Duration = (o.End_Date - o.Start_Date).Days, Price = p.Price },
+                        };
+                    }).ToList());
             });
         }
 
-        static string Reply(string response, string result) =>
+        internal static string Reply(string response, string result) =>
             JsonConvert.SerializeObject(new { Response = response, Result = result });
 
-        static async Task<string> Body(HttpRequest req)
+        internal static async Task<string> Body(HttpRequest req)
         {
             using var r = new StreamReader(req.Body);
             return await r.ReadToEndAsync();

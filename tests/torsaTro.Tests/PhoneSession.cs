@@ -78,6 +78,46 @@ namespace torsaTro.Tests
             return Screen.Render();
         });
 
+        /// <summary>
+        /// Starts the app and passes the gate as DESIGN.md says: registers an account, marks it paid
+        /// (the test's own in-process call), logs in through the login page; returns the home screen.
+        /// </summary>
+        public static string LogInPaid(string email, string password = "pass123")
+        {
+            if (Server.Accounts.Find(email) == null)
+                Server.Accounts.Register("Tester", email, "5550001111", password);
+            Server.Accounts.MarkPaid(email);
+            StartApp();
+            Type("Email", email);
+            Type("Password", password);
+            Tap("Log In", "button");
+            return WaitFor("== HomePage");
+        }
+
+        /// <summary>
+        /// From the home page: taps a chart tile (one that asks for birth details first), enters the
+        /// birth details in PopupBD (the place stays the default, Delhi) and taps Ok; returns the
+        /// screen once the popup has closed.
+        /// </summary>
+        public static string OpenChart(string tile, string name, int day, int month, int year, int hour, int minute)
+        {
+            Tap(tile);
+            WaitFor("== PopupBD");
+            Type("Enter Name", name);
+            Type("Date", day.ToString());
+            Type("Month", month.ToString());
+            Type("Year", year.ToString());
+            Type("Hour", hour.ToString());
+            Type("Minutes", minute.ToString());
+            Type("Seconds", "0");
+            Tap("Ok", "button");
+            return On(() =>
+            {
+                Screen.Settle(() => !Screen.Render().Contains("== PopupBD"));
+                return Screen.Render();
+            });
+        }
+
         static int Control(string caption, string kind = null)
         {
             int n = Screen.Find(caption, kind);

@@ -68,6 +68,26 @@ namespace GARVOZA.Pages {
 			torsaTro.Gen_Classes.clsGen.stopindicator ();
 		}
 
+		/// <summary>
+		/// The page for the birth record the horoscope pages show (clsAstroCalc.currentBirthdta,
+		/// latitude "28.40N" as 28°40'), its values loaded by callApis; index is its tab in horoscopePage.
+		/// </summary>
+		public static pgGhatChakra Open (int index) {
+			var bd = torsaTro.AstroClasses.clsAstroCalc.currentBirthdta;
+			var vg = new CtrlBirthdetails ();
+			if (bd != null) {
+				Func<string, double> deg = s => { double v = Convert.ToDouble (s.Substring (0, s.Length - 1), System.Globalization.CultureInfo.InvariantCulture); double d = Math.Truncate (v); return (d + (v - d) * 100 / 60) * ("SsWw".Contains (s.Substring (s.Length - 1)) ? -1 : 1); };
+				vg = new CtrlBirthdetails { message = bd.Name, dDate = new DateTime (Convert.ToInt32 (bd.Year), Convert.ToInt32 (bd.Month), Convert.ToInt32 (bd.Date)), dTime = new DateTime (2000, 1, 1, Convert.ToInt32 (bd.Hour), Convert.ToInt32 (bd.Minutes), Convert.ToInt32 (bd.Seconds ?? "0")), latitude = deg (bd.Lattitude).ToString (), longitude = deg (bd.Longitude).ToString (), timezone = bd.TimeZone, ayanamsa = bd.ayanmasa.ToString (), placeName = bd.City };
+			}
+			var page = new pgGhatChakra (vg, new CtrlGhat ()) { Title = "Ghat Chakra" };
+			page.vbasic.ChangeIndex (index);
+			if (bd != null) {
+				page.vbasic.SetValues (bd);
+				page.callApis ();
+			}
+			return page;
+		}
+
 		private void InitializeComponent () {
 			Style lblText = new Style (typeof (Label));
 			lblText.Setters.Add (new Setter { Property = Label.FontSizeProperty, Value = 16d });

@@ -138,7 +138,7 @@ namespace torsaTro.ContentViews
                 mdstrt = mdend;
                 mdend = Convert.ToDateTime(mahaDasha[i + 1, 1]);
             }
-            int pl = getDashaPLName(mdfind);
+            int pl = getDashaPLName(Convert.ToInt16(mahaDasha[mdfind, 0]));
             string dtstart = mdstrt.ToString("dd-MM-yyyy");
             int palning_dasa = (getDashaPLName(0));
             for (int j = 0; j < ar_new; j++)
@@ -598,9 +598,9 @@ namespace torsaTro.ContentViews
                     break;
                 }
             }
-            // The first antar of a maha shows "-" as its start. Otherwise the first pratyantar
-            // starts at the end of the previous antar.
-            string datestart = index2 == 0 ? "-" : Convert.ToDateTime(antarDasha[index1, index2 - 1, 1]).ToString("dd-MM-yyyy");
+            // The first pratyantar starts where the period before it ended ("-" only for the very
+            // first).
+            string datestart = periodStart(index1, index2);
             int plno3 = getDashaPLName(index3);
             for (int i = 0; i < ar; i++)
             {
@@ -661,9 +661,9 @@ namespace torsaTro.ContentViews
                     break;
                 }
             }
-            // The first pratyantar of an antar shows "-" as its start. Otherwise the start is the
-            // end of the previous pratyantar.
-            string datestart = index3 == 0 ? "-" : Convert.ToDateTime(pratyantarDasha[index1, index2, index3 - 1, 1]).ToString("dd-MM-yyyy");
+            // The first sookshma starts where the period before it ended ("-" only for the very
+            // first).
+            string datestart = periodStart(index1, index2, index3);
             for (int i = 0; i < ar; i++)
             {
                 FindtbAndSetText("MD" + (i + 1), GetPlnameWithSignification(plno, "stakMD" + (i + 1)), true, true);

@@ -26,6 +26,38 @@ namespace torsaTro.ContentViews
             // Fields named in the XAML, such as lblMD1 and lblStart1, stay null until this call
             // builds the layout.
             InitializeComponent();
+            // Row taps drill down (ClassId is the row, 0 to 8); header taps jump to a level.
+            EventHandler[] rowTaps = { MahaDasha_Tapped, AntarDasha_Tapped, PrytAntarDasha_Tapped, SookshamDasha_Tapped };
+            EventHandler[] headTaps = { md_Tapped, ad_tapped, Pd_tapped, Sd_tapped };
+            for (int c = 0; c < 4; c++)
+            {
+                for (int i = 1; i < 10; i++)
+                    addTap((Label)FindByName("lbl" + lblnames[c] + i), rowTaps[c], (i - 1).ToString());
+                addTap((Label)FindByName("lblH" + lblnames[c]), headTaps[c], null);
+            }
+            // The view is built when its page appears and when the page's birth data change.
+            getDashaResult();
+            PlotDasha();
+        }
+
+        private static void addTap(Label lbl, EventHandler tapped, string classId)
+        {
+            var tap = new TapGestureRecognizer();
+            tap.Tapped += tapped;
+            lbl.ClassId = classId;
+            lbl.GestureRecognizers.Add(tap);
+        }
+
+        /// <summary>
+        /// Start (dd-MM-yyyy) of the period at md/ad/pd: the end of the period before it, at any
+        /// level; "-" for the first.
+        /// </summary>
+        private string periodStart(int md, int ad = 0, int pd = 0)
+        {
+            if (pd > 0) return Convert.ToDateTime(pratyantarDasha[md, ad, pd - 1, 1]).ToString("dd-MM-yyyy");
+            if (ad > 0) return Convert.ToDateTime(antarDasha[md, ad - 1, 1]).ToString("dd-MM-yyyy");
+            if (md > 0) return Convert.ToDateTime(mahaDasha[md - 1, 1]).ToString("dd-MM-yyyy");
+            return "-";
         }
 
         // Birth record the tables were built for; the first period starts at its date.

@@ -149,7 +149,7 @@ namespace torsaTro.ContentViews
             int k1 = PD.GetLength(1);
             int plindex = getDashaPLName(Convert.ToInt16(mahaDasha[mdindex, 0]));
             int adplindex = getDashaPLName(Convert.ToInt16(antarDasha[mdindex, antrindex, 0]));
-            string prvDt = antrindex == 0 ? "-" : Convert.ToDateTime(antarDasha[mdindex, antrindex - 1, 1]).ToString("dd-MM-yyyy");
+            string prvDt = periodStart(mdindex, antrindex);
             for (int j = 0; j < k1; j++)
             {
                 FindtbAndSetText("MD" + (j + 1).ToString(), GetPlnameWithSignification(plindex, "stakMD" + (j + 1).ToString()), true, true);
@@ -189,7 +189,7 @@ namespace torsaTro.ContentViews
             int plindex = getDashaPLName(Convert.ToInt16(mahaDasha[mdindex, 0]));
             int adplindex = getDashaPLName(Convert.ToInt16(antarDasha[mdindex, antrindex, 0]));
             int pdplindex = getDashaPLName(Convert.ToInt16(pratyantarDasha[mdindex, antrindex, pantarindex, 0]));
-            string prvDt = pantarindex == 0 ? "-" : Convert.ToDateTime(pratyantarDasha[mdindex, antrindex, pantarindex - 1, 1]).ToString("dd-MM-yyyy");
+            string prvDt = periodStart(mdindex, antrindex, pantarindex);
             for (int j = 0; j < k1; j++)
             {
                 FindtbAndSetText("MD" + (j + 1).ToString(), GetPlnameWithSignification(plindex, "stakMD" + (j + 1).ToString()), true, true);

@@ -1597,7 +1597,7 @@ namespace torsaTro.Gen_Classes
                             "Update Now", "Exit",
                             true, true);
                     await PopupNavigation.Instance.PushAsync(messages, true);
-                    var resp = messages.PopupClosedTask.Result;
+                    var resp = await messages.PopupClosedTask;
                     if (resp)
                     {
                         await Launcher.OpenAsync("https://play.google.com/store/apps/details?id=com.example.kundliChakraPro");
@@ -1659,6 +1659,7 @@ namespace torsaTro.Gen_Classes
                                 var token = dd[0];
                                 login.Userid = dd[1];
                                 login.Token = token;
+                                Token = token; userid = dd[1]; email = login.Email;
                                 MainThread.BeginInvokeOnMainThread(() =>
                                 {
                                     pop.updateValues(0.55, "Fetching User Details");
@@ -1691,7 +1692,7 @@ namespace torsaTro.Gen_Classes
                                         "", "Exit",
                                         false, true, false);
                                     await PopupNavigation.Instance.PushAsync(messages, true);
-                                    var resp = messages.PopupClosedTask.Result;
+                                    var resp = await messages.PopupClosedTask;
                                     Environment.Exit(0);
                                 });
                             }
@@ -1707,7 +1708,7 @@ namespace torsaTro.Gen_Classes
                                         "", "Exit",
                                         false, true, false);
                                     await PopupNavigation.Instance.PushAsync(messages, true);
-                                    var resp = messages.PopupClosedTask.Result;
+                                    var resp = await messages.PopupClosedTask;
                                     Environment.Exit(0);
                                 });
                             }
@@ -1723,7 +1724,7 @@ namespace torsaTro.Gen_Classes
                                     messages = new popupMessages(excep.Message,
                                         "", "Exit", false, true, false);
                                     await PopupNavigation.Instance.PushAsync(messages, true);
-                                    var resp = messages.PopupClosedTask.Result;
+                                    var resp = await messages.PopupClosedTask;
                                     Environment.Exit(0);
                                 });
                             }
@@ -1776,7 +1777,7 @@ namespace torsaTro.Gen_Classes
                                         true, true, false);
                                     await PopupNavigation.Instance.PushAsync(messages, true);
                                     Application.Current.MainPage = new NavigationPage(new loginuser(false));
-                                    var resp = messages.PopupClosedTask.Result;
+                                    var resp = await messages.PopupClosedTask;
                                     if (resp)
                                     {
                                         Application.Current.MainPage = new NavigationPage(new loginuser(false));
@@ -1839,7 +1840,7 @@ namespace torsaTro.Gen_Classes
                                  "Login", "Exit",
                                  true, true, true);
                                             await PopupNavigation.Instance.PushAsync(messages, true);
-                                            var resp = messages.PopupClosedTask.Result;
+                                            var resp = await messages.PopupClosedTask;
                                             if (resp)
                                             {
                                                 MainThread.BeginInvokeOnMainThread(() =>
@@ -1896,7 +1897,7 @@ namespace torsaTro.Gen_Classes
                                 messages = new popupMessages(response.Result,
                                     "", "Exit", false, true, false);
                                 await PopupNavigation.Instance.PushAsync(messages, true);
-                                var resp = messages.PopupClosedTask.Result;
+                                var resp = await messages.PopupClosedTask;
                                 Environment.Exit(0);
                                 blnRes = false;
                             }
@@ -1910,7 +1911,7 @@ namespace torsaTro.Gen_Classes
                                 messages = new popupMessages(response.Result,
                                     "", "Exit", false, true, false);
                                 await PopupNavigation.Instance.PushAsync(messages, true);
-                                var resp = messages.PopupClosedTask.Result;
+                                var resp = await messages.PopupClosedTask;
                                 Environment.Exit(0);
                                 blnRes = false;
                             }
@@ -1930,7 +1931,7 @@ namespace torsaTro.Gen_Classes
                                     "Subscribe Now", "Exit",
                                     true, true, false);
                                 await PopupNavigation.Instance.PushAsync(messages, true);
-                                var resp = messages.PopupClosedTask.Result;
+                                var resp = await messages.PopupClosedTask;
                                 if (resp)
                                 {
                                     await Launcher.OpenAsync(new Uri("https://www.vendor-portal.example/Home/"));
@@ -1947,7 +1948,7 @@ namespace torsaTro.Gen_Classes
                                     "Renew", "Exit",
                                     true, true, false);
                                 await PopupNavigation.Instance.PushAsync(messages, true);
-                                var resp = messages.PopupClosedTask.Result;
+                                var resp = await messages.PopupClosedTask;
                                 if (resp)
                                 {
                                     await Launcher.OpenAsync(new Uri("https://www.vendor-portal.example/Home/"));
@@ -1966,7 +1967,7 @@ namespace torsaTro.Gen_Classes
                                 "Exit",
                                 true, true, false);
                             await PopupNavigation.Instance.PushAsync(messages, true);
-                            var resp = messages.PopupClosedTask.Result;
+                            var resp = await messages.PopupClosedTask;
                             if (resp)
                             {
                                 MainThread.BeginInvokeOnMainThread(() =>
@@ -2000,7 +2001,7 @@ namespace torsaTro.Gen_Classes
                                 "Exit",
                                 false, true, false);
                     await PopupNavigation.Instance.PushAsync(messages, true);
-                    var resp = messages.PopupClosedTask.Result;
+                    var resp = await messages.PopupClosedTask;
                     Environment.Exit(0);
                 }
             }

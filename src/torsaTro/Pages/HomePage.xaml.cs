@@ -34,6 +34,8 @@ namespace torsaTro.Pages
         {
             InitializeComponent();
             LoadApplicationSettings();
+            DownloadFirstRunData();
+            readAlertFile();
             if (clsGen.isUserLogin == true && App.userdet != null)
             {
                 usrname.Text = App.userdet.Name;
@@ -56,11 +58,27 @@ namespace torsaTro.Pages
         }
 
         /// <summary>
-        /// Reloads the page text in the chosen language.
+        /// Reloads the page text in the chosen language. Each label's and button's English text is
+        /// kept in its ClassId the first time, so every change looks up the English key.
         /// </summary>
         void LoadPgLanguage()
         {
             Title = clsLanguage.getLanguageString("Home");
+            foreach (var v in ((StackLayout)((ScrollView)Content).Content).Children)
+            {
+                if (v.ClassId == null) v.ClassId = (v as Label)?.Text ?? (v as Button)?.Text;
+                if (v is Label l && v != usrname) l.Text = clsLanguage.getLanguageString(v.ClassId);
+                else if (v is Button b) b.Text = clsLanguage.getLanguageString(v.ClassId);
+            }
+        }
+
+        /// <summary>
+        /// The side menu (bdnew, numerology, match, settings, the signed-in profile) opened over
+        /// the app as its own root.
+        /// </summary>
+        void menu_Clicked(object sender, EventArgs e)
+        {
+            Application.Current.MainPage = new PageNavigation() { IsPresented = true };
         }
 
         void rbtn1_CheckedChanged(Object sender, CheckedChangedEventArgs e)
@@ -249,6 +267,7 @@ namespace torsaTro.Pages
                     // The in-memory language list is replaced before the files are written. A
                     // failure during the file steps leaves memory and disk out of step.
                     clsLanguage.languagelst = JsonConvert.DeserializeObject<List<Language>>(combo_Result["Language"]);
+                    LoadPgLanguage();
 
                     loadWt(combo_Result["Wartime"]);
 
@@ -389,7 +408,6 @@ namespace torsaTro.Pages
         /// </summary>
         void LoadApplicationSettings()
         {
-            Preferences.Remove("AppSettings");
             clsAppSettings setting;
             if (Preferences.ContainsKey("AppSettings") == false)
             {

@@ -9,8 +9,9 @@ using Xamarin.Forms;
 namespace torsaTro.Pages
 {
     /// <summary>
-    /// The start-up alerts: Amavasya, Purnima and rashi switches saved as clsAlert JSON in
-    /// clsSetting.alertFile, and "alertOnstatup" in Preferences, which HomePage.readAlertFile reads.
+    /// The start-up alerts: Amavasya, Purnima and rashi switches and the birthdays to greet, saved
+    /// as clsAlert JSON in clsSetting.alertFile, and "alertOnstatup" in Preferences, which
+    /// HomePage.readAlertFile reads.
     /// </summary>
     public class alertSetting : ContentPage
     {
@@ -19,6 +20,9 @@ namespace torsaTro.Pages
         Switch swAmavasya = new Switch();
         Switch swPurnima = new Switch();
         Switch swRashi = new Switch();
+        Entry entBdName = new Entry { Placeholder = "Name" };
+        DatePicker dpBd = new DatePicker();
+        StackLayout stkBd = new StackLayout();
 
         public alertSetting()
         {
@@ -37,6 +41,9 @@ namespace torsaTro.Pages
             swRashi.IsToggled = alert.alertrashi;
             var btnSave = new Button { Text = clsLanguage.getLanguageString("Save") };
             btnSave.Clicked += btnSave_Clicked;
+            var btnAddBd = new Button { Text = clsLanguage.getLanguageString("Add Birthday") };
+            btnAddBd.Clicked += btnAddBd_Clicked;
+            showBirthdays();
             Content = new StackLayout
             {
                 Padding = 10,
@@ -46,9 +53,27 @@ namespace torsaTro.Pages
                     new Label { Text = clsLanguage.getLanguageString("Amavasya") }, swAmavasya,
                     new Label { Text = clsLanguage.getLanguageString("Purnima") }, swPurnima,
                     new Label { Text = clsLanguage.getLanguageString("Rashi change") }, swRashi,
+                    new Label { Text = clsLanguage.getLanguageString("Birthdays") }, stkBd, entBdName, dpBd, btnAddBd,
                     btnSave
                 }
             };
+        }
+
+        void showBirthdays()
+        {
+            stkBd.Children.Clear();
+            foreach (var b in alert.lstBd)
+            {
+                stkBd.Children.Add(new Label { Text = b.Name + "  " + b.dob.ToString("dd MMM") });
+            }
+        }
+
+        void btnAddBd_Clicked(object sender, EventArgs e)
+        {
+            if (string.IsNullOrWhiteSpace(entBdName.Text)) return;
+            alert.lstBd.Add(new clsBirthdayAlert { Name = entBdName.Text, dob = dpBd.Date });
+            entBdName.Text = "";
+            showBirthdays();
         }
 
         async void btnSave_Clicked(object sender, EventArgs e)

@@ -14,8 +14,8 @@ namespace torsaTro.ViewModels
 {
     /// <summary>
     /// The Ask Question page's data: the question being written, its category and question lists
-    /// (from the service), the price, and the "Pay & Ask" command, which saves the draft and hands
-    /// the question to the payment service.
+    /// (from the service), the price, and the "Pay & Ask" command, which saves the draft, hands
+    /// the question to the payment service and sends it to the question service.
     /// </summary>
     public class askQuestionVM : BaseViewModel
     {
@@ -89,14 +89,45 @@ namespace torsaTro.ViewModels
             Questions = allQuestions;
         }
 
-        void Submit()
+        async void Submit()
         {
+            var page = Application.Current.MainPage;
+            if (selectedQuesCat == null || selectedQuestion == null)
+            {
+                await page.DisplayAlert("Kundli Chakra 2023", "Select a Category and a Question", "OK");
+                return;
+            }
+            if (string.IsNullOrEmpty(ask.name) || string.IsNullOrEmpty(ask.msg))
+            {
+                await page.DisplayAlert("Kundli Chakra 2023", "Enter Your Name and Write Your Query", "OK");
+                return;
+            }
             ask.catid = selectedQuesCat?.sid;
             ask.qid = selectedQuestion?.ID;
             ask.dt = DateTime.Now;
             // The draft is kept so the page restores it on the next visit.
             Preferences.Set("savedAskQuestion", JsonConvert.SerializeObject(ask));
             DependencyService.Get<IPayment>()?.payemntviaRazorPay(ask, new clsPayment { Amount = ask.PaidAmount });
+            // The service keeps the question with the payment status the billing service reports
+            // for it; the reply is the kept question (id, orderid, PaymentStatus).
+            string dd = clsApi.webResponsePost(JsonConvert.SerializeObject(ask), "https://api.astro-portal.example/askQuestion/saveQuestion");
+            var st = clsApi.chkErrstatus(dd);
+            if (st[0] != "1")
+            {
+                await page.DisplayAlert("Kundli Chakra 2023", string.IsNullOrEmpty(st[1]) ? "Something Went Wrong" : st[1], "OK");
+                return;
+            }
+            var saved = JsonConvert.DeserializeObject<clsAskQuestion>(dd);
+            ask.id = saved.id;
+            ask.orderid = saved.orderid;
+            ask.PaymentStatus = saved.PaymentStatus;
+            if (ask.PaymentStatus)
+            {
+                Preferences.Remove("savedAskQuestion");
+                await page.DisplayAlert("Kundli Chakra 2023", "Your Question is Submitted. The Answer will be sent to " + ask.email, "OK");
+            }
+            else
+                await page.DisplayAlert("Kundli Chakra 2023", "Payment Not Completed. Your Question is Saved (Order Id: " + ask.orderid + ") and will be answered once the Payment of " + ask.PaidAmount + " is Received.", "OK");
         }
 
         class Category

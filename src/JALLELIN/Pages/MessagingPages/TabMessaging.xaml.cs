@@ -52,7 +52,18 @@ namespace JALLELIN.Pages.MessagingPages
         {
             // The contacts popup goes on the Rg.Plugins.Popup stack, separate from this page's
             // Navigation stack.
-            await PopupNavigation.Instance.PushAsync(new popupContacts());
+            await PopupNavigation.Instance.PushAsync(new popupContacts() { msgTabs = this });
+        }
+
+        /// <summary>
+        /// Shares the open chart with a contact: the New tab gets the contact in To and the chart
+        /// (clsAstroCalc.currentBirthdta) attached, and is shown.
+        /// </summary>
+        public void ShareTo(string to)
+        {
+            tbNewMessage.FindByName<Entry>("entTo").Text = to;
+            tbNewMessage.AddBD(torsaTro.AstroClasses.clsAstroCalc.currentBirthdta);
+            CurrentPage = tbNewMessage;
         }
 
         private async void TabbedPage_Disappearing(object sender, EventArgs e)

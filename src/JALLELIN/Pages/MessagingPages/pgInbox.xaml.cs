@@ -245,6 +245,8 @@ namespace JALLELIN.Pages.MessagingPages
 
                     // The popup opens whether or not the read-time update succeeded.
                     await PopupNavigation.Instance.PushAsync(new JALLELIN.Popups.Message.popupViewMessage(FrameSender, false),true);
+                    // Cleared so the same message can be opened again.
+                    lvInbox.SelectedItem = null;
 
 
                     clsGen.stopindicator();

@@ -112,7 +112,7 @@ namespace JALLELIN.Pages.MessagingPages
             if (Preferences.ContainsKey("LoginCredential"))
             {
                 await clsGen.startindicator();
-                await PopupNavigation.Instance.PushAsync(new popupOpenBD("") { }, true);
+                await PopupNavigation.Instance.PushAsync(new popupOpenBD("") { msgPage = this }, true);
 
                 clsGen.stopindicator();
             }

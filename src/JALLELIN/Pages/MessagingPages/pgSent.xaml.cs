@@ -124,7 +124,7 @@ namespace JALLELIN.Pages.MessagingPages
                     var resu = torsaTro.clsApi.PostApijson("contacts/setReadTime",JsonConvert.SerializeObject(msg));
                     if(resu.ToLower().Contains("success"))
                     {
-                        int index = SentLst.IndexOf(msg);
+                        int index = SentLst.IndexOf((sender as ListView).SelectedItem as Models.clsMessageData);
                         if(index > -1 && index <= SentLst.Count - 1)
                         {
                             SentLst[index].blnRead = true;
@@ -167,6 +167,8 @@ namespace JALLELIN.Pages.MessagingPages
                     // argument is passed as false.
                     await Rg.Plugins.Popup.Services.PopupNavigation.Instance
                .PushAsync(new Popups.Message.popupViewMessage(msgdata, false));
+                    // Cleared so the same message can be opened again.
+                    lvSent.SelectedItem = null;
                     torsaTro.Gen_Classes.clsGen.stopindicator();
                 }
             }

@@ -5,6 +5,7 @@ using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -90,9 +91,18 @@ namespace JALLELIN.Popups.Message
        
         
       
-        private void chkSelect_CheckedChanged(object sender, CheckedChangedEventArgs e)
-        {
+        /// <summary>The messaging page the chart is shared from.</summary>
+        public JALLELIN.Pages.MessagingPages.TabMessaging msgTabs { get; set; }
 
+        private async void chkSelect_CheckedChanged(object sender, CheckedChangedEventArgs e)
+        {
+            // A checked contact gets the chart: its e-mail, else its number, goes to the new
+            // message with the chart attached.
+            if (e.Value && ((CheckBox)sender).BindingContext is Models.clsContacts c && msgTabs != null)
+            {
+                msgTabs.ShareTo(c.Emails?.FirstOrDefault() ?? c.PhoneNumbers?.FirstOrDefault());
+                await PopupNavigation.Instance.PopAllAsync();
+            }
         }
     }
 }

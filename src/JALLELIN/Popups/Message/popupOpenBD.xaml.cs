@@ -33,6 +33,8 @@ namespace JALLELIN.Popups.Message
             }
         }
         public List<torsatro> mainbdlst { get; set; }
+        /// <summary>The new message the checked records are attached to (set by pgNewMessage).</summary>
+        public JALLELIN.Pages.MessagingPages.pgNewMessage msgPage { get; set; }
 
         public List<linkedAccounts> linkedAccounts
         {
@@ -123,9 +125,9 @@ namespace JALLELIN.Popups.Message
                     try
                     {
                         lstbd = clsGen.getTorsaTroByPref();
-                        // Each torsatro is converted to clstorsatroSelected through a cast, so
+                        // Each torsatro is copied into a clstorsatroSelected (through its JSON), so
                         // the checkbox list is a new list of converted items.
-                        lstbdSelected = lstbd.Select(x => (clstorsatroSelected)x).ToList();
+                        lstbdSelected = lstbd.Select(x => JsonConvert.DeserializeObject<clstorsatroSelected>(JsonConvert.SerializeObject(x))).ToList();
                         lstFiles.ItemsSource = lstbdSelected;
                     }
                     catch (Exception ex)
@@ -328,7 +330,7 @@ namespace JALLELIN.Popups.Message
                     Preferences.Set("userAccountLinked", JsonConvert.SerializeObject(linkedAccounts));
 
                     Preferences.Set("LoginCredential", JsonConvert.SerializeObject(userpref));
-                    lstbdSelected = lstbd.Select(x => (clstorsatroSelected)x).ToList();
+                    lstbdSelected = lstbd.Select(x => JsonConvert.DeserializeObject<clstorsatroSelected>(JsonConvert.SerializeObject(x))).ToList();
                     lstFiles.ItemsSource = lstbdSelected;
                 }
                 catch (Exception ex)
@@ -415,11 +417,13 @@ namespace JALLELIN.Popups.Message
                 }
                 _lstRecent.Insert(0, openBd);
                 Preferences.Set("Recentopen", JsonConvert.SerializeObject(_lstRecent));
+                // A tapped record is attached to the new message on its own.
+                msgPage?.AddBD(openBd);
             }
             catch (Exception ex)
             {
             }
-            Navigation.PopAsync();
+            PopupNavigation.Instance.PopAsync();
         }
 
         private async void syncNow_Tapped(object sender, EventArgs e)
@@ -533,6 +537,8 @@ namespace JALLELIN.Popups.Message
 
         private async void btnAddBDtoLst_Clicked(object sender, EventArgs e)
         {
+            // The checked records become the new message's attachments.
+            msgPage?.AddListOfBirthDetails(lstbdSelected.Where(x => x.blnSelect).Cast<torsatro>().ToList());
             await PopupNavigation.Instance.PopAsync(true);
         }
 

@@ -1,0 +1,21 @@
+using Xunit;
+using Xunit.Abstractions;
+
+namespace torsaTro.Tests
+{
+    public class BirthDataTests
+    {
+        readonly ITestOutputHelper log;
+        public BirthDataTests(ITestOutputHelper log) { this.log = log; }
+
+        [Fact]
+        public void Explore()
+        {
+            var s = PhoneSession.LogInPaid("birth1@mail.example");
+            log.WriteLine(PhoneSession.Tap("Horoscope Predictions"));
+            log.WriteLine(PhoneSession.Type("Enter Name", "Asha Rao"));
+            log.WriteLine(PhoneSession.Tap("Ok"));
+            log.WriteLine(PhoneSession.WaitFor("Predict"));
+        }
+    }
+}
