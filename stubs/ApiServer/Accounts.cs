@@ -87,6 +87,7 @@ namespace ApiServer
         /// sets it, no route or app setting).
         /// </summary>
         public void BlockDevice(string deviceId) => blockedDevices[deviceId ?? ""] = true;
+        public void UnblockDevice(string deviceId) => blockedDevices.TryRemove(deviceId ?? "", out _);
         public bool IsBlocked(string deviceId) => deviceId != null && blockedDevices.ContainsKey(deviceId);
     }
 }

@@ -83,6 +83,14 @@ namespace ApiServer
             "mother, home and comforts", "children, learning and intelligence", "health, debts and rivals", "marriage and partnerships",
             "longevity and sudden events", "fortune, religion and father", "career and status", "gains and friends", "expenses, travel abroad and rest" };
 
+        /// <summary>The chart of longitudes in the app's pp layout (pp[b + 1] is body b), as the prediction routes receive them.</summary>
+        public static Chart FromPP(double[] pp)
+        {
+            var c = new Chart();
+            for (int b = 0; b < 13 && b + 1 < pp.Length; b++) c.Sid[b] = Norm(pp[b + 1]);
+            return c;
+        }
+
         /// <summary>Dignity of body b in its sign: exalted, debilitated, own sign or none.</summary>
         public string Dignity(int b)
         {

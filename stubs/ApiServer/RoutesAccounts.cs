@@ -7,6 +7,12 @@ using Newtonsoft.Json.Linq;
 
 namespace ApiServer
 {
+    public sealed partial class ApiServerHost
+    {
+        /// <summary>The version the store page shows (a test's in-process call may publish a newer one).</summary>
+        public string StoreVersion { get => Routes.StoreVersion; set => Routes.StoreVersion = value; }
+    }
+
     static class RoutesAccounts
     {
         public static void Map(WebApplication app, ApiServerHost host)

@@ -63,28 +63,6 @@ namespace ApiServer
                     ["Wartime"] = JsonConvert.SerializeObject(wartime)
                 });
             });
-
-            // HomePage.getalertDetails, SwipePageDetail, pgDailyLagnaRashi: body a torsatro of a
-            // moment and place; reply a JSON object of strings: TithiName, ppraw, and BasicChart (a
-            // JSON list of rows Planet "1".."10" (Ascendant..Ketu), Rashi "1".."12", Planet_Name,
-            // Rashi_Name), by the chart rule.
-            app.MapPost("/horo/getBasicValues", async (HttpRequest req) =>
-            {
-                var c = Chart.Of(Chart.Record(await Routes.Body(req)));
-                var rows = Enumerable.Range(0, 10).Select(b => new Dictionary<string, string>
-                {
-                    ["Planet"] = (b + 1).ToString(),
-                    ["Rashi"] = (c.Sign(b) + 1).ToString(),
-                    ["Planet_Name"] = Chart.Planets[b],
-                    ["Rashi_Name"] = Chart.Signs[c.Sign(b)]
-                });
-                return JsonConvert.SerializeObject(new Dictionary<string, string>
-                {
-                    ["TithiName"] = c.TithiName,
-                    ["ppraw"] = JsonConvert.SerializeObject(c.PP),
-                    ["BasicChart"] = JsonConvert.SerializeObject(rows)
-                });
-            });
         }
     }
 }

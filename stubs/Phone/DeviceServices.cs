@@ -45,10 +45,10 @@ namespace Phone
         public void Share(string text) => Log("Share: " + text);
         public void ShareUri(string uri) => Log("Share: " + uri);
 
-        /// <summary>The app's bundled assets: files under Assets/ beside the phone program.</summary>
+        /// <summary>The app's bundled assets: files under Assets/ beside the app's assembly, where its build puts them.</summary>
         public string readassets(string path)
         {
-            var file = Path.Combine(AppContext.BaseDirectory, "Assets", path);
+            var file = Path.Combine(Path.GetDirectoryName(typeof(torsaTro.App).Assembly.Location), "Assets", path);
             return File.Exists(file) ? File.ReadAllText(file) : null;
         }
 

@@ -35,6 +35,9 @@ namespace Phone
             Screen = new Screen(Loop, Device);
             torsaTro.clsSetting.ApiBaseUrl = apiBaseUrl;
             torsaTro.clsSetting.SmtpHost = "127.0.0.1"; // the app's mail goes to this machine, never out
+            // The phone trusts the mail stand-in's own certificate, as a device trusts one in its store.
+            System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, cert, chain, errors) =>
+                errors == System.Net.Security.SslPolicyErrors.None || cert?.GetCertHashString() == MailServer.MailServerHost.Certificate.Thumbprint;
         }
 
     }

@@ -12,6 +12,10 @@ namespace Phone
             var server = ApiServerHost.Start(Environment.GetEnvironmentVariable("TORSATRO_API") ?? "http://127.0.0.1:0");
             HeadlessPlatform.Setup(server.Url);
             Console.WriteLine("(server stand-in on " + server.Url + ")");
+            var mail = MailServer.MailServerHost.Start(torsaTro.clsSetting.SmtpPort);
+            Console.WriteLine("(mail stand-in on 127.0.0.1:" + mail.Port + ")");
+            // Environment.Exit (the app's Exit) ends the process: the screen tells that the app ended.
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => Console.WriteLine("(the app has ended)");
             HeadlessPlatform.Loop.BeginInvoke(() =>
             {
                 var app = new torsaTro.App();

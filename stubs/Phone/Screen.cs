@@ -37,7 +37,7 @@ namespace Phone
         readonly List<Dialog> dialogs = new List<Dialog>();
         Page shown;
         public List<Control> Controls { get; private set; } = new List<Control>();
-        public bool Closed { get; private set; }
+        public bool Closed { get; set; } // set again to false when the app is started anew
         public static TimeSpan Quiet = TimeSpan.FromMilliseconds(400);
         public static TimeSpan Timeout = TimeSpan.FromSeconds(20);
 
@@ -79,7 +79,8 @@ namespace Phone
             {
                 var popups = PopupNavigation.Instance.PopupStack;
                 if (popups.Count > 0) return popups[popups.Count - 1];
-                return Innermost(Application.Current?.MainPage);
+                var main = Application.Current?.MainPage; // a modal page covers the main page
+                return Innermost(main?.Navigation.ModalStack.LastOrDefault() ?? main);
             }
         }
 
@@ -122,9 +123,10 @@ namespace Phone
         /// </summary>
         void EnablePlatform()
         {
+            var seen = new HashSet<Page>(); // a modal page's ModalStack holds the page itself
             void go(Page p)
             {
-                if (p == null) return;
+                if (p == null || !seen.Add(p)) return;
                 if (!(bool)platformEnabled.GetValue(p)) platformEnabled.SetValue(p, true);
                 foreach (var m in p.Navigation.ModalStack) go(m);
                 switch (p)
@@ -142,6 +144,7 @@ namespace Phone
         {
             var sb = new StringBuilder();
             Controls = new List<Control>();
+            inner.Clear();
             if (Closed) return "(the app is closed)\n";
             if (dialogs.Count > 0)
             {
@@ -176,8 +179,35 @@ namespace Phone
                 var t = ti;
                 Add(sb, new Control { Kind = "toolbar", Caption = t.Text, Element = t, Tap = () => ((IMenuItemController)t).Activate() });
             }
+            // a flyout (side menu) page's menu icon, which opens the menu
+            if (main is FlyoutPage fp && !fp.IsPresented && PopupNavigation.Instance.PopupStack.Count == 0)
+                Add(sb, new Control { Kind = "toolbar", Caption = "menu", Element = fp, Tap = () => fp.IsPresented = true });
             Walk(page, sb, false);
+            // the title views (a page's NavigationPage.TitleView, and its carousel's or tabs'), last so the numbers above stay
+            foreach (var tp in new[] { tabs, page }.Distinct()) if (NavigationPage.GetTitleView(tp) is View tv) Walk(tv, sb, false);
+            // the buttons and check boxes inside list rows and items, after everything else so the numbers above stay
+            foreach (var (where, v) in inner.ToList())
+                switch (v)
+                {
+                    case Button b: Add(sb, new Control { Kind = "button", Caption = where + ": " + b.Text, Element = b, Tap = () => ((IButtonController)b).SendClicked() }); break;
+                    case ImageButton ib: Add(sb, new Control { Kind = "button", Caption = where + ": image " + (ib.Source as FileImageSource)?.File, Element = ib, Tap = () => ((IButtonController)ib).SendClicked() }); break;
+                    case CheckBox cb: Add(sb, new Control { Kind = "check", Caption = where + ": " + (cb.IsChecked ? "on" : "off"), Element = cb, Tap = () => cb.IsChecked = !cb.IsChecked }); break;
+                }
             return sb.ToString();
+        }
+
+        readonly List<(string where, View view)> inner = new List<(string, View)>();
+
+        /// <summary>Notes the buttons and check boxes inside a list row or item (listed at the end).</summary>
+        void Inner(View row, string caption)
+        {
+            void go(Element x)
+            {
+                if (x is VisualElement v && !v.IsVisible) return;
+                if (x is Button || x is ImageButton || x is CheckBox) { inner.Add(("in " + caption, (View)x)); return; }
+                foreach (var c in ((IElementController)x).LogicalChildren) go(c);
+            }
+            if (row != null) go(row);
         }
 
         void Add(StringBuilder sb, Control c)
@@ -247,7 +277,7 @@ namespace Phone
                 case Picker p:
                     var items = p.Items.Count > 0 ? p.Items.Cast<object>().ToList() : (p.ItemsSource?.Cast<object>().ToList() ?? new List<object>());
                     Add(sb, new Control { Kind = "picker", Caption = $"{p.Title}: {(p.SelectedIndex >= 0 && p.SelectedIndex < items.Count ? items[p.SelectedIndex] : "")}   options: " +
-                        string.Join(", ", items.Select((it, i) => i + "=" + (p.ItemDisplayBinding == null ? it : Display(p, it)))), Element = p, Pick = i => p.SelectedIndex = i });
+                        string.Join(", ", items.Select((it, i) => i + "=" + (p.ItemDisplayBinding == null || p.Items.Count > 0 ? it : Display(p, it)))), Element = p, Pick = i => p.SelectedIndex = i });
                     return;
                 case DatePicker dp:
                     Add(sb, new Control { Kind = "date", Caption = dp.Date.ToString("yyyy-MM-dd") + "  (type N yyyy-mm-dd)", Element = dp, Type = t => dp.Date = DateTime.Parse(t) });
@@ -261,6 +291,13 @@ namespace Phone
                 case CheckBox cb:
                     Add(sb, new Control { Kind = "check", Caption = cb.IsChecked ? "on" : "off", Element = cb, Tap = () => cb.IsChecked = !cb.IsChecked });
                     return;
+                case TableView tv: // its cells are rows, tapped as a renderer taps them
+                    foreach (var cell in tv.Root.SelectMany(section => section))
+                    {
+                        var c = cell;
+                        Add(sb, new Control { Kind = "row", Caption = c is TextCell tc2 ? tc2.Text : c is ViewCell vc2 ? Captions(vc2.View) : c.ToString(), Element = c, Tap = () => typeof(Cell).GetMethod("OnTapped", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(c, null) });
+                    }
+                    return;
                 case ListView lv:
                     var rows = lv.TemplatedItems;
                     for (int i = 0; i < rows.Count; i++)
@@ -268,6 +305,7 @@ namespace Phone
                         var cell = rows[i]; int index = i;
                         string cap = cell switch { TextCell tc => tc.Text + (string.IsNullOrEmpty(tc.Detail) ? "" : " - " + tc.Detail), ViewCell vc => Captions(vc.View), _ => cell.BindingContext?.ToString() };
                         Add(sb, new Control { Kind = "row", Caption = cap, Element = cell, Tap = () => lv.NotifyRowTapped(index, cell) });
+                        if (cell is ViewCell vc3) Inner(vc3.View, "row " + (i + 1));
                     }
                     return;
                 case ItemsView iv when iv.ItemsSource != null:
@@ -283,6 +321,7 @@ namespace Phone
                             if (iv is SelectableItemsView s && s.SelectionMode != SelectionMode.None) s.SelectedItem = it;
                             else if (content != null && Tapper(content) is TapGestureRecognizer t2) SendTapped(t2, content);
                         } });
+                        Inner(content, "item " + n);
                     }
                     return;
             }
@@ -293,7 +332,9 @@ namespace Phone
         static object Display(Picker p, object item)
         {
             var probe = new Label { BindingContext = item };
-            probe.SetBinding(Label.TextProperty, p.ItemDisplayBinding);
+            // a Binding instance applies once: a copy of it for each probe
+            var b = p.ItemDisplayBinding as Binding;
+            probe.SetBinding(Label.TextProperty, b == null ? p.ItemDisplayBinding : new Binding(b.Path, b.Mode, b.Converter, b.ConverterParameter, b.StringFormat));
             return probe.Text;
         }
 
@@ -337,10 +378,13 @@ namespace Phone
                     Back(); return null;
                 case "show":
                     return null;
+                case "compass":
+                    if (!double.TryParse(parts.ElementAtOrDefault(1), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double deg)) return "compass DEGREES";
+                    Xamarin.Essentials.Compass.SetHeading(deg); return null;
                 case "quit":
                     Closed = true; return null;
                 default:
-                    return "commands: tap N, type N TEXT, pick N INDEX, back, show, quit";
+                    return "commands: tap N, type N TEXT, pick N INDEX, back, compass DEG, show, quit";
             }
         }
 
@@ -354,6 +398,7 @@ namespace Phone
                 return;
             }
             var main = Application.Current.MainPage;
+            if (main is FlyoutPage f && f.IsPresented) { f.IsPresented = false; return; } // back closes an open side menu
             if (main != null && !main.SendBackButtonPressed()) Closed = true;
         }
 

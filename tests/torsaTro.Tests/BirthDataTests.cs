@@ -12,10 +12,8 @@ namespace torsaTro.Tests
         public void Explore()
         {
             var s = PhoneSession.LogInPaid("birth1@mail.example");
-            log.WriteLine(PhoneSession.Tap("Horoscope Predictions"));
-            log.WriteLine(PhoneSession.Type("Enter Name", "Asha Rao"));
-            log.WriteLine(PhoneSession.Tap("Ok"));
-            log.WriteLine(PhoneSession.WaitFor("Predict"));
+            log.WriteLine(PhoneSession.Tap("Menu"));
+            log.WriteLine(PhoneSession.Act("show"));
         }
     }
 }

@@ -11,6 +11,7 @@ namespace torsaTro.Tests
         readonly ITestOutputHelper log;
         public ChartsTests(ITestOutputHelper log) { this.log = log; }
 
+        static horoscopePage hub;
         [Fact]
         public void Scratch()
         {
@@ -32,14 +33,14 @@ namespace torsaTro.Tests
                 var bd = new torsaTro.Models.torsatro { Name = "Asha", Date = "5", Month = "6", Year = "1990", Hour = "10", Minutes = "20", Seconds = "0", Lattitude = "28.40N", Longitude = "77.13E", TimeZone = "5.30", City = "Delhi", Country = "India" };
                 clsAstroCalc.currentBirthdta = bd;
                 Xamarin.Forms.Application.Current.Properties["bd"] = JsonConvert.SerializeObject(bd);
-                Xamarin.Forms.Application.Current.MainPage.Navigation.PushAsync(new horoscopePage());
+                hub = new horoscopePage(); Xamarin.Forms.Application.Current.MainPage.Navigation.PushAsync(hub);
             });
-            var s = PhoneSession.WaitFor("Kundli");
+            var s = PhoneSession.WaitFor("Planet Positions (");
             log.WriteLine(s);
             for (int t = 1; t < 20; t++)
             {
                 int tab = t;
-                s = PhoneSession.On(() => { var h = (horoscopePage)PhoneSession.Screen.CurrentPage.Parent; h.CurrentPage = h.Children[tab]; PhoneSession.Screen.Settle(); return PhoneSession.Screen.Render(); });
+                s = PhoneSession.On(() => { var h = hub; h.CurrentPage = h.Children[tab]; PhoneSession.Screen.Settle(); PhoneSession.Screen.Settle(() => false); return PhoneSession.Screen.Render(); });
                 log.WriteLine("######## TAB " + tab + "\n" + s);
             }
         }

@@ -48,6 +48,7 @@ namespace torsaTro.Tests
             return On(() =>
             {
                 Xamarin.Essentials.Preferences.Clear();
+                Screen.Closed = false;
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
                 var app = new App();
                 app.SendStart();

@@ -127,6 +127,25 @@ namespace torsaTro.AstroClasses
         }
 
         /// <summary>
+        /// Manglik dosh: Mars in the 1st, 2nd, 4th, 7th, 8th or 12th house, counted in signs from the
+        /// ascendant or from the Moon. Returns the rule, the finding and, when the dosh is there,
+        /// remedies (else empty), as manglikPrediction shows them.
+        /// </summary>
+        public static string[] getManglik(double[] pp)
+        {
+            int[] doshHouses = { 1, 2, 4, 7, 8, 12 };
+            int mars = (int)(lon(pp, 3) / 30);
+            int fromLagna = (mars - (int)(lon(pp, 0) / 30) + 12) % 12 + 1;
+            int fromMoon = (mars - (int)(lon(pp, 2) / 30) + 12) % 12 + 1;
+            bool bylagna = Array.IndexOf(doshHouses, fromLagna) >= 0, bymoon = Array.IndexOf(doshHouses, fromMoon) >= 0;
+            string theory = clsLanguage.getLanguageString("Mars in the 1st, 2nd, 4th, 7th, 8th or 12th house from the ascendant or from the Moon makes one Manglik.");
+            string study = clsLanguage.getLanguageString("Mars is in house") + " " + fromLagna + " " + clsLanguage.getLanguageString("from the ascendant and in house") + " " + fromMoon + " " + clsLanguage.getLanguageString("from the Moon") + ": "
+                + clsLanguage.getLanguageString(bylagna && bymoon ? "Manglik from both the ascendant and the Moon." : bylagna ? "Manglik from the ascendant." : bymoon ? "Manglik from the Moon." : "Not Manglik.");
+            string remedies = (bylagna || bymoon) ? clsLanguage.getLanguageString("Marriage with a Manglik partner cancels the dosh; prayers to Hanuman on Tuesdays are advised.") : "";
+            return new[] { theory, study, remedies };
+        }
+
+        /// <summary>
         /// Fetches the daily, monthly and yearly numerology predictions of the numerology input
         /// (clsGen.getNumeroData) and keeps them, a JSON string array (today, this month, this
         /// year, tomorrow), under the "DailyPrediction" property.

@@ -291,20 +291,16 @@ namespace torsaTro.ContentViews
 					filtertxt = "Planet";
 				}
 
-				List<Dictionary<string, string>> lstmain = new List<Dictionary<string, string>>();
-				// lstmain refers to the caller's list, so the dictionaries passed in are
-				// overwritten in place with the divisional House, Rashi and Rashi_Name.
-				lstmain = lst;
+				// lstmain holds copies of the caller's rows, so the divisional House, Rashi and
+				// Rashi_Name do not overwrite the lagna chart passed in.
+				List<Dictionary<string, string>> lstmain = lst.Select(x => new Dictionary<string, string>(x)).ToList();
 
 				foreach (Dictionary<string, string> dict in lstmain) {
 					string planet = dict[("Planets")];
 
 					// Contains is a substring match, and the first matching entry is used.
 					if (lstNav.Any(x => x[filtertxt].Contains(planet))) {
-						Dictionary<string, string> navDict = new Dictionary<string, string>();
-						if (navOrMoon == 0) {
-							navDict = lstNav.Where(x => x[filtertxt].Contains(planet)).FirstOrDefault();
-						}
+						Dictionary<string, string> navDict = lstNav.Where(x => x[filtertxt].Contains(planet)).FirstOrDefault();
 						if (navDict != null) {
 							string house = navDict[("House")];
 							string rashi = navDict[("Rashi")];
@@ -318,6 +314,10 @@ namespace torsaTro.ContentViews
 				}
 
 				this.lstmain = lstmain;
+				// The chart starts at the sign of its own first house (the navamsa ascendant, or the
+				// Moon in a moon chart).
+				var first = lstmain.FirstOrDefault(x => x["House"] == "1");
+				if (first != null) rashino = Convert.ToInt32(first["Rashi"]) + 1;
 
 				isLalkitab = islalkitabchart;
 
@@ -417,8 +417,6 @@ namespace torsaTro.ContentViews
 				lblChartName.TextColor = clsGen.headingColor;
 				rashinomain = rashino;
 
-				// true makes setData compare Rashi one-based, matching the copied divisional
-				// values.
 				GenerateChart(lstmain, rashino, true);
 			}
 
@@ -529,13 +527,9 @@ namespace torsaTro.ContentViews
 
 				List<Dictionary<string, string>> filteredlst_1;
 
-				// The plain chart compares Rashi zero-based and the divisional chart compares it
-				// one-based. With staringindex 3, box 0 takes Rashi "2" here and "3" below.
-				if (!blnNavamsa) {
-					filteredlst_1 = lst.Where(px => (px["Rashi"]) == ((staringindex - 1).ToString())).ToList();
-				} else {
-					filteredlst_1 = lst.Where(px => (px["Rashi"]) == ((staringindex).ToString())).ToList();
-				}
+				// Rashi is zero-based in the lagna and the divisional rows alike. With staringindex
+				// 3, box 0 takes Rashi "2".
+				filteredlst_1 = lst.Where(px => (px["Rashi"]) == ((staringindex - 1).ToString())).ToList();
 
 				var lstplanets = new List<string>();
 				filteredlst_1.ForEach(delegate (Dictionary<string, string> xp) {

@@ -94,10 +94,9 @@ namespace torsaTro.ContentViews
             // Navamsa rows keep the planet under "Planets" and moon rows under "Planet".
             if (navOrMoon == 1)
                 val = "Planet"; 
-            List<Dictionary<string, string>> cpy = new List<Dictionary<string, string>>();
-            // cpy refers to the same list as lst, so the loop overwrites House, Rashi and
-            // Rashi_Name in the caller's dictionaries.
-            cpy = lst; 
+            // cpy holds copies of the caller's rows, so the loop does not overwrite House, Rashi
+            // and Rashi_Name in the lagna chart passed in.
+            List<Dictionary<string, string>> cpy = lst.Select(x => new Dictionary<string, string>(x)).ToList();
             foreach (Dictionary<string, string> item in cpy)
             {
                 // the other houses
@@ -108,11 +107,7 @@ namespace torsaTro.ContentViews
                 // sign.
                 if (lstNav != null && lstNav.Any(x => x[val].Contains(planet))) // case ketu is not found in navamsa sometimes
                 {
-                    Dictionary<string, string> lstrashi = new Dictionary<string, string>();
-                    // Only the navamsa case looks up a row; for navOrMoon 1 lstrashi stays an
-                    // empty dictionary, so the indexers below throw KeyNotFoundException.
-                    if(navOrMoon == 0)
-                        lstrashi = lstNav.Where(x => x[val].Contains(planet)).FirstOrDefault();
+                    Dictionary<string, string> lstrashi = lstNav.Where(x => x[val].Contains(planet)).FirstOrDefault();
                     if (lstrashi != null)
                     {
                         string house = lstrashi["House"];

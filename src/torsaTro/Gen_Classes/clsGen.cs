@@ -563,7 +563,7 @@ namespace torsaTro.Gen_Classes
             else if (str.StartsWith("MOO") || str.StartsWith("MO") || (str.Equals("2")))
                 return clsAppSettings.pl3;
             else if (str.StartsWith("MAR") || str.StartsWith("MA") || (str.Equals("3")))
-                return clsAppSettings.pl9;
+                return clsAppSettings.pl4;
             else if (str.StartsWith("MER") || str.StartsWith("ME") || (str.Equals("4")))
                 return clsAppSettings.pl5;
             else if (str.StartsWith("JUP") || str.StartsWith("JU") || (str.Equals("5")))
@@ -596,7 +596,7 @@ namespace torsaTro.Gen_Classes
             else if (planetName.StartsWith("MOO") || planetName.StartsWith("MO") || planetName.Equals("2"))
                 return clsAppSettings.pl3;
             else if (planetName.StartsWith("MAR") || planetName.StartsWith("MA") || planetName.Equals("3"))
-                return clsAppSettings.pl9;
+                return clsAppSettings.pl4;
             else if (planetName.StartsWith("MER") || planetName.StartsWith("ME") || planetName.Equals("4"))
                 return clsAppSettings.pl5;
             else if (planetName.StartsWith("JUP") || planetName.StartsWith("JU") || planetName.Equals("5"))

@@ -64,7 +64,7 @@ namespace torsaTro.Pages
         }
         private void ImageButton_Clicked(object sender, EventArgs e)
         {
-            
+            Navigation.PopToRootAsync();
         }
     }
 }

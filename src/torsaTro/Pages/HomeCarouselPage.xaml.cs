@@ -22,7 +22,7 @@ namespace torsaTro.Pages
         /// </summary>
         private void Swipev_backpress(object sender, EventArgs e)
         {
-            this.SelectedItem = pghome;
+            this.CurrentPage = pghome;
         }
     }
 }

@@ -128,10 +128,9 @@ namespace torsaTro.Pages
             str += footer;
             ShareTest st = new ShareTest();
             await st.ShareText(str);
-           // Completes PopupClosedTask for whoever awaits this page. A second SetResult on the
-           // same source throws, so a second tap hits that on the same instance.
-           taskCompletionSource.SetResult(true);
-           await PopupNavigation.Instance.PopAsync(true);
+           // Completes PopupClosedTask for whoever awaits this page; a second tap finds it
+           // completed already.
+           taskCompletionSource.TrySetResult(true);
 
             clsGen.stopindicator();
         }
@@ -332,8 +331,8 @@ namespace torsaTro.Pages
 
            ShareTest st = new ShareTest();
            st.ShareText(str);
-            // Same single-use rule as above: PopupClosedTask can be completed only once.
-            taskCompletionSource.SetResult(true);
+            // Same as above: PopupClosedTask is completed once; later taps leave it so.
+            taskCompletionSource.TrySetResult(true);
             DependencyService.Get<IActivityIndicator>().HideLoadingPage();
         }
 

@@ -24,7 +24,7 @@ namespace torsaTro.Pages
 
         /// <summary>
         /// Shares the birth chart text after briefly laying out the ascendant chart in the user's
-        /// chosen style. It always completes the pending request and closes the popup, even when no
+        /// chosen style. It always completes the pending request, even when no
         /// chart list is available.
         /// </summary>
         async void shareKundali(string str, string text)
@@ -132,9 +132,7 @@ namespace torsaTro.Pages
             }
 
             // This runs on every path, so anything awaiting the task is always released.
-            taskCompletionSource.SetResult(true);
-
-            await PopupNavigation.Instance.PopAsync();
+            taskCompletionSource.TrySetResult(true);
         }
     }
 }

@@ -361,8 +361,8 @@ namespace torsaTro.Pages
         }
 
         /// <summary>
-        /// Only the "save" result goes on to the prediction tabs; the popup's fields are not read
-        /// here.
+        /// Only the "save" result goes on to the prediction tabs, for the details entered in the
+        /// popup (kept in the stored numerology input, which getDailyPredictionres posts).
         /// </summary>
         async void dailymonthly_Tapped(object sender, System.EventArgs e)
         {
@@ -376,6 +376,10 @@ namespace torsaTro.Pages
 
             if (result == "save")
             {
+                bds.Name = bdnumronumro.name;
+                bds.Date = bdnumronumro.dd;
+                bds.Month = bdnumronumro.mm;
+                bds.Year = bdnumronumro.yy;
                 torsaTro.AstroClasses.clsPredictions.getDailyPredictionres();
                 Navigation.PushAsync(new Pages.Predictions.tabPrediction());
 
@@ -387,6 +391,11 @@ namespace torsaTro.Pages
             Navigation.PushAsync(new torsaTro_Lordenex.Pages.pgHeaderFooterStng());
         }
 
+        void matchmaking_Tapped(object sender, System.EventArgs e)
+        {
+            Navigation.PushAsync(new matchMakingBD());
+        }
+
         void matchbyname_Tapped(object sender, System.EventArgs e)
         {
             Navigation.PushAsync(new pgMatchbyNak());
@@ -396,9 +405,8 @@ namespace torsaTro.Pages
         {
             var popupShare = new torsaTro_Lordenex.Popups.PopupShare();
             await PopupNavigation.Instance.PushAsync(popupShare);
+            // The popup pops itself once it has shared.
             var result = await popupShare.PopupClosedTask;
-
-            await PopupNavigation.Instance.PopAsync();
 
 
         }
@@ -456,6 +464,11 @@ namespace torsaTro.Pages
         void Dailylagna_Tapped(object sender, System.EventArgs e)
         {
             Navigation.PushAsync(new pgDailyLagnaRashi());
+        }
+
+        void vastu_Tapped(object sender, System.EventArgs e)
+        {
+            Navigation.PushAsync(new Compass());
         }
 
         void amritSidhi_Tapped(object sender, System.EventArgs e)
@@ -850,7 +863,12 @@ namespace torsaTro.Pages
 
         async void btnRateUs_Clicked(object sender, EventArgs e)
         {
+            await PopupNavigation.Instance.PushAsync(new GARVOZA.Popups.Reviewppop.popupReview());
         }
+
+        async void aboutUs_Tapped(object sender, EventArgs e) => await Navigation.PushAsync(new AboutUs());
+
+        async void contactUs_Tapped(object sender, EventArgs e) => await Navigation.PushAsync(new ContactUs());
 
 
         /// <summary>

@@ -41,10 +41,9 @@ namespace torsaTro.Pages
             for (int i = 1; i <= 9; i++)
             {
                 // planetsNames is read from index 1, so the list must hold at least ten entries;
-                // the planet colour uses the zero-based index, e.g. planetsNames[1] takes colour
-                // "0".
+                // planet i takes its own colour, e.g. planetsNames[1] (Sun) takes colour "1".
                 string prstr = planetsNames[i];
-                Color color = clsGen.getPlanetColor((i - 1).ToString());
+                Color color = clsGen.getPlanetColor(i.ToString());
                 SetLabelToGrid(prstr, i, 0, grid1, color);
                 SetLabelToGrid(prstr, i, 0, grid2, color);
                 SetLabelToGrid(prstr, i, 0, grid3, color);

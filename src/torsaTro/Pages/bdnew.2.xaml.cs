@@ -194,9 +194,8 @@ namespace torsaTro.Pages
         {
             if (lstviewRecent.SelectedItem != null)
             {
-                string fname = lstviewRecent.SelectedItem.ToString();
-                var data = ReadData(fname);
-                bd = JsonConvert.DeserializeObject<torsatro>(data.ToString());
+                var fname = (torsatro)lstviewRecent.SelectedItem;
+                bd = fname;
                 setEntryValues(bd);
                 // The opened record moves to the top of the recent list without being duplicated.
                 lststr.Remove(fname); lststr.Insert(0,fname);
@@ -371,6 +370,9 @@ namespace torsaTro.Pages
                 // Zero counts as north or east. The stored value keeps its own sign.
                 pkrLattSign.SelectedItem = lat < 0 ? "S" : "N";
                 pkrLongSign.SelectedItem = lon < 0 ? "W" : "E";
+                // The form is what setBdValues reads back: degrees.minutes with the sign.
+                setLattLongValue(Math.Abs(Math.Truncate(lat)) + "." + ((int)(Math.Abs(lat) % 1 * 60)).ToString("00") + pkrLattSign.SelectedItem,
+                    Math.Abs(Math.Truncate(lon)) + "." + ((int)(Math.Abs(lon) % 1 * 60)).ToString("00") + pkrLongSign.SelectedItem, null);
 
                 Geocoder geoCoder = new Geocoder();
                 Xamarin.Forms.Maps.Position position2 = new Xamarin.Forms.Maps.Position(lat, lon);

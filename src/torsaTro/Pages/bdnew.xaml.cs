@@ -5,6 +5,7 @@ using Xamarin.Forms.Xaml;
 using Newtonsoft.Json;
 using torsaTro.Models;
 using torsaTro.Gen_Classes;
+using torsaTro.AstroClasses;
 using torsaTro.Service;
 using System.Data;
 using torsaTro.Interfaces;
@@ -27,7 +28,7 @@ namespace torsaTro.Pages
         public ObservableCollection<category> CatgCollection;
         public torsatro bd = new torsatro();
         string Gender = "Male";
-        List<string> lststr;
+        List<torsatro> lststr;
         string torsatrofolder;
         bool appear;
         clsLanguage lang = new clsLanguage();
@@ -645,7 +646,8 @@ namespace torsaTro.Pages
             };
             recentHeader.Children.Add(lblRecentTorsatro);
             stkRecent.Children.Add(recentHeader);
-            lstviewRecent = new ListView { HeightRequest = 100 };
+            lstviewRecent = new ListView { HeightRequest = 100, ItemTemplate = new DataTemplate(typeof(TextCell)) };
+            lstviewRecent.ItemTemplate.SetBinding(TextCell.TextProperty, "Name");
             lstviewRecent.ItemSelected += lstviewRecent_ItemSelected;
             stkRecent.Children.Add(lstviewRecent);
             mainStack.Children.Add(stkRecent);
@@ -796,8 +798,10 @@ namespace torsaTro.Pages
                             string strjson = Application.Current.Properties["SelectedTorsaTro"].ToString();
                             bd = JsonConvert.DeserializeObject<torsatro>(strjson);
                             setEntryValues(bd);
+                            // Taken once, so a later return (from the place search) keeps what was typed.
+                            Application.Current.Properties.Remove("SelectedTorsaTro");
                         }
-                        else
+                        else if (string.IsNullOrEmpty(entName.Text))
                         {
                             entName.Text = "Anil Verma";
                         }
@@ -806,11 +810,12 @@ namespace torsaTro.Pages
                             placeList pd = (placeList)Application.Current.Properties["selectedPlace"];
                             // Number and sign are joined, e.g. "28.40" + "N", to give the shape
                             // setLattLongValue parses.
-                            setLattLongValue(pd.latitude + pd.latsign, pd.longitude + pd.longsign, pd.zone);
+                            setLattLongValue(pd.latitude + pd.latsign, pd.longitude + pd.longsign, pd.zone + pd.zonesign);
                             bd.Place = pd.placename;
                             bd.Country = pd.country;
                             bd.TimeZone = pd.Timezone;
                             btnSearchPlace.Text = pd.placename + "," + pd.cityname + "," + pd.country;
+                            Application.Current.Properties.Remove("selectedPlace");
                         }
 
                         // This replaces the transit place that setTransitData filled in.
@@ -824,9 +829,9 @@ namespace torsaTro.Pages
                         }
                         if (Preferences.ContainsKey("Recentopen"))
                         {
-                            lststr = new List<string>();
-                            // The recent list is stored as a JSON array of strings.
-                            lststr = JsonConvert.DeserializeObject<List<string>>(Preferences.Get("Recentopen", ""));
+                            lststr = new List<torsatro>();
+                            // The recent list is stored as a JSON array of records (openTorsatro, PopupBD).
+                            lststr = JsonConvert.DeserializeObject<List<torsatro>>(Preferences.Get("Recentopen", ""));
                             lstviewRecent.ItemsSource = null;
                             lstviewRecent.ItemsSource = lststr;
                         }
@@ -983,6 +988,7 @@ namespace torsaTro.Pages
             bd.Hour = btnHour.Text;
             bd.Minutes = btnMinutes.Text;
             bd.Seconds = btnSeconds.Text;
+            Gender = rbtnFemale.IsChecked ? "Female" : "Male";
             bd.gender = Gender;
             // This builds the "28.40N" form again from the entries and pickers, the same form
             // setLattLongValue splits.
@@ -1156,6 +1162,7 @@ namespace torsaTro.Pages
             getStartupVals(bd);
             Navigation.PushAsync(new horoscopePage());
             stopindicator();
+            DependencyService.Get<IActivityIndicator>().HideLoadingPage();
         }
         void getStartupVals(torsatro bd)
         {
@@ -1164,6 +1171,15 @@ namespace torsaTro.Pages
 
             string resp = clsApi.PostApijson("Horo/getbasicval", json, "https://astro.horoscope-service.example/", false);
             var myObject = JsonConvert.DeserializeObject<Dictionary<string, string>>(resp);
+            // The chart pages read these, as PopupBD's submit sets them.
+            clsAstroCalc.pp = JsonConvert.DeserializeObject<double[]>(myObject["ppraw"]);
+            clsAstroCalc.ppF2 = JsonConvert.DeserializeObject<double[]>(myObject["ppF2"]);
+            clsAstroCalc.varga = JsonConvert.DeserializeObject<int[,]>(myObject["varga"]);
+            clsAstroCalc.lagnachart = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(myObject["lagnachartdetailed"]);
+            clsAstroCalc.navamsachart = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(myObject["navamsachart"]);
+            clsAstroCalc.Tithi = Convert.ToInt32(myObject["Tithi"]);
+            clsAstroCalc.TithiName = myObject["TithiName"];
+            clsAstroCalc.currentBirthdta = bd;
         }
         async Task<bool> chkWartime()
         {

@@ -78,7 +78,8 @@ namespace torsaTro.Pages
             // Convert.ToInt32 turns a null field into 0 and throws FormatException on non-numeric
             // text, so a saved record must hold numeric hour, minute and second strings.
             Mtime.Time = new TimeSpan(Convert.ToInt32(bd.Hour), Convert.ToInt32(bd.Minutes), Convert.ToInt32(bd.Seconds));
-            setLattLongValueFirstPerson(bd.Lattitude, bd.Longitude, bd.Zone);
+            setLattLongValueFirstPerson(bd.Lattitude, bd.Longitude, bd.TimeZone);
+            EntMPlace.Text = bd.Place;
 
         }
         private void setLattLongValueFirstPerson(string latitude, string longitude, string Zone)
@@ -97,7 +98,8 @@ namespace torsaTro.Pages
             btnMonthFemale.Text = bd.Month;
             btnDateFemale.Text = bd.Date;
             Ftime.Time = new TimeSpan(Convert.ToInt32(bd.Hour), Convert.ToInt32(bd.Minutes), Convert.ToInt32(bd.Seconds));
-            setLattLongValueSecondPerson(bd.Lattitude, bd.Longitude, bd.Zone);
+            setLattLongValueSecondPerson(bd.Lattitude, bd.Longitude, bd.TimeZone);
+            EntFPlace.Text = bd.Place;
 
         }
         private void setLattLongValueSecondPerson(string latitude, string longitude, string Zone)
@@ -108,13 +110,17 @@ namespace torsaTro.Pages
         }
 
 
-        private void btnSubmit_Click(object sender, EventArgs e)
+        private async void btnSubmit_Click(object sender, EventArgs e)
         {
-            // Both checks are async void and are not awaited. They only show an alert and reopen
-            // the date view, and bdMM below is stored either way.
-            validatedateFeMale();
-            validatedateMale();
+            // Both dates are checked first; an invalid one shows its alert, reopens its date view
+            // and stops the submit.
+            if (!await validatedateFeMale() || !await validatedateMale())
+                return;
             Application.Current.Properties["bdMM"] = JsonConvert.SerializeObject(getbdMM());
+            torsatro bdm = new torsatro(), bdf = new torsatro();
+            setBDValuesFirstPerson(bdm);
+            setBDValuesSecondPerson(bdf);
+            await Navigation.PushAsync(new MatchMakingcarousel(new List<torsatro> { bdf }, bdm));
         }
 
         private clsTorsatroMM getbdMM()
@@ -272,7 +278,7 @@ namespace torsaTro.Pages
             MonthviewMale.IsVisible = false;
             yearviewMale.IsVisible = true;
         }
-        private async void validatedateMale()
+        private async Task<bool> validatedateMale()
         {
             try
             {
@@ -281,6 +287,7 @@ namespace torsaTro.Pages
                 // impossible day such as year 2023, month 2, day 30 throws
                 // ArgumentOutOfRangeException.
                 DateTime d = new DateTime(Convert.ToInt32(btnyearMale.Text), Convert.ToInt32(btnMonthMale.Text), Convert.ToInt32(btnDateMale.Text));
+                return true;
             }
             catch (Exception e)
             {
@@ -288,14 +295,16 @@ namespace torsaTro.Pages
                 yearviewMale.IsVisible = false;
                 MonthviewMale.IsVisible = false;
                 dateviewMale.IsVisible = true;
+                return false;
             }
         }
 
-        private async void validatedateFeMale()
+        private async Task<bool> validatedateFeMale()
         {
             try
             {
                 DateTime d = new DateTime(Convert.ToInt32(btnyearFemale.Text), Convert.ToInt32(btnMonthFemale.Text), Convert.ToInt32(btnDateFemale.Text));
+                return true;
             }
             catch (Exception e)
             {
@@ -303,6 +312,7 @@ namespace torsaTro.Pages
                 yearviewFemale.IsVisible = false;
                 MonthviewFemale.IsVisible = false;
                 dateviewFemale.IsVisible = true;
+                return false;
             }
         }
 
@@ -596,7 +606,8 @@ namespace torsaTro.Pages
             bd.Minutes = Mtime.Time.Minutes.ToString();
             bd.Seconds = Mtime.Time.Seconds.ToString();
             bd.gender = rbtnMale1.IsChecked ? "Male" : "Female";
-            bd.Zone = entTimezoneMale.Text;
+            bd.TimeZone = entTimezoneMale.Text;
+            bd.Place = EntMPlace.Text;
             bd.Lattitude = entLattMale.Text;
             bd.Longitude = entLongMale.Text;
             // The ayanamsha setting is saved with each record, so the file keeps the setting that
@@ -613,7 +624,8 @@ namespace torsaTro.Pages
             bd.Minutes = Ftime.Time.Minutes.ToString();
             bd.Seconds = Ftime.Time.Seconds.ToString();
             bd.gender = rbtnMale2.IsChecked ? "Male" : "Female";
-            bd.Zone = entTimezoneFemale.Text;
+            bd.TimeZone = entTimezoneFemale.Text;
+            bd.Place = EntFPlace.Text;
             bd.Lattitude = entLattFemale.Text;
             bd.Longitude = entLongFemale.Text;
             bd.ayanmasa = clsAppSettings.Ayanamsha;

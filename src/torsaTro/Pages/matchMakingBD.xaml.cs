@@ -133,9 +133,7 @@ namespace torsaTro.Pages
             myVal.MLongitude = bdfirst.Longitude;
             myVal.MPlace = bdfirst.Place;
             myVal.MWarTimeHour = bdfirst.WarTimeHour;
-            // These copy WarTimeHour into the minute field. The same thing happens for the second
-            // person below.
-            myVal.MWarTimeMin = bdfirst.WarTimeHour;
+            myVal.MWarTimeMin = bdfirst.WarTimeMin;
             myVal.MWartimeSign = bdfirst.WartimeSign;
             myVal.Mayanmasa = bdfirst.ayanmasa;
             myVal.Mtruerahuketu = bdfirst.rahuketu;
@@ -158,7 +156,7 @@ namespace torsaTro.Pages
             myVal.FPlace = bdSecond.Place;
             myVal.FCity = bdSecond.City;
             myVal.FWarTimeHour = bdSecond.WarTimeHour;
-            myVal.FWarTimeMin = bdSecond.WarTimeHour;
+            myVal.FWarTimeMin = bdSecond.WarTimeMin;
             myVal.FWartimeSign = bdSecond.WartimeSign;
             myVal.Fayanmasa = bdSecond.ayanmasa;
             myVal.Ftruerahuketu = bdSecond.rahuketu;
@@ -202,6 +200,9 @@ namespace torsaTro.Pages
         private async void btAddNewSecond_Clicked(object sender, EventArgs e)
         {
             popup.blnSecondPerson = true;
+            // The popup then starts from a copy of the last entered person (Properties["bd"]), so
+            // editing it does not change the person already chosen.
+            popup.bd = null;
             await chkPopResult();
         }
         private void btnSubmit_Clicked(object sender, EventArgs e)

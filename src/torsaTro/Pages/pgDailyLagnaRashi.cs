@@ -9,7 +9,8 @@ namespace torsaTro.Pages
 {
     /// <summary>
     /// Today's lagna and planet signs at the transit place, from the horo/getBasicValues reply's
-    /// BasicChart rows (Planet_Name, Rashi_Name), as HomePage.getalertDetails asks for them.
+    /// BasicChart rows (Planet_Name, Rashi_Name), as HomePage.getalertDetails asks for them, then
+    /// the lagna through the day (DailyLagna rows as clsDailyPanchang).
     /// </summary>
     public class pgDailyLagnaRashi : ContentPage
     {
@@ -37,6 +38,14 @@ namespace torsaTro.Pages
                 foreach (var row in basiChart)
                 {
                     stk.Children.Add(new Label { Text = clsLanguage.getLanguageString(row["Planet_Name"]) + "    " + clsLanguage.getLanguageString(row["Rashi_Name"]) });
+                }
+                // The lagna through the day: each sign from the time it rises.
+                var daily = JsonConvert.DeserializeObject<List<clsDailyPanchang>>(dict["DailyLagna"]);
+                string[] rashis = torsaTro.AstroClasses.clsAstroCalc.getRashiNames(false);
+                stk.Children.Add(new Label { Text = clsLanguage.getLanguageString("Daily Lagna"), FontAttributes = FontAttributes.Bold });
+                foreach (var lagna in daily)
+                {
+                    stk.Children.Add(new Label { Text = lagna.dt.ToString("HH:mm") + "    " + rashis[lagna.rashi] });
                 }
             }
             catch (Exception)

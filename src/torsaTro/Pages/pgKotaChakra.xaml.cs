@@ -91,6 +91,8 @@ public partial class pgKotaChakra : ContentPage
 			if (addkotchakra1)
 			{
 				// Only the design 1 chart is kept in a field; design 2 is held by the stack alone.
+				// The colours kotaChakra1 reads: white behind the chakra, black lines, the marked cell yellow.
+				Application.Current.Properties["kotTheme"] = new Styling.kotTheme { background = Color.White, chakra = Color.Black, Isis = Color.LightYellow };
 				// Marks the Moon's mansion (pp[3], as kotaChakra2 anchors on it), fills the space (dim 0), lines 1 wide.
 				this.kot1 = new kotaChakra1(clsAstroCalc.GetNakNumSBC(clsAstroCalc.pp[3], true), false, 0, 1);
 				this.stkkotchakra.Children.Add(kot1);

@@ -1614,7 +1614,12 @@ namespace torsaTro.Pages
                 {
                     chkWartime(item);
                 }
-                if (SavingType == 0)
+                if (Gender == 0 || Gender == 1)
+                {
+                    // match: the place of its first (0) or second (1) person
+                    Application.Current.Properties[Gender == 0 ? "spMale" : "spFemale"] = item;
+                }
+                else if (SavingType == 0)
                 {
                     Application.Current.Properties["selectedPlace"] = item;
                 }

@@ -63,6 +63,12 @@ namespace torsaTro.Popups
 				bd = JsonConvert.DeserializeObject<torsatro>(Application.Current.Properties["SelectedTorsaTro"].ToString());
 				Application.Current.Properties.Remove("SelectedTorsaTro");
 			}
+			// A new popup starts from the birth data in use (the chart's, or what was typed before
+			// a place search), else from now and the default place.
+			if (bd.Year == null && Application.Current.Properties.ContainsKey("bd"))
+			{
+				bd = JsonConvert.DeserializeObject<torsatro>(Application.Current.Properties["bd"].ToString());
+			}
 			if (bd.Year == null)
 			{
 				setDefaultValues();
@@ -108,6 +114,7 @@ namespace torsaTro.Popups
 			bd.Lattitude = pd.latitude + pd.latsign;
 			bd.Longitude = pd.longitude + pd.longsign;
 			bd.TimeZone = pd.Timezone;
+			bd.Zone = pd.zone + pd.zonesign;
 		}
 		void setEntryValues()
 		{

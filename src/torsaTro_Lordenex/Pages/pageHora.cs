@@ -9,7 +9,7 @@ using Xamarin.Forms;
 namespace torsaTro_Lordenex.Pages
 {
     /// <summary>
-    /// Today's day and night hora at the default place, from the panchang/hora reply (rows 1-12
+    /// Today's day and night hora at the chosen place (else the default place), from the panchang/hora reply (rows 1-12
     /// day, 13-24 night; column 0 a planet index, column 1 the time), as HomePage's panchang share
     /// reads it.
     /// </summary>
@@ -21,6 +21,8 @@ namespace torsaTro_Lordenex.Pages
         {
             Title = clsLanguage.getLanguageString("Hora");
             Content = new ScrollView { Content = stk };
+            // The place is chosen on searchplace, which keeps it as "HoraPlace" (SavingType 3).
+            ToolbarItems.Add(new ToolbarItem(clsLanguage.getLanguageString("Change Place"), null, () => Navigation.PushAsync(new torsaTro.Pages.searchplace { SavingType = 3 })));
         }
 
         protected override void OnAppearing()
@@ -28,7 +30,7 @@ namespace torsaTro_Lordenex.Pages
             base.OnAppearing();
             stk.Children.Clear();
             DateTime dt = DateTime.Now;
-            placeList pl = clsGen.GetDefaultPlace();
+            placeList pl = Application.Current.Properties.ContainsKey("HoraPlace") ? (placeList)Application.Current.Properties["HoraPlace"] : clsGen.GetDefaultPlace();
             torsatro bd = new torsatro
             {
                 Date = dt.Day.ToString(),

@@ -4,18 +4,24 @@ using Xamarin.Forms;
 namespace torsaTro.Pages.Muhurta
 {
     /// <summary>
-    /// The Hindu Parv page of the muhurta menu: its heading only; the app has no route for its list.
+    /// The Hindu Parv page of the muhurta menu: this month's days of the festivals (by tithi and month) at the
+    /// default place, from the server (muhurta/HinduParv).
     /// </summary>
     public class PageHinduParv : ContentPage
     {
+        StackLayout stk = new StackLayout { Padding = 10 };
+
         public PageHinduParv()
         {
             Title = clsLanguage.getLanguageString("Hindu Parv");
-            Content = new StackLayout
-            {
-                Padding = 10,
-                Children = { new Label { Text = Title, FontSize = 20 } }
-            };
+            stk.Children.Add(new Label { Text = Title, FontSize = 20 });
+            Content = new ScrollView { Content = stk };
+        }
+
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+            pgSarvarthSiddhiYog.listMonth(stk, "muhurta/HinduParv", "Date", "Day", "Parv", "Tithi");
         }
     }
 }

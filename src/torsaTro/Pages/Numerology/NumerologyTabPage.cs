@@ -5,9 +5,8 @@ namespace torsaTro.Pages.Numerology
 {
     /// <summary>
     /// Numerology report: one tab a prediction card page. The tabs read Properties "Prediction"
-    /// and "NumerologyInput", which the opener sets (HomePage.predictions_Tapped).
-    /// pgDrawbacks, pgLuckyjwell and pgimpyears repeat cards of pgGoodqualities and
-    /// pgfortunatedays, so they are not tabs here.
+    /// and "NumerologyInput", which the opener sets (HomePage.predictions_Tapped). The first tab
+    /// fetches "Prediction" when it is missing; the tabs after it read it.
     /// </summary>
     public class NumerologyTabPage : TabbedPage
     {
@@ -15,8 +14,11 @@ namespace torsaTro.Pages.Numerology
         {
             Title = clsLanguage.getLanguageString("Numerology");
             Children.Add(new pgGoodqualities { Title = clsLanguage.getLanguageString("Good Qualities") });
+            Children.Add(new pgDrawbacks { Title = clsLanguage.getLanguageString("Drawbacks") });
             Children.Add(new pgHealth { Title = clsLanguage.getLanguageString("Health") });
+            Children.Add(new pgLuckyjwell { Title = clsLanguage.getLanguageString("Lucky Jewellery") });
             Children.Add(new pgfortunatedays { Title = clsLanguage.getLanguageString("Fortunate Days") });
+            Children.Add(new pgimpyears { Title = clsLanguage.getLanguageString("Important Years") });
             Children.Add(new pgmarragenadfriends { Title = clsLanguage.getLanguageString("Marriage and Friends") });
             Children.Add(new pgmarriedlife { Title = clsLanguage.getLanguageString("Married Life") });
         }

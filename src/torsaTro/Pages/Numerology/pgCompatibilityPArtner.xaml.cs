@@ -62,7 +62,7 @@ namespace torsaTro.Pages.Numerology {
 
 			}
 			else
-			if (numero.gender == "1")
+			if (numero.gender == "1" || numero.gender == "Female")
 			{
 				rbtnFeMale.IsChecked = true;
 				rbtnMale1.IsChecked = true;

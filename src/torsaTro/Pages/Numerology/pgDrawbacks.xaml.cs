@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 
 using Newtonsoft.Json;
@@ -40,6 +41,7 @@ namespace torsaTro.Pages.Numerology
                 {
                     var B = (bdshort)App.Current.Properties["NumerologyInput"];
                     List<clsnumprediction> model = JsonConvert.DeserializeObject<List<clsnumprediction>>(J);
+                    model.Where(x => x.type.Contains("qd")).ToList().ForEach(x => { lbltext.Text += x.prediction + "\n"; });
                 }
                 catch (Exception)
                 {

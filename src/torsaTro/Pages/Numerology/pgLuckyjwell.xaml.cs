@@ -38,9 +38,9 @@ namespace torsaTro.Pages.Numerology
                     lblh.Text = clsLanguage.getLanguageString("Lucky Jewellery");
                     bdshort model = (bdshort)Application.Current.Properties["NumerologyInput"];
 
-                    // Matching uses Contains, so any id holding "luckyjewelsandstones" is listed;
+                    // Matching uses Contains, so any type holding "luckyjewelsandstones" is listed;
                     // each prediction ends with a newline.
-                    var p = JsonConvert.DeserializeObject<List<clsnumprediction>>(apidata).Where(x => x.id.Contains("luckyjewelsandstones")).ToList();
+                    var p = JsonConvert.DeserializeObject<List<clsnumprediction>>(apidata).Where(x => x.type.Contains("luckyjewelsandstones")).ToList();
                     p.ForEach(x =>
                     {
                         lbltext.Text = lbltext.Text + x.prediction + "\n";

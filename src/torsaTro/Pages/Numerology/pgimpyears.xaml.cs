@@ -32,7 +32,7 @@ namespace torsaTro.Pages.Numerology {
                     var data = (bdshort)Application.Current.Properties["NumerologyInput"];
 
                     var pred = (from item in JsonConvert.DeserializeObject<List<clsnumprediction>>(predictions)
-                    where item.id.Contains("importantyears")
+                    where item.type.Contains("importantyears")
                     select item).ToList();
                     foreach (var item in pred) {
 

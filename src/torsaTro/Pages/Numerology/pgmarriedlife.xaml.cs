@@ -79,8 +79,8 @@ namespace torsaTro.Pages.Numerology
                 var bn = (bdshort)Application.Current.Properties["NumerologyInput"];
                 var rr = JsonConvert.DeserializeObject<List<clsnumprediction>>(prediction);
                 List<clsnumprediction> data;
-                // Gender "0" selects the husband texts; any other value selects the wife texts.
-                if (bn.gender == "0")
+                // Gender "0" or "Male" selects the husband texts; any other value selects the wife texts.
+                if (bn.gender == "0" || bn.gender == "Male")
                 {
                     data = rr.Where(x => x.type.Contains("husband")).ToList();
                 }

@@ -20,6 +20,7 @@ namespace torsaTro.Pages
             Children.Add(new pgNakPhal { Title = clsLanguage.getLanguageString("Nakshatra Phal") });
             Children.Add(new pgGems { Title = clsLanguage.getLanguageString("Gems") });
             Children.Add(new pgKaalsarp { Title = clsLanguage.getLanguageString("Kaal Sarp") });
+            Children.Add(new manglikPrediction(AstroClasses.clsPredictions.getManglik(AstroClasses.clsAstroCalc.pp)) { Title = clsLanguage.getLanguageString("Manglik") });
         }
 
         public void setPage()

@@ -49,14 +49,14 @@ namespace torsaTro.Pages.Predictions {
 
                 string[] plName = clsAstroCalc.getPlanetNames(false);
                 string[] rashiName = clsAstroCalc.getRashiNames(false);
-                // Row 0 is the first house, row 1 the second and row 2 the ninth. Column 0 holds a
+                // Row 0 is the first house, row 1 the fifth and row 2 the ninth. Column 0 holds a
                 // planet index, column 1 a sign index, and column 2 a "stone_reason" string.
                 string ln = plName[Convert.ToInt32(data[0, 0])];
                 string hf = plName[Convert.ToInt32(data[1, 0])];
                 string hn = plName[Convert.ToInt32(data[2, 0])];
 
                 lblrashidetails.Text = "Sign of First House is " + rashiName[Convert.ToInt32(data[0, 1])] + " and Its lord is " + ln + "\n" +
-                    "\nSign of Second House is " + rashiName[Convert.ToInt32(data[1, 1])] + " and Its lord is " + hf + "\n" +
+                    "\nSign of Fifth House is " + rashiName[Convert.ToInt32(data[1, 1])] + " and Its lord is " + hf + "\n" +
                     "\nSign of Ninth House is " + rashiName[Convert.ToInt32(data[2, 1])] + " and Its lord is " + hn;
 
                 // Each entry must contain '_'. If one does not, the exception is caught and the
