@@ -149,12 +149,10 @@ namespace torsaTro {
 					bd_transit.TransitMinutes = today.Minute.ToString();
 				}
 
-				// The transit place is applied to both branches. It also overwrites TimeZone,
-				// including the default set just above.
+				// The transit place is applied to both branches; the birth TimeZone stays the birth's.
 				placeList p = clsGen.getTransitPlace();
 				bd_transit.TransitLongitude = p.longitude + p.longsign;
 				bd_transit.TransitLattitude = p.latitude + p.latsign;
-				bd_transit.TimeZone = p.Timezone;
 				bd_transit.TransitCity = p.cityname;
 				bd_transit.TransitCountry = p.country;
 				bd_transit.TransitTimeZone = p.Timezone;
@@ -195,6 +193,10 @@ namespace torsaTro {
 						}
 					}
 
+					// On the birth lagna the birth ascendant stands in for the transit one.
+					var lstonlagna = new List<Dictionary<string, string>>(lstlagnanatal);
+					lstonlagna[0] = transitpp[0];
+
 					string planetTransitsHdr = clsLanguage.getLanguageString("Transit") + " " + clsLanguage.getLanguageString("Planet Positions") + " (" + birth_details_str + ")";
 
 					if(clsAppSettings.ChartStyle == chartstyle.Northern) {
@@ -204,17 +206,17 @@ namespace torsaTro {
 						int rashino = Convert.ToInt32(transitpp[0]["Rashi"]);
 						int rashi_index = lstlagnanatal.IndexOf(lstlagnanatal.FirstOrDefault(X => X["Rashi"] == rashino.ToString()));
 
-						gridTransitonLagna.Children.Add(new NorthChart1(lstlagnanatal, rashino + 1, headingtransitonlagnabirth, false));
+						gridTransitonLagna.Children.Add(new NorthChart1(lstonlagna, rashino + 1, headingtransitonlagnabirth, false));
 						gridTransit.Children.Add(new NorthChart1(lstlagnanatal, Convert.ToInt32(lstlagnanatal[0]["Rashi"]) + 1, headingtransit, false));
 
 					} else if(clsAppSettings.ChartStyle == chartstyle.South) {
 
-						gridTransitonLagna.Children.Add(new SouthChart(lstlagnanatal, headingtransitonlagnabirth, Tooltype.lagnachart));
+						gridTransitonLagna.Children.Add(new SouthChart(lstonlagna, headingtransitonlagnabirth, Tooltype.lagnachart));
 						gridTransit.Children.Add(new SouthChart(lstlagnanatal, headingtransit, Tooltype.lagnachart));
 
 					} else if(clsAppSettings.ChartStyle == chartstyle.Bangla) {
 
-						gridTransitonLagna.Children.Add(new BanglaChart(lstlagnanatal, headingtransitonlagnabirth, Tooltype.lagnachart));
+						gridTransitonLagna.Children.Add(new BanglaChart(lstonlagna, headingtransitonlagnabirth, Tooltype.lagnachart));
 						gridTransit.Children.Add(new BanglaChart(lstlagnanatal, headingtransit, Tooltype.lagnachart));
 					}
 

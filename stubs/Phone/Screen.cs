@@ -124,10 +124,17 @@ namespace Phone
         void EnablePlatform()
         {
             var seen = new HashSet<Page>(); // a modal page's ModalStack holds the page itself
+            // every view of a page has a renderer on a phone: so layouts lay out their children
+            void enable(Element e)
+            {
+                if (e is VisualElement v && !(bool)platformEnabled.GetValue(v)) platformEnabled.SetValue(v, true);
+                foreach (var c in ((IElementController)e).LogicalChildren)
+                    if (!(c is Page)) enable(c);
+            }
             void go(Page p)
             {
                 if (p == null || !seen.Add(p)) return;
-                if (!(bool)platformEnabled.GetValue(p)) platformEnabled.SetValue(p, true);
+                enable(p);
                 foreach (var m in p.Navigation.ModalStack) go(m);
                 switch (p)
                 {
@@ -163,7 +170,7 @@ namespace Phone
             if (page == null) return "(no page)\n";
             sb.AppendLine("== " + page.GetType().Name + (string.IsNullOrEmpty(page.Title) ? "" : ": " + page.Title));
             var main = Application.Current.MainPage;
-            var tabs = (main as NavigationPage)?.CurrentPage ?? main;
+            var tabs = page.Parent is TabbedPage || page.Parent is CarouselPage ? (Page)page.Parent : (main as NavigationPage)?.CurrentPage ?? main;
             if (PopupNavigation.Instance.PopupStack.Count == 0 && (tabs is TabbedPage || tabs is CarouselPage))
             {
                 var current = ((IPageContainer<Page>)tabs).CurrentPage;
@@ -184,7 +191,7 @@ namespace Phone
                 Add(sb, new Control { Kind = "toolbar", Caption = "menu", Element = fp, Tap = () => fp.IsPresented = true });
             Walk(page, sb, false);
             // the title views (a page's NavigationPage.TitleView, and its carousel's or tabs'), last so the numbers above stay
-            foreach (var tp in new[] { tabs, page }.Distinct()) if (NavigationPage.GetTitleView(tp) is View tv) Walk(tv, sb, false);
+            foreach (var tp in new[] { page.Parent as Page, page }.Distinct()) if (tp != null) if (NavigationPage.GetTitleView(tp) is View tv) Walk(tv, sb, false);
             // the buttons and check boxes inside list rows and items, after everything else so the numbers above stay
             foreach (var (where, v) in inner.ToList())
                 switch (v)

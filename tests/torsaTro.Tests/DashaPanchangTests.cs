@@ -30,6 +30,13 @@ namespace torsaTro.Tests
 
         static DateTime Day(string ddMMyyyy) => DateTime.ParseExact(ddMMyyyy, "dd-MM-yyyy", CultureInfo.InvariantCulture);
 
+        /// <summary>From home, a chart tile on a fresh start (no chart yet: the tile asks for the birth details).</summary>
+        static string OpenFresh(string tile, string name, int day, int month, int year, int hour, int minute)
+        {
+            On(() => clsAstroCalc.pp = null);
+            return OpenChart(tile, name, day, month, year, hour, minute);
+        }
+
         static void FillBirth(string name, int day, int month, int year, int hour, int minute)
         {
             WaitFor("== PopupBD");
@@ -47,7 +54,7 @@ namespace torsaTro.Tests
         public void Vimshottari_dasha_begins_with_the_Moons_nakshatra_lord_for_its_balance_and_drills_down()
         {
             LogInPaid(Email);
-            OpenChart("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
+            OpenFresh("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
             WaitFor("Maha Dasha");
             var c = CurrentChart();
             double span = 360.0 / 27, left = 1 - (c.Sid[2] - c.Nak(2) * span) / span;
@@ -91,7 +98,7 @@ namespace torsaTro.Tests
         public void Dasha_search_by_combination_and_by_date_shows_the_periods_found()
         {
             LogInPaid(Email);
-            OpenChart("Dasha Phal", "Meera", 12, 8, 1978, 4, 45);
+            OpenFresh("Dasha Phal", "Meera", 12, 8, 1978, 4, 45);
             WaitFor("Maha Dasha");
             string md3 = Lbl("lblMD3"), md5 = Lbl("lblMD5");
             DateTime mid5 = Day(Lbl("lblStart5")).AddDays((Day(Lbl("lblEnd5")) - Day(Lbl("lblStart5"))).TotalDays / 2);
@@ -126,7 +133,7 @@ namespace torsaTro.Tests
         public void Yogini_dasha_begins_with_the_yogini_of_the_Moons_nakshatra_and_its_balance()
         {
             LogInPaid(Email);
-            OpenChart("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
+            OpenFresh("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
             var s = Tap("Yogini Dasha", "tab");
             s = WaitFor("Balance");
             var c = CurrentChart();
@@ -142,7 +149,7 @@ namespace torsaTro.Tests
         public void Pratyantar_page_shows_the_pratyantars_of_each_antar_of_the_running_maha()
         {
             LogInPaid(Email);
-            OpenChart("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
+            OpenFresh("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
             Tap("Pratyantar Dasha", "tab");
             var s = WaitFor("Period");
             var bd = clsAstroCalc.currentBirthdta;
@@ -160,7 +167,7 @@ namespace torsaTro.Tests
         public void Dasha_Phal_tile_opens_the_dasha_pages_together()
         {
             LogInPaid(Email);
-            var s = OpenChart("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
+            var s = OpenFresh("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
             s = WaitFor("Maha Dasha");
             Assert.Contains("tab: Dasha (shown)", s);
             Assert.Contains("tab: Pratyantar Dasha", s);
@@ -171,7 +178,7 @@ namespace torsaTro.Tests
         public void Panchang_page_shows_tithi_nakshatra_yoga_and_karana_of_the_birth()
         {
             LogInPaid(Email);
-            OpenChart("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
+            OpenFresh("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
             WaitFor("Maha Dasha");
             Tap("image editiconWhite.png");
             WaitFor("== PopupBD");
@@ -212,7 +219,7 @@ namespace torsaTro.Tests
             LogInPaid(Email);
             Tap("Daily Lagna / Rashi");
             var s = WaitFor("Daily Lagna");
-            var rows = Regex.Matches(s.Substring(s.IndexOf("Daily Lagna")), @"(\d\d:\d\d)\s+(\w+)").Select(m => m.Groups).ToList();
+            var rows = Regex.Matches(s.Substring(s.LastIndexOf("Daily Lagna")), @"(\d\d:\d\d)\s+(\w+)").Select(m => m.Groups).ToList();
             Assert.InRange(rows.Count, 12, 14);
             Assert.Equal("00:00", rows[0][1].Value);
             for (int i = 1; i < rows.Count; i++)
@@ -254,6 +261,42 @@ namespace torsaTro.Tests
             Act("compass 350");
             s = WaitFor("350° N");
             Assert.Contains("Money, Opportunities", s);
+        }
+
+        [Fact]
+        public void Vimshottari_periods_chain_over_120_years_and_each_level_ends_with_its_parent()
+        {
+            var kd = new AstroClass.Dasavimyogini(null, null, null, "5", "3", "1990", 100.0);
+            kd.KD_Vimshottari();
+            // Moon at 100°: Pushya (Saturn), 6.67° of 13.33° crossed: half of Saturn's 19 years left
+            Assert.Equal(7, AstroClass.Dasavimyogini.PlanetSeq[int.Parse(kd.kd_Maha[0, 0])]);
+            Assert.InRange((DateTime.Parse(kd.kd_Maha[0, 1]) - new DateTime(1990, 3, 5)).TotalDays, 9.5 * 365.25 - 1, 9.5 * 365.25 + 1);
+            Assert.InRange((DateTime.Parse(kd.kd_Maha[9, 1]) - DateTime.Parse(kd.kd_Maha[0, 1])).TotalDays / 365.25, 120 - 0.01, 120 + 0.01);
+            for (int m = 0; m < 10; m++)
+            {
+                Assert.Equal(kd.kd_Maha[m, 0], kd.kd_ANTAR[m, 0, 0]);
+                Assert.Equal(kd.kd_Maha[m, 1], kd.kd_ANTAR[m, 8, 1]);
+                Assert.Equal(kd.kd_ANTAR[m, 4, 1], kd.kd_Pratya[m, 4, 8, 1]);
+            }
+        }
+
+        [Fact]
+        public void Panchang_rule_sunrise_karana_and_ending_times()
+        {
+            // Delhi at the March equinox: sunrise near 06:25, sunset near 18:30 (Indian time)
+            var rise = Chart.SunEvent(new DateTime(2024, 3, 20), 28.61, 77.21, 5.5, true);
+            var set = Chart.SunEvent(new DateTime(2024, 3, 20), 28.61, 77.21, 5.5, false);
+            Assert.InRange(rise.TimeOfDay.TotalMinutes, 6 * 60 + 5, 6 * 60 + 45);
+            Assert.InRange(set.TimeOfDay.TotalMinutes, 18 * 60 + 10, 18 * 60 + 50);
+            var c = Chart.Of(JObject.Parse("{Date:'5',Month:'3',Year:'1990',Hour:'10',Minutes:'30',Seconds:'0',Lattitude:'28.40N',Longitude:'77.13E',TimeZone:'5.30'}"));
+            // the tithi, nakshatra and karana change at their ending times, not before
+            Assert.Equal(c.Tithi, c.AtLocal(c.TithiEnd.AddMinutes(-2)).Tithi);
+            Assert.NotEqual(c.Tithi, c.AtLocal(c.TithiEnd.AddMinutes(2)).Tithi);
+            Assert.NotEqual(c.Nak(2), c.AtLocal(c.NakEnd.AddMinutes(2)).Nak(2));
+            Assert.NotEqual(c.Yoga, c.AtLocal(c.YogaEnd.AddMinutes(2)).Yoga);
+            int k = c.KaranaNo;
+            Assert.Equal(k == 0 ? "Kimstughna" : k >= 57 ? new[] { "Shakuni", "Chatushpada", "Naga" }[k - 57] : Chart.Karanas[(k - 1) % 7], c.KaranaName);
+            Assert.Equal(k + 1, c.AtLocal(c.KaranaEnd.AddMinutes(2)).KaranaNo % 60);
         }
     }
 }

@@ -49,6 +49,9 @@ namespace torsaTro.Tests
             {
                 Xamarin.Essentials.Preferences.Clear();
                 Screen.Closed = false;
+                // a new process holds no chart yet (the app's statics)
+                torsaTro.AstroClasses.clsAstroCalc.pp = null;
+                torsaTro.AstroClasses.clsAstroCalc.currentBirthdta = null;
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
                 var app = new App();
                 app.SendStart();

@@ -150,14 +150,14 @@ namespace GARVOZA.Pages
                         {
                            // The ascendant value is Rashi plus one, e.g. a Rashi of "0" gives 1.
                            // Each chart gets half the screen height minus 30 and the full width.
-                           chart = new NorthChart1(lagnachart, lagnachart, bd, Convert.ToInt32(lagnachart[0]["Rashi"]) + 1, strmoonchart, false, App.ScreenHeight/2-30,App.ScreenWidth, Tooltype.moonchart,false,false,false,1);
+                           chart = new NorthChart1(lagnachart, null, bd, Convert.ToInt32(lagnachart[0]["Rashi"]) + 1, strmoonchart, false, App.ScreenHeight/2-30,App.ScreenWidth, Tooltype.moonchart,false,false,false,1);
                         chart.rotateChart += chartRotate;
                         gridMoonChart.Children.Add(chart);
                     }
                     catch { }
                     try
                         { 
-                        Navchart = new NorthChart1(lagnachart, lagnachart, bd, Convert.ToInt32(lagnachart[0]["Rashi"]) + 1, strnavachart, false, App.ScreenHeight / 2 - 30, App.ScreenWidth, Tooltype.NavamsaChart,false,false,false,0);
+                        Navchart = new NorthChart1(lagnachart, null, bd, Convert.ToInt32(lagnachart[0]["Rashi"]) + 1, strnavachart, false, App.ScreenHeight / 2 - 30, App.ScreenWidth, Tooltype.NavamsaChart,false,false,false,0);
                         Navchart.rotateChart += chartRotate;
                         gridNavChart.Children.Add(Navchart);
                     }
@@ -169,16 +169,17 @@ namespace GARVOZA.Pages
                     }
                     else if (clsAppSettings.ChartStyle == chartstyle.South)
                     {
-                        // The South and Bangla styles draw only the moon chart; the navamsa grid
-                        // stays empty.
-                        schart = new SouthChart(lagnachart, strmoonchart, Tooltype.LagnaChartDetailed,false);
+                        // The moon and navamsa rows are computed from the chart (no list is passed).
+                        schart = new SouthChart(lagnachart, null, bd, strmoonchart, Tooltype.moonchart, false, 1);
                         gridMoonChart.Children.Add(schart);
+                        gridNavChart.Children.Add(new SouthChart(lagnachart, null, bd, strnavachart, Tooltype.NavamsaChart, false, 0));
 
                         
                     }
                     else if (clsAppSettings.ChartStyle == chartstyle.Bangla)
                     {
-                        gridMoonChart.Children.Add(new BanglaChart(lagnachart, strmoonchart, Tooltype.LagnaChartDetailed));
+                        gridMoonChart.Children.Add(new BanglaChart(lagnachart, null, bd, strmoonchart, Tooltype.moonchart, 1));
+                        gridNavChart.Children.Add(new BanglaChart(lagnachart, null, bd, strnavachart, Tooltype.NavamsaChart, 0));
 
                     }
 

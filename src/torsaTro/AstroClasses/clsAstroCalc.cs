@@ -224,7 +224,8 @@ namespace torsaTro.AstroClasses
         /// The planet position table of a longitude array: one row per planet (index in "Planet")
         /// with sign, degree in the sign, nakshatra, pada, sign lord, nakshatra lord, sub-lord and
         /// sub-sub-lord, all as numbers, and the marks Retrograde (Rahu and Ketu, which always
-        /// move backwards), Exalted, Deblitated and Combust.
+        /// move backwards, and for the current chart's pp the bodies its lagnachart marks),
+        /// Exalted, Deblitated and Combust.
         /// </summary>
         public List<Dictionary<string, string>> getpp(double[] ppos, bool blnretnum = false)
         {
@@ -238,7 +239,10 @@ namespace torsaTro.AstroClasses
                 var row = positionRow(lon);
                 row.Add("Planet", i.ToString());
                 int rashi = Convert.ToInt32(row["Rashi"]);
-                row.Add("Retrograde", (i == 8 || i == 9) ? "R" : "");
+                // Retrograde motion is not in the longitudes: the current chart's rows (lagnachart)
+                // carry it; Rahu and Ketu always move backwards.
+                bool retro = ppos == pp && i < lagnachart.Count && lagnachart[i].ContainsKey("Retrograde") && !string.IsNullOrEmpty(lagnachart[i]["Retrograde"]);
+                row.Add("Retrograde", (i == 8 || i == 9 || retro) ? "R" : "");
                 row.Add("Exalted", (i >= 1 && i <= 7 && exaltSign[i] == rashi) ? "E" : "");
                 row.Add("Deblitated", (i >= 1 && i <= 7 && (exaltSign[i] + 6) % 12 == rashi) ? "D" : "");
                 string combust = "";

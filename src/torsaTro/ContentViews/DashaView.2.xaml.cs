@@ -563,7 +563,7 @@ namespace torsaTro.ContentViews
             }
             // The search date is moved one hour past the start, so it lies after the start instant
             // instead of on the boundary shared with the previous period.
-            searchbyDate(Convert.ToDateTime(p.StartDt).AddHours(1));
+            searchbyDate(clsGen.converttoDatetime(p.StartDt, "0:0:0").AddHours(1));
         }
         private void Popup_combinationalsearch(object sender, EventArgs e)
         {

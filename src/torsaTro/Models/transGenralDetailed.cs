@@ -1,8 +1,8 @@
 namespace torsaTro.Models
 {
     /// <summary>
-    /// One retrograde prediction row of Transit/getRetPred (pgRetroGration): the planet index and
-    /// its text.
+    /// One prediction row of Transit/getRetPred (pgRetroGration) and Transit/getTransitPred
+    /// (pgPredictingTransit): the planet index and its text.
     /// </summary>
     public class transGenralDetailed
     {

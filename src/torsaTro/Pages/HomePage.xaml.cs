@@ -94,11 +94,11 @@ namespace torsaTro.Pages
                 clsAPItorsatromethods.userdataFolder = "";
                 clsAPItorsatromethods.offlineDataFolder = "";
                 clsAPItorsatromethods.torsatrofoldersfile = "";
+                // the saved login is gone with the preferences, so the session ends too
+                App.userdet = null;
+                clsGen.isUserLogin = false;
             }
-            else
-            {
-                Application.Current.MainPage = new loginuser(false);
-            }
+            Application.Current.MainPage = new NavigationPage(new loginuser(false));
         }
 
         void btnLogin_Clicked(object sender, EventArgs e)

@@ -25,7 +25,6 @@ namespace torsaTro.Pages
         void person(string name, List<Dictionary<string, string>> lagna)
         {
             string title = name + " - " + clsLanguage.getLanguageString("Lagna Chart");
-            AddLine(title, true);
             if (clsAppSettings.ChartStyle == chartstyle.South)
                 stk.Children.Add(new SouthChart(lagna, title, Tooltype.lagnachart, false));
             else if (clsAppSettings.ChartStyle == chartstyle.Bangla)

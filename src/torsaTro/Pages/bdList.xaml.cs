@@ -18,13 +18,14 @@ namespace torsaTro.Pages
         }
 
         /// <summary>
-        /// The userid argument is not read; the request always carries clsSetting.userid with the
-        /// client id and secret key.
+        /// The userid argument is not read; the request carries the signed-in user's id (clsGen,
+        /// set at login; clsSetting.userid is a placeholder nothing sets) with the client id and
+        /// secret key.
         /// </summary>
         string getData_api(string userid)
         {
             Models.bdUserDetails oUser = new Models.bdUserDetails();
-            oUser.Userid = clsSetting.userid;
+            oUser.Userid = Gen_Classes.clsGen.userid;
             oUser.apisecretkey = clsSetting.secretkey_bd;
             oUser.clientid = clsSetting.clientid_bd;
 

@@ -47,22 +47,12 @@ namespace torsaTro.Pages
                 var selBD = JsonConvert.DeserializeObject<torsatro>(Application.Current.Properties["SelectedTorsaTro"].ToString());
                 setEntryValuesFirstPerson(selBD);
             }
-            else
-            {
-                // The time resets to now only when no record is waiting, so returning from another
-                // page does not overwrite a loaded time.
-                Mtime.Time = new TimeSpan(DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
-            }
 
             if (Application.Current.Properties.ContainsKey("SelectedTorsaTroFemale"))
             {
                 var selBD = JsonConvert.DeserializeObject<torsatro>(Application.Current.Properties["SelectedTorsaTroFemale"].ToString());
                 setEntryValuesSecondPerson(selBD);
                 Application.Current.Properties.Remove("SelectedTorsaTroFemale");
-            }
-            else
-            {
-                Ftime.Time = new TimeSpan(DateTime.Now.Hour, DateTime.Now.Minute, DateTime.Now.Second);
             }
         }
         private void setEntryValuesFirstPerson(torsatro bd)
@@ -159,9 +149,11 @@ namespace torsaTro.Pages
 
         private void loadButtonValues()
         {
-            // The date buttons start at today's date, which always passes validatedateMale and
-            // validatedateFeMale.
+            // The date buttons and times start at now (once, so returning from another page, e.g.
+            // searchplace, keeps the chosen times); today's date always passes validatedateMale
+            // and validatedateFeMale.
             var d = DateTime.Now;
+            Mtime.Time = Ftime.Time = new TimeSpan(d.Hour, d.Minute, d.Second);
             btnyearFemale.Text = d.Year.ToString();
             btnyearMale.Text = d.Year.ToString();
             btnMonthFemale.Text = d.Month.ToString();

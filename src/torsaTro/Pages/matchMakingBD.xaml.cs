@@ -35,7 +35,7 @@ namespace torsaTro.Pages
         }
         private void loadlang()
         {
-            lblFirstPerson.Text = clsLanguage.getLanguageString("First Person");
+            lbfirstperson.Text = clsLanguage.getLanguageString("First Person");
             lbsecondperson.Text = clsLanguage.getLanguageString("Second Person");
             btnOpen.Text = clsLanguage.getLanguageString("Open");
             btAddNew.Text = clsLanguage.getLanguageString("New");

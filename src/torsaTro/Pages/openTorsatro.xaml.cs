@@ -134,6 +134,9 @@ namespace torsaTro.Pages
                     if (allgroups.Count <= 0)
                     {
                         clsAPItorsatromethods.loadDataInFirstRun(userpref);
+                        // the page lists what the first run loaded
+                        allgroups = clsGen.getGroupByPref();
+                        lstbd = clsGen.getTorsaTroByPref();
                     }
                     else
                     {
@@ -219,6 +222,8 @@ namespace torsaTro.Pages
                         {
                             var myDeserializedClass = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonConvert.DeserializeObject<string[]>(responseSync)[1]);
                             lstfoldernames = JsonConvert.DeserializeObject<List<clsGroup>>(myDeserializedClass["Groups"]);
+                            // "ALL" in the account picker shows allgroups, so it takes the synced groups too
+                            allgroups = lstfoldernames;
                             linkedAccounts = JsonConvert.DeserializeObject<List<linkedAccounts>>(myDeserializedClass["linkedAccount"]);
                             List<torsatro> updatedbd = JsonConvert.DeserializeObject<List<torsatro>>(myDeserializedClass["AllTorsatro"]);
                             if (updatedbd.Count > 0)

@@ -1,3 +1,6 @@
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using torsaTro.Gen_Classes;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -7,11 +10,23 @@ namespace torsaTro.Pages
     public partial class pgNamakshar : ContentPage
     {
         /// <summary>
-        /// Only the XAML layout loads; this page takes no data.
+        /// The name letter (namakshar) of the birth Moon's nakshatra pada, as the avakhada chakra
+        /// of the current birth data gives it.
         /// </summary>
         public pgNamakshar()
         {
             InitializeComponent();
+        }
+
+        protected override void OnAppearing()
+        {
+            try
+            {
+                var o = JObject.Parse(clsApi.PostApijson("AvakhdaChakra/getAvakhda?lang=" + clsGen.getselectLangIndex(), JsonConvert.SerializeObject(clsGen.getCurrnettorsatro()), "https://service.example/", false));
+                lblNamakshar.Text = clsLanguage.getLanguageString("Janam Nakshatra") + ": " + (string)o["Janam_Nak_Charan"] + "\n"
+                    + clsLanguage.getLanguageString("Namakshar") + ": " + (string)o["Janam_Alphabet"] + " (" + clsLanguage.getLanguageString((string)o["Namakshar_Varga"]) + ")";
+            }
+            catch (JsonReaderException) { }
         }
     }
 }

@@ -139,9 +139,9 @@ namespace torsaTro.Pages
             setData(lagnachart, RashinoM, "M");
             setData(lagnachart, RashinoS, "S");
             // Rows 1 to 3 of griddetails hold lagna, Sun and Moon, with row 0 being the header.
-            // The plno argument indexes arrplFull and picks the colour. New labels are added on
-            // each call and the old ones are never removed, so calling setData again stacks labels
-            // in the same cells.
+            // The plno argument indexes arrplFull and picks the colour. The labels of an earlier
+            // call are removed first, so a reload does not stack them in the same cells.
+            griddetails.Children.Where(x => Grid.GetRow(x) > 0).ToList().ForEach(x => griddetails.Children.Remove(x));
             setDetailsofPlanets(1, diamondLagna,0);
             setDetailsofPlanets(2, diamondSun,1);
             setDetailsofPlanets(3, diamondMoon,2);

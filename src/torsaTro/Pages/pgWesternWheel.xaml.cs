@@ -74,6 +74,8 @@ namespace torsaTro.Pages
             gridChart.Children.Clear();
             gridPP.Children.Clear();
             gridAspects.Children.Clear();
+            // The planet table of the current chart, as kund computes it.
+            clsAstroCalc.lstPP = new clsAstroCalc().getpp(clsAstroCalc.pp);
             westernChart chart = new westernChart(clsAstroCalc.lagnachart);
             viewAspects aspects = new viewAspects();
             PlanetPositions pps = new PlanetPositions(clsAstroCalc.lstPP,clsLanguage.getLanguageString("Planet Positions"),true);

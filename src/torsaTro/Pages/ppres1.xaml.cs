@@ -31,7 +31,7 @@ namespace torsaTro.Pages
                 await System.Threading.Tasks.Task.Delay(200);
                 if (Application.Current.Properties.ContainsKey("bd"))
                 {
-                    bd = (torsatro)Application.Current.Properties["bd"];
+                    bd = JsonConvert.DeserializeObject<torsatro>(Application.Current.Properties["bd"].ToString());
 
                     string st = JsonConvert.SerializeObject(setbdShortVal());
 
@@ -50,8 +50,8 @@ namespace torsaTro.Pages
                         iValidError = 1;
                     }
 
-                    // Check Error , Send Message and return
-                    if ((iValidError == 1) && (ss.Equals("{")))
+                    // Check Error , Send Message and return (any reply that is not a JSON array)
+                    if (iValidError == 1)
                     {
                         await DisplayAlert("Error", "Required Field Empty", "Ok");
                         await Xamarin.Forms.Application.Current.MainPage.Navigation.PopAsync();

@@ -19,7 +19,9 @@ namespace torsaTro.Pages
     {
         private ObservableCollection<placeList> tempdata = new ObservableCollection<placeList>();
         public List<placeList> tempdataa;
-        private static ObservableCollection<CountryDetails> lstcountries = new ObservableCollection<CountryDetails>();
+        // Per page: loadCountries also selects the default country, which a list kept from an
+        // earlier visit skipped.
+        private ObservableCollection<CountryDetails> lstcountries = new ObservableCollection<CountryDetails>();
 
         CountryDetails selectedCountry = new CountryDetails();
         public int Gender = -1;

@@ -1,10 +1,10 @@
 namespace torsaTro.Pages.Transit
 {
     /// <summary>
-    /// Transit Predictions (Detailed): pgPredictingTransit's page under its own heading.
+    /// Transit Predictions (Detailed): pgPredictingTransit's page under its own heading, with the detailed texts.
     /// </summary>
     public class pgPredictingTransitDetailed : pgPredictingTransit
     {
-        public pgPredictingTransitDetailed() : base("Transit Predictions (Detailed)") { }
+        public pgPredictingTransitDetailed() : base("Transit Predictions (Detailed)", true) { }
     }
 }
