@@ -40,6 +40,8 @@ namespace torsaTro
 
                 InitializeComponent();
                 new clsConnectivity();
+                // the overlay the device shows while ShowLoadingPage/HideLoadingPage run
+                DependencyService.Get<IActivityIndicator>().InitLoadingPage(new LoadingIndicatorPage2());
 
                     if (blnAppExpried)
                     {

@@ -200,9 +200,9 @@ namespace torsaTro {
 					string planetTransitsHdr = clsLanguage.getLanguageString("Transit") + " " + clsLanguage.getLanguageString("Planet Positions") + " (" + birth_details_str + ")";
 
 					if(clsAppSettings.ChartStyle == chartstyle.Northern) {
-						// The first chart is oriented on the transit lagna's rashi taken from the
-						// detailed list. The second uses the Rashi of the first chart entry. Both
-						// receive that value plus one.
+						// The first chart is oriented on the birth ascendant's rashi (lagnachartdetailed
+						// is the birth chart); the second on the transit ascendant's. Both receive that
+						// value plus one.
 						int rashino = Convert.ToInt32(transitpp[0]["Rashi"]);
 						int rashi_index = lstlagnanatal.IndexOf(lstlagnanatal.FirstOrDefault(X => X["Rashi"] == rashino.ToString()));
 

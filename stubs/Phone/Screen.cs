@@ -36,8 +36,11 @@ namespace Phone
         readonly DeviceServices device;
         readonly List<Dialog> dialogs = new List<Dialog>();
         Page shown;
+        Page shownUnder; // the page under any popups, whose lifecycle Settle keeps
         public List<Control> Controls { get; private set; } = new List<Control>();
         public bool Closed { get; set; } // set again to false when the app is started anew
+        /// <summary>Drops the alerts still open: an app started anew shows none of the last run's.</summary>
+        public void DropDialogs() => dialogs.Clear();
         public static TimeSpan Quiet = TimeSpan.FromMilliseconds(400);
         public static TimeSpan Timeout = TimeSpan.FromSeconds(20);
 
@@ -107,10 +110,17 @@ namespace Phone
                 loop.Pump(Quiet, Timeout, until);
                 var page = CurrentPage;
                 if (page == shown) return;
-                var old = shown;
                 shown = page;
-                old?.SendDisappearing();
-                page?.SendAppearing();
+                // a Rg popup has its own lifecycle (PopupNavigation sends it); the page beneath keeps
+                // its own while popups open and close over it, as on a phone
+                var main = Application.Current?.MainPage;
+                var under = Innermost(main?.Navigation.ModalStack.LastOrDefault() ?? main);
+                if (under != shownUnder)
+                {
+                    shownUnder?.SendDisappearing();
+                    under?.SendAppearing();
+                    shownUnder = under;
+                }
                 if (page != null) try { page.Layout(new Rectangle(0, 0, 360, 640)); } catch { }
             }
         }

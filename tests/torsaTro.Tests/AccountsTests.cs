@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using System.Reflection;
 using System.Text;
 using System.Text.RegularExpressions;
 using MailServer;
@@ -244,6 +243,7 @@ namespace torsaTro.Tests
             {
                 if (Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.Count > 0)
                     Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
+                Screen.DropDialogs();
                 new App(plans, user).SendStart();
                 Screen.Settle();
             });
@@ -262,7 +262,7 @@ namespace torsaTro.Tests
                 Assert.Equal("P12", order.Plan_id);       // the last plan is preselected
                 Assert.False(order.Payment_Status);       // billing answers unpaid
             }
-            finally { DropUnansweredAlerts(); }          // both answers end the app (Environment.Exit)
+            finally { On(() => Screen.DropDialogs()); }  // both answers end the app (Environment.Exit)
         }
 
         [Fact]
@@ -275,10 +275,6 @@ namespace torsaTro.Tests
             Assert.Contains("Toast: Enter Mandatory Data", EventsSince(n));
             Assert.Empty(Server.Accounts.Find(email).Orders);
         }
-
-        /// <summary>A fresh start of the app shows no alert of the last run; the shared screen is told so.</summary>
-        static void DropUnansweredAlerts() => On(() =>
-            ((System.Collections.IList)typeof(Phone.Screen).GetField("dialogs", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(Screen)).Clear());
 
         // ---- J6 premium plans and my orders
 

@@ -13,7 +13,7 @@ using static torsaTro.Tests.PhoneSession;
 namespace torsaTro.Tests
 {
     /// <summary>Birth details and the chart data (issue 6): PopupBD, searchplace, the pickers, groups, open, sync, recent, bdnew, bdList.</summary>
-    public class BirthDataTests
+    public class BirthDataTests : IDisposable
     {
         /// <summary>Logs in a fresh account of this class, as a new app process would start (no chart, no record in use).</summary>
         static void Start(string who)
@@ -21,12 +21,20 @@ namespace torsaTro.Tests
             LogInPaid("birth-" + who + "@mail.example");
             On(() =>
             {
-                foreach (var k in new[] { "bd", "SelectedTorsaTro", "selectedPlace", "CurrentTransitPlace" })
-                    Application.Current.Properties.Remove(k);
+                Forget();
                 clsGen.FolderCategory = new List<clsGroup>();
                 clsAstroCalc.pp = null;
             });
         }
+
+        static void Forget()
+        {
+            foreach (var k in new[] { "bd", "SelectedTorsaTro", "selectedPlace", "CurrentTransitPlace" })
+                Application.Current.Properties.Remove(k);
+        }
+
+        /// <summary>The next test (of any class) starts with no birth data in use.</summary>
+        public void Dispose() => On(Forget);
 
         static string Account(string who) => Server.Accounts.Find("birth-" + who + "@mail.example").Userid;
 

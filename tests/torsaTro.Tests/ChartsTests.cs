@@ -78,9 +78,12 @@ namespace torsaTro.Tests
             {
                 foreach (var style in new[] { chartstyle.South, chartstyle.Bangla })
                 {
+                    // The style setting, then the header's Edit → Ok: the tabs are built afresh.
                     PhoneSession.On(() => clsAppSettings.ChartStyle = style);
-                    s = ShowTab("Kundli");
-                    s = PhoneSession.On(() => { ((torsaTro.Pages.kund)PhoneSession.Screen.CurrentPage).setData(); PhoneSession.Screen.Settle(); return PhoneSession.Screen.Render(); });
+                    PhoneSession.Tap("Edit");
+                    PhoneSession.WaitFor("== PopupBD");
+                    PhoneSession.Tap("Ok", "button");
+                    s = PhoneSession.WaitFor("Planet Positions (");
                     Assert.DoesNotContain("Design02S", s);
                     Assert.Contains("Lagna Chart", s);
                     Assert.Contains("Navamsa Chart", s);
@@ -88,6 +91,22 @@ namespace torsaTro.Tests
                 }
             }
             finally { PhoneSession.On(() => clsAppSettings.ChartStyle = chartstyle.Northern); }
+        }
+
+        [Fact]
+        public void Kundli_QuickShowStepRedrawsTheCharts()
+        {
+            OpenHub("Asha", 5, 6, 1990, 10, 20);
+            PhoneSession.Tap("Quick Show", "button");
+            var s = PhoneSession.WaitFor("== popQuickKundli");
+            PhoneSession.Act("tap 5");                                  // Year +
+            PhoneSession.WaitFor("5/6/1991");
+            var c = Birth();
+            Assert.Equal(1991, c.Local.Year);
+            s = PhoneSession.Act("back");
+            s = PhoneSession.WaitFor("== kund");
+            Assert.Contains("Design02S | " + (c.Sign(0) + 1) + " | ", s);
+            Assert.Contains(Chart.DMS(c.Deg(2)), s);                    // the Moon of 1991 in the planet table
         }
 
         [Fact]
@@ -217,8 +236,13 @@ namespace torsaTro.Tests
             var s = ShowTab("Sudarshan Chakra");
             Assert.Contains("Design02S | " + (c.Sign(0) + 1) + " | ", s);
             Assert.Contains(Chart.DMS(c.Deg(2)), s);                   // the Moon's row of the details table
-            // A second load does not stack the details table.
-            s = PhoneSession.On(() => { ((torsaTro.Pages.pgSudarshanChakra)PhoneSession.Screen.CurrentPage).setData(); PhoneSession.Screen.Settle(); return PhoneSession.Screen.Render(); });
+            // A Quick Show step reloads it without stacking the details table.
+            PhoneSession.Tap("Quick Show", "button");
+            PhoneSession.WaitFor("== popQuickKundli");
+            PhoneSession.Act("tap 5");                                  // Year +
+            PhoneSession.WaitFor("5/6/1991");
+            s = PhoneSession.Act("back");
+            c = Birth();
             Assert.Single(System.Text.RegularExpressions.Regex.Matches(s, System.Text.RegularExpressions.Regex.Escape(Chart.DMS(c.Deg(2)))));
         }
 
@@ -272,6 +296,10 @@ namespace torsaTro.Tests
             var c = Birth();
             var s = ShowTab("Namakshar");
             Assert.Contains("Namakshar: " + c.Syllable(2), s);
+            // The hub's SBC tab: the birth planets in their mansions.
+            s = ShowTab("Sarvatobhadra Chakra");
+            Assert.Contains("== viewSBC", s);
+            Assert.Contains("Mo", s);
         }
 
         [Fact]
@@ -293,9 +321,8 @@ namespace torsaTro.Tests
             Assert.Contains("Moon Chart", s);
             Assert.Contains("Design02S | " + (c.Sign(2) + 1) + " | ", s);
             Assert.Contains("Design02S | " + (c.Varga(9, 0) + 1) + " | ", s);
-            // The kundli's lagna chart is untouched by the divisional charts.
-            s = ShowTab("Kundli");
-            s = PhoneSession.On(() => { ((torsaTro.Pages.kund)PhoneSession.Screen.CurrentPage).setData(); PhoneSession.Screen.Settle(); return PhoneSession.Screen.Render(); });
+            // The lagna chart the other pages read is untouched by the divisional charts.
+            s = ShowTab("Sudarshan Chakra");
             Assert.Contains("Design02S | " + (c.Sign(0) + 1) + " | ", s);
         }
 
@@ -330,6 +357,22 @@ namespace torsaTro.Tests
             Assert.Contains("Moon / Navamsa (shown)", s);
             Assert.Contains("Design02S | " + (c.Sign(2) + 1) + " | ", s);
             Assert.Contains("14-11-1985", s);
+            // Again from the Kundli tab, back to the first birth.
+            ShowTab("Kundli");
+            PhoneSession.Tap("Edit");
+            PhoneSession.WaitFor("== PopupBD");
+            PhoneSession.Type("Enter Name", "Asha");
+            PhoneSession.Type("Date", "5");
+            PhoneSession.Type("Month", "6");
+            PhoneSession.Type("Year", "1990");
+            PhoneSession.Type("Hour", "10");
+            PhoneSession.Type("Minutes", "20");
+            PhoneSession.Tap("Ok", "button");
+            s = PhoneSession.WaitFor("Asha");
+            c = Birth();
+            Assert.Contains("Kundli (shown)", s);
+            Assert.Contains("Design02S | " + (c.Sign(0) + 1) + " | ", s);
+            Assert.Contains(Chart.DMS(c.Deg(2)), s);
         }
 
         [Fact]

@@ -78,8 +78,11 @@ namespace torsaTro.Tests
             Tap("image Nextg.png");
             Assert.NotEqual(firstEnd, Lbl("lblStart1"));
 
-            // a second birth through Quick Show, first with a date the popup refuses
-            Tap("Quick Show", "button");
+            // a second birth from the tile again, first with a date the popup refuses
+            Act("back");
+            WaitFor("== HomePage");
+            On(() => clsAstroCalc.pp = null);
+            Tap("Dasha Phal");
             FillBirth("Ravi", 31, 2, 1985, 6, 15);
             Assert.Contains("Invalid Date", WaitFor("Invalid Date"));
             Act("tap 1");

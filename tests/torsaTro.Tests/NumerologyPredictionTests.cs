@@ -255,7 +255,6 @@ namespace torsaTro.Tests
             Act("type 8 Rohan Mehta");
             PickDate(9, "21", "MAR", "2005");
             var s = Tap("Show Report", "button");
-            System.IO.File.WriteAllText("/tmp/build-numerology/s2.txt", s);
             Assert.Contains("[3] button: 14", s);
             Assert.Contains("[10] button: 3", s);
             // 1 4 8 2 0 0 1 lacks 3 5 6 7 9; 2 1 3 2 0 0 5 lacks 4 6 7 8 9

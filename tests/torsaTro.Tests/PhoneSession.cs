@@ -49,6 +49,7 @@ namespace torsaTro.Tests
             {
                 Xamarin.Essentials.Preferences.Clear();
                 Screen.Closed = false;
+                Screen.DropDialogs(); // a new start shows no alert left open by the last run
                 // a new process holds no chart yet (the app's statics)
                 torsaTro.AstroClasses.clsAstroCalc.pp = null;
                 torsaTro.AstroClasses.clsAstroCalc.currentBirthdta = null;

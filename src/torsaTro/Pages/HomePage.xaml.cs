@@ -456,9 +456,22 @@ namespace torsaTro.Pages
             Navigation.PushAsync(new torsaTro.Pages.Muhurta.pgSarvarthSiddhiYog());
         }
 
-        void western_Tapped(object sender, System.EventArgs e)
+        async void western_Tapped(object sender, System.EventArgs e)
         {
-            Navigation.PushAsync(new pgWesternWheel());
+            // the wheel draws the chart held in clsAstroCalc, so with none held it first asks for
+            // the birth data, as the other chart tiles do
+            if (torsaTro.AstroClasses.clsAstroCalc.pp == null)
+            {
+                if (popup == null || !PopupNavigation.Instance.PopupStack.Any(x => x == popup))
+                {
+                    popup = new PopupBD(9);
+                    await chkPopResult();
+                }
+            }
+            if (torsaTro.AstroClasses.clsAstroCalc.pp != null)
+            {
+                Navigation.PushAsync(new pgWesternWheel());
+            }
         }
 
         void Dailylagna_Tapped(object sender, System.EventArgs e)

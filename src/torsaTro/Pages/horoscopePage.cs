@@ -45,6 +45,7 @@ namespace torsaTro.Pages
             add(new pgWesternWheel { Title = "Western" });
             add(new Maitri { Title = "Maitri" });
             Children.Add(GARVOZA.Pages.pgGhatChakra.Open(Children.Count));
+            add(new ContentViews.viewSBC());
             if (selectedpage >= 0 && selectedpage < Children.Count)
             {
                 CurrentPage = Children[selectedpage];
