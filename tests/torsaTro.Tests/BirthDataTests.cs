@@ -38,18 +38,6 @@ namespace torsaTro.Tests
 
         static string Account(string who) => Server.Accounts.Find("birth-" + who + "@mail.example").Userid;
 
-        static void FillBirth(string name, int day, int month, int year, int hour, int minute)
-        {
-            WaitFor("== PopupBD");
-            Type("Enter Name", name);
-            Type("Date", day.ToString());
-            Type("Month", month.ToString());
-            Type("Year", year.ToString());
-            Type("Hour", hour.ToString());
-            Type("Minutes", minute.ToString());
-            Type("Seconds", "0");
-        }
-
         /// <summary>PopupBD Save into the group named, as the user does.</summary>
         static void SaveInto(string group)
         {

@@ -37,19 +37,6 @@ namespace torsaTro.Tests
             return OpenChart(tile, name, day, month, year, hour, minute);
         }
 
-        static void FillBirth(string name, int day, int month, int year, int hour, int minute)
-        {
-            WaitFor("== PopupBD");
-            Type("Enter Name", name);
-            Type("Date", day.ToString());
-            Type("Month", month.ToString());
-            Type("Year", year.ToString());
-            Type("Hour", hour.ToString());
-            Type("Minutes", minute.ToString());
-            Type("Seconds", "0");
-            Tap("Ok", "button");
-        }
-
         [Fact]
         public void Vimshottari_dasha_begins_with_the_Moons_nakshatra_lord_for_its_balance_and_drills_down()
         {
@@ -84,6 +71,7 @@ namespace torsaTro.Tests
             On(() => clsAstroCalc.pp = null);
             Tap("Dasha Phal");
             FillBirth("Ravi", 31, 2, 1985, 6, 15);
+            Tap("Ok", "button");
             Assert.Contains("Invalid Date", WaitFor("Invalid Date"));
             Act("tap 1");
             Type("Date", "21");

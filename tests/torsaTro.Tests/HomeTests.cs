@@ -8,8 +8,6 @@ namespace torsaTro.Tests
     {
         const string Email = "home@mail.example";
 
-        static void Log(string s) => System.IO.File.AppendAllText("/tmp/build-home/home.txt", s + "\n----\n");
-
         /// <summary>
         /// Starts the app again on the same device (its preferences and files kept), as after the
         /// phone was switched off: in-memory settings start from their defaults. Logs in again
@@ -21,6 +19,8 @@ namespace torsaTro.Tests
             {
                 torsaTro.Models.clsAppSettings.DefaultLanguage = torsaTro.Models.language.English;
                 torsaTro.Gen_Classes.clsGen.isUserLogin = false;
+                torsaTro.AstroClasses.clsAstroCalc.pp = null;
+                torsaTro.AstroClasses.clsAstroCalc.currentBirthdta = null;
                 Screen.Closed = false;
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
                 var app = new App();

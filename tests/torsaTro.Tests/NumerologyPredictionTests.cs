@@ -209,6 +209,9 @@ namespace torsaTro.Tests
             var s = Tap("Vehicle Compatibility");
             Assert.Contains("Vehicle Compatibility", s);
             Tap("editicon");
+            int n = EventCount();
+            ShortInput("Asha Rao", "14", "O8", "1990");
+            Assert.Contains("Toast: Enter Valid Date", EventsSince(n));
             ShortInput("Asha Rao", "14", "08", "1990");
             Type("Enter Vehicle", "DL3C4521");
             // 3+4+5+2+1 = 15 → 6; friends of 6 are 4,5,6,8
@@ -267,7 +270,7 @@ namespace torsaTro.Tests
         public void RashiPhal_OfEachPlanetsSign()
         {
             LogInPaid(Email);
-            var s = Chart("Horoscope Predictions", 14, 8, 1990);
+            var s = ChartAfterInvalidDate("Horoscope Predictions", 14, 8, 1990);
             s = WaitFor("Moon (");
             var c = Held();
             string moon = ApiServer.Chart.Signs[c.Sign(2)];

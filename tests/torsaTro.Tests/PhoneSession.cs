@@ -107,6 +107,18 @@ namespace torsaTro.Tests
         public static string OpenChart(string tile, string name, int day, int month, int year, int hour, int minute)
         {
             Tap(tile);
+            FillBirth(name, day, month, year, hour, minute);
+            Tap("Ok", "button");
+            return On(() =>
+            {
+                Screen.Settle(() => !Screen.Render().Contains("== PopupBD"));
+                return Screen.Render();
+            });
+        }
+
+        /// <summary>Fills the birth details of the PopupBD on the screen (without Ok).</summary>
+        public static void FillBirth(string name, int day, int month, int year, int hour, int minute)
+        {
             WaitFor("== PopupBD");
             Type("Enter Name", name);
             Type("Date", day.ToString());
@@ -115,12 +127,6 @@ namespace torsaTro.Tests
             Type("Hour", hour.ToString());
             Type("Minutes", minute.ToString());
             Type("Seconds", "0");
-            Tap("Ok", "button");
-            return On(() =>
-            {
-                Screen.Settle(() => !Screen.Render().Contains("== PopupBD"));
-                return Screen.Render();
-            });
         }
 
         static int Control(string caption, string kind = null)
