@@ -243,11 +243,14 @@ namespace torsaTro.Tests
             Assert.Contains("Tara | DOB : | 9-9-1999 | TOB : | 9:9:0 | Delhi", screen);
         }
 
-        /// <summary>Taps the control whose caption is exactly text (number buttons: "3" is not "13").</summary>
+        /// <summary>
+        /// Taps the last control whose caption is exactly text (number buttons: "3" is not "13"; an open
+        /// picker panel comes after the form, whose buttons may show the same number).
+        /// </summary>
         static string TapExact(string text, string kind = "button") => On(() =>
         {
             Screen.Render();
-            var c = Screen.Controls.First(x => x.Kind == kind && x.Caption == text);
+            var c = Screen.Controls.Last(x => x.Kind == kind && x.Caption == text);
             Screen.Act("tap " + c.Number);
             return Screen.Render();
         });
@@ -296,7 +299,6 @@ namespace torsaTro.Tests
         {
             Start("pickers");
             OpenBdnew();
-            Tap("14", "button");
             int date = On(() => { Screen.Render(); return Screen.Controls.First(x => x.Kind == "button" && x.Caption == DateTime.Now.Day.ToString()).Number; });
             Act("tap " + date); // the Date button of the form
             TapExact("31");

@@ -63,7 +63,9 @@ namespace torsaTro.Tests
             Tap("Share Chart (Messages)");
             Tap("+", "button");
             WaitFor(record);
-            Tap("in row 1", "check");
+            // the records synced from the account's earlier saves are listed too: check this one's row
+            int row = On(() => { Screen.Render(); return Screen.Controls.Where(c => c.Kind == "row").ToList().FindIndex(c => c.Caption.Contains(record)) + 1; });
+            Tap("in row " + row + ":", "check");
             Tap("Add", "button");
             Type("Email/phone", Ravi);
             Type("Enter Subjects", subject);
