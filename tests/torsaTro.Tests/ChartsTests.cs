@@ -344,13 +344,7 @@ namespace torsaTro.Tests
             ShowTab("Ghat Chakra");
             var s = ShowTab("Moon / Navamsa");
             PhoneSession.Tap("Edit");
-            PhoneSession.WaitFor("== PopupBD");
-            PhoneSession.Type("Enter Name", "Ravi");
-            PhoneSession.Type("Date", "14");
-            PhoneSession.Type("Month", "11");
-            PhoneSession.Type("Year", "1985");
-            PhoneSession.Type("Hour", "6");
-            PhoneSession.Type("Minutes", "45");
+            PhoneSession.FillBirth("Ravi", 14, 11, 1985, 6, 45);
             PhoneSession.Tap("Ok", "button");
             s = PhoneSession.WaitFor("Ravi");
             var c = Birth();
@@ -360,13 +354,7 @@ namespace torsaTro.Tests
             // Again from the Kundli tab, back to the first birth.
             ShowTab("Kundli");
             PhoneSession.Tap("Edit");
-            PhoneSession.WaitFor("== PopupBD");
-            PhoneSession.Type("Enter Name", "Asha");
-            PhoneSession.Type("Date", "5");
-            PhoneSession.Type("Month", "6");
-            PhoneSession.Type("Year", "1990");
-            PhoneSession.Type("Hour", "10");
-            PhoneSession.Type("Minutes", "20");
+            PhoneSession.FillBirth("Asha", 5, 6, 1990, 10, 20);
             PhoneSession.Tap("Ok", "button");
             s = PhoneSession.WaitFor("Asha");
             c = Birth();

@@ -124,13 +124,7 @@ namespace torsaTro.Tests
                 var s = TapExact(control);
                 if (s.Contains("== PopupBD"))
                 {
-                    Type("Enter Name", "Walk Person");
-                    Type("Date", "15");
-                    Type("Month", "8");
-                    Type("Year", "1990");
-                    Type("Hour", "10");
-                    Type("Minutes", "30");
-                    Type("Seconds", "0");
+                    FillBirth("Walk Person", 15, 8, 1990, 10, 30);
                     Tap("Ok", "button");
                 }
                 else if (s.Contains("== bdShortInput"))
@@ -256,14 +250,7 @@ namespace torsaTro.Tests
             var s = Tap("Astro Bio Data", "button");
             Assert.Contains("== pgAstroBioData", s);
             Tap("Birth Details", "button");
-            WaitFor("== PopupBD");
-            Type("Enter Name", "Ravi Kumar");
-            Type("Date", "15");
-            Type("Month", "8");
-            Type("Year", "1990");
-            Type("Hour", "10");
-            Type("Minutes", "30");
-            Type("Seconds", "0");
+            FillBirth("Ravi Kumar", 15, 8, 1990, 10, 30);
             Tap("Ok", "button");
             s = On(() => { Screen.Settle(() => !Screen.Render().Contains("== PopupBD")); return Screen.Render(); });
             var c = ApiServer.Chart.Of(Newtonsoft.Json.Linq.JObject.FromObject(new { Date = "15", Month = "8", Year = "1990", Hour = "10", Minutes = "30", Seconds = "0", Lattitude = "28.40N", Longitude = "77.13E", TimeZone = "5.30" }));

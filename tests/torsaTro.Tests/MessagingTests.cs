@@ -42,9 +42,7 @@ namespace torsaTro.Tests
         static void SaveRecord(string name)
         {
             Tap("Dasha Phal");
-            WaitFor("== PopupBD");
-            Type("Enter Name", name);
-            Type("Date", "5"); Type("Month", "6"); Type("Year", "1990"); Type("Hour", "10"); Type("Minutes", "30");
+            FillBirth(name, 5, 6, 1990, 10, 30);
             Tap("Save", "button");
             Tap("General", "item");
             Tap("Save", "button");

@@ -33,10 +33,7 @@ namespace torsaTro.Tests
         {
             On(() => clsAstroCalc.pp = null);
             Tap(tile);
-            WaitFor("== PopupBD");
-            Type("Enter Name", "Asha Rao");
-            Type("Date", "31"); Type("Month", "2"); Type("Year", year.ToString());
-            Type("Hour", hour.ToString()); Type("Minutes", minute.ToString()); Type("Seconds", "0");
+            FillBirth("Asha Rao", 31, 2, year, hour, minute);
             Assert.Contains("Invalid Date", Tap("Ok", "button"));
             Act("back");
             Type("Date", day.ToString()); Type("Month", month.ToString());
@@ -78,9 +75,7 @@ namespace torsaTro.Tests
             WaitFor("== PopupBD");
             Assert.Contains("Please Enter Name", Tap("Ok", "button"));
             Act("back");
-            Type("Enter Name", "Asha Rao");
-            Type("Date", "14"); Type("Month", "8"); Type("Year", "1990");
-            Type("Hour", "10"); Type("Minutes", "30"); Type("Seconds", "0");
+            FillBirth("Asha Rao", 14, 8, 1990, 10, 30);
             Tap("Ok", "button");
             var s = WaitFor("pad");
             var c = Held();
