@@ -1,6 +1,7 @@
 // Stand-in for the mail server the app's OTP mail goes to (clsSMTP, System.Net.Mail with STARTTLS
 // and a login): an SMTP server (the served package SmtpServer) on loopback that offers STARTTLS
-// with a certificate it makes for itself, accepts the sender's login and keeps every mail it receives.
+// with a certificate it makes for itself, accepts the sender's login and keeps every mail it receives
+// (read with the served package MimeKit); the phone shows each one.
 using System.Buffers;
 using System.Net;
 using System.Security.Cryptography;
@@ -13,12 +14,12 @@ using SmtpServer.Storage;
 
 namespace MailServer
 {
-    /// <summary>One received mail: the envelope and the message text as sent.</summary>
+    /// <summary>One received mail: the envelope, the message text as sent, its subject and body text.</summary>
     public sealed class Mail
     {
         public string User, From;
         public List<string> To = new List<string>();
-        public string Text;
+        public string Text, Subject, Body;
     }
 
     public sealed class MailServerHost
@@ -28,6 +29,8 @@ namespace MailServer
 
         /// <summary>The mails received, oldest first.</summary>
         public readonly List<Mail> Mails = new List<Mail>();
+        /// <summary>Raised for each mail any mail stand-in of the process receives (the phone shows it).</summary>
+        public static event Action<Mail> Received;
         public int Port { get; private set; }
         readonly CancellationTokenSource stop = new CancellationTokenSource();
 
@@ -96,7 +99,11 @@ namespace MailServer
                     To = transaction.To.Select(t => t.User + "@" + t.Host).ToList(),
                     Text = Encoding.UTF8.GetString(buffer.ToArray()),
                 };
+                var message = MimeKit.MimeMessage.Load(new MemoryStream(buffer.ToArray()));
+                mail.Subject = message.Subject;
+                mail.Body = message.TextBody;
                 lock (host.Mails) host.Mails.Add(mail);
+                Received?.Invoke(mail);
                 return Task.FromResult(SmtpResponse.Ok);
             }
         }

@@ -33,9 +33,14 @@ namespace Phone
             Device = new DeviceServices();
             Device.Register();
             Screen = new Screen(Loop, Device);
+            // the phone's documents folder (SpecialFolder.MyDocuments) is the app's own files folder;
+            // set before the app's settings first read it
+            Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", Xamarin.Essentials.FileSystem.AppDataDirectory);
             torsaTro.clsSetting.ApiBaseUrl = apiBaseUrl;
             torsaTro.clsSetting.SmtpHost = "127.0.0.1"; // the app's mail goes to this machine, never out
             // The phone trusts the mail stand-in's own certificate, as a device trusts one in its store.
+            // The mails the app sends reach the user: the phone shows each one the mail stand-in receives.
+            MailServer.MailServerHost.Received += m => Device.Log("Mail to " + string.Join(", ", m.To) + ": " + m.Subject + "\n" + m.Body?.Trim());
             System.Net.ServicePointManager.ServerCertificateValidationCallback = (sender, cert, chain, errors) =>
                 errors == System.Net.Security.SslPolicyErrors.None || cert?.GetCertHashString() == MailServer.MailServerHost.Certificate.Thumbprint;
         }

@@ -37,6 +37,7 @@ namespace Phone
         readonly List<Dialog> dialogs = new List<Dialog>();
         Page shown;
         Page shownUnder; // the page under any popups, whose lifecycle Settle keeps
+        Application watched; // the app whose main page changes Settle follows
         public List<Control> Controls { get; private set; } = new List<Control>();
         public bool Closed { get; set; } // set again to false when the app is started anew
         /// <summary>Drops the alerts still open: an app started anew shows none of the last run's.</summary>
@@ -104,6 +105,18 @@ namespace Phone
         /// <summary>Runs the UI loop until the app is quiet, then keeps the shown page's lifecycle.</summary>
         public void Settle(Func<bool> until = null)
         {
+            var app = Application.Current;
+            if (app != null && app != watched)
+            {
+                watched = app;
+                // on a phone a new main page replaces everything shown, pages pushed over the old one included
+                app.PropertyChanged += (s, e) =>
+                {
+                    if (e.PropertyName != nameof(Application.MainPage) || app.MainPage == null) return;
+                    var nav = app.MainPage.Navigation;
+                    for (int n = nav.ModalStack.Count; n > 0; n--) nav.PopModalAsync(false);
+                };
+            }
             for (int i = 0; i < 5; i++)
             {
                 EnablePlatform();
@@ -197,7 +210,7 @@ namespace Phone
                 Add(sb, new Control { Kind = "toolbar", Caption = t.Text, Element = t, Tap = () => ((IMenuItemController)t).Activate() });
             }
             // a flyout (side menu) page's menu icon, which opens the menu
-            if (main is FlyoutPage fp && !fp.IsPresented && PopupNavigation.Instance.PopupStack.Count == 0)
+            if (main is FlyoutPage fp && !fp.IsPresented && PopupNavigation.Instance.PopupStack.Count == 0 && main.Navigation.ModalStack.Count == 0)
                 Add(sb, new Control { Kind = "toolbar", Caption = "menu", Element = fp, Tap = () => fp.IsPresented = true });
             Walk(page, sb, false);
             // the title views (a page's NavigationPage.TitleView, and its carousel's or tabs'), last so the numbers above stay
@@ -411,7 +424,8 @@ namespace Phone
             var popups = PopupNavigation.Instance.PopupStack;
             if (popups.Count > 0)
             {
-                if (!popups[popups.Count - 1].SendBackButtonPressed()) PopupNavigation.Instance.PopAsync();
+                var top = popups[popups.Count - 1];
+                if (!top.SendBackButtonPressed() && popups.Contains(top)) PopupNavigation.Instance.RemovePageAsync(top);
                 return;
             }
             var main = Application.Current.MainPage;

@@ -53,12 +53,16 @@ namespace Rg.Plugins.Popup.Services
         {
             if (stack.Contains(page))
                 throw new InvalidOperationException("The page has been pushed already. Pop or remove the page before to push it again");
-            // Parented to the app (its resources), and its Navigation is the app's top page's, so a
-            // popup's Navigation.PushAsync/PushModalAsync reach the app's pages.
+            // Parented to the app (its resources), and its Navigation is that of the page shown under
+            // it, so a popup's Navigation.PushAsync/PushModalAsync reach the app's pages.
             var app = Application.Current;
             page.Parent = app;
             if (app?.MainPage != null && page.Navigation is NavigationProxy proxy)
-                proxy.Inner = (app.MainPage.Navigation.ModalStack.LastOrDefault() ?? app.MainPage).Navigation;
+            {
+                var top = app.MainPage.Navigation.ModalStack.LastOrDefault() ?? app.MainPage;
+                // over a side menu, the page shown under the popup is the menu's detail page
+                proxy.Inner = (top is FlyoutPage f && f.Detail != null ? f.Detail : top).Navigation;
+            }
             stack.Add(page);
             page.SendAppearing();
             Pushed?.Invoke(this, new PopupNavigationEventArgs(page, animate));

@@ -24,5 +24,8 @@ namespace Rg.Plugins.Popup.Pages
         }
 
         protected virtual bool OnBackgroundClicked() => CloseWhenBackgroundIsClicked;
+
+        // Back is not handled by a popup unless its own code does: the phone then closes it.
+        protected override bool OnBackButtonPressed() => false;
     }
 }

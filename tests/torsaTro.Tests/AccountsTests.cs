@@ -21,6 +21,7 @@ namespace torsaTro.Tests
 
         static MailServerHost StartMail()
         {
+            _ = Screen;                                  // the phone (its documents folder) before the app's settings
             var mail = MailServerHost.Start(0);          // the setting's port (587) may be taken here
             clsSetting.SmtpPort = mail.Port;
             return mail;
@@ -162,9 +163,9 @@ namespace torsaTro.Tests
             Type("xyz@gmail.com", email);
             Tap("send otp");
             WaitFor("Enter OTP");
-            var mail = Mail.LastTo(email);
-            Assert.NotNull(mail);
-            var otp = Regex.Match(mail.Text.Replace("=\r\n", ""), @"password is (\d+)").Groups[1].Value;
+            // the phone shows the mail the OTP came in
+            var mail = EventsSince(0).Last(e => e.StartsWith("Mail to " + email + ": One Time Password (OTP)"));
+            var otp = Regex.Match(mail, @"password is (\d+)").Groups[1].Value;
             Type("One Time Password", otp);
             Tap("Verify OTP");
             var screen = WaitFor("== SetNewPassword");
@@ -201,7 +202,8 @@ namespace torsaTro.Tests
         {
             var email = NewAccount("prof1", paid: true);
             LogInPaid(email, Pass);
-            On(() => { Application.Current.MainPage.Navigation.PushAsync(new torsaTro.Pages.userProfile()); Screen.Settle(); });
+            Tap("Menu");
+            Tap(email, "row");                                   // the side menu's profile row
             Tap("Change Password");
             Type("Current Password", Pass);
             Type("New Password", "prof777");
@@ -215,6 +217,10 @@ namespace torsaTro.Tests
             var screen = Tap("Ok");
             Assert.Contains("== loginuser", screen);
             Assert.False(On(() => Preferences.ContainsKey("LoginCredential")));
+            Type("Email", email);
+            Type("Password", "prof777");
+            Tap("Log In", "button");
+            Assert.Contains("== HomePage", WaitFor("== HomePage"));
         }
 
         [Fact]

@@ -103,8 +103,8 @@ namespace torsaTro.Tests
             PhoneSession.WaitFor("5/6/1991");
             var c = Birth();
             Assert.Equal(1991, c.Local.Year);
-            s = PhoneSession.Act("back");
-            s = PhoneSession.WaitFor("== kund");
+            s = PhoneSession.Act("back");                               // back closes the popup
+            Assert.Contains("== kund", s);
             Assert.Contains("Design02S | " + (c.Sign(0) + 1) + " | ", s);
             Assert.Contains(Chart.DMS(c.Deg(2)), s);                    // the Moon of 1991 in the planet table
         }
