@@ -56,13 +56,14 @@ namespace ApiServer
 
         /// <summary>
         /// Billing: every account is unpaid. Only a test's own in-process call marks one paid;
-        /// no route, setting or flag of the app's can.
+        /// no route, setting or flag of the app's can. paidOn (today when not given) is the day the
+        /// plan starts: a day long past gives a plan that has ended.
         /// </summary>
-        public void MarkPaid(string email)
+        public void MarkPaid(string email, DateTime? paidOn = null)
         {
             var a = Find(email);
             a.Paid = true;
-            a.PaidOn = DateTime.Today;
+            a.PaidOn = paidOn ?? DateTime.Today;
             var plan = Plans[^1];
             lock (a.Orders)
                 if (!a.Orders.Any(o => o.Payment_Status))

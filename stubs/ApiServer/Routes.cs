@@ -62,6 +62,9 @@ namespace ApiServer
                     return Reply("Error", "Unauthorised: wrong email or password");
                 if (!a.Paid)
                     return Reply("Error", "Subscription not found");
+                lock (a.Orders)
+                    if (!a.Orders.Any(o => o.Payment_Status && DateTime.Now < o.End_Date))
+                        return Reply("Error", "Subscription is expired");   // the paid plan has ended
                 a.Token = Guid.NewGuid().ToString("N");
                 return Reply("Success", JsonConvert.SerializeObject(new[] { a.Token, a.Userid, "[]" }));
             });

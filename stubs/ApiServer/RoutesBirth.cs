@@ -21,6 +21,8 @@ namespace ApiServer
         {
             public readonly List<Group> Groups = new List<Group>();
             public readonly List<JObject> Records = new List<JObject>();
+            /// <summary>The accounts linked to this one (the app's linkedAccounts JSON, with userid and the day linked).</summary>
+            public readonly List<JObject> Linked = new List<JObject>();
         }
         readonly Dictionary<string, User> users = new Dictionary<string, User>();
         int next;
@@ -158,11 +160,37 @@ namespace ApiServer
                 }
             });
 
+            // Link Account (pgSetting): body JSON string[2] = [the account to link, as the app's
+            // linkedAccounts JSON, JSON user details]. The account is found by its e-mail and its
+            // current token (from its last login); the link is kept for the user. Replies the linked
+            // account's user id.
+            app.MapPost("/bd/linkAccount", async (HttpRequest req) =>
+            {
+                var parts = JsonConvert.DeserializeObject<string[]>(await Routes.Body(req));
+                var link = JObject.Parse(parts[0]);
+                var user = JObject.Parse(parts[1]);
+                var a = Auth(host, (string)user["Userid"], (string)user["Token"]);
+                if (a == null) return Error("Unauthorised");
+                var other = host.Accounts.Find((string)link["email"]);
+                if (other == null || other == a || other.Token == null || other.Token != (string)link["Token"])
+                    return Error("No account with this Email Id and Token");
+                link["userid"] = other.Userid;
+                link["linkDate"] = DateTime.Now;
+                lock (store.Lock)
+                {
+                    var links = store.Of(a.Userid).Linked;
+                    links.RemoveAll(l => (string)l["userid"] == other.Userid);
+                    links.Add(link);
+                }
+                return other.Userid;
+            });
+
             // Sync: body JSON string[2] = [JSON records changed on the device, JSON user details].
             // The device's records are kept (status 2: deleted); the reply is JSON string[2] =
             // ["1", JSON {Groups, linkedAccount, AllTorsatro}] with AllTorsatro the user's records
             // changed since the device's last sync (all live records on a first load), less those
-            // the device just sent.
+            // the device just sent. The linked accounts' groups and records come beside the user's
+            // own (all live records of an account linked since the last sync).
             app.MapPost("/bd/synclocalData", async (HttpRequest req) =>
             {
                 var parts = JsonConvert.DeserializeObject<string[]>(await Routes.Body(req));
@@ -176,12 +204,19 @@ namespace ApiServer
                     var sent = new HashSet<string>();
                     foreach (JObject rec in JArray.Parse(parts[0]))
                         sent.Add(store.Put(userid, rec));
-                    var changed = s.Records.Where(r => !sent.Contains((string)r["torsatroId"])
-                        && (since == DateTime.MinValue ? (int)r["status"] < 2 : (DateTime)r["lastUpdatedt"] >= since)).ToList();
+                    bool Changed(JObject r, DateTime from) => from == DateTime.MinValue ? (int)r["status"] < 2 : (DateTime)r["lastUpdatedt"] >= from;
+                    var changed = s.Records.Where(r => !sent.Contains((string)r["torsatroId"]) && Changed(r, since)).ToList();
+                    var groups = s.Groups.ToList();
+                    foreach (var l in s.Linked)
+                    {
+                        var o = store.Of((string)l["userid"]);
+                        groups.AddRange(o.Groups);
+                        changed.AddRange(o.Records.Where(r => Changed(r, (DateTime)l["linkDate"] >= since ? DateTime.MinValue : since)));
+                    }
                     var all = new Dictionary<string, string>
                     {
-                        ["Groups"] = Groups(s),
-                        ["linkedAccount"] = "[]",
+                        ["Groups"] = JsonConvert.SerializeObject(groups),
+                        ["linkedAccount"] = JsonConvert.SerializeObject(s.Linked),
                         ["AllTorsatro"] = JsonConvert.SerializeObject(changed),
                     };
                     return JsonConvert.SerializeObject(new[] { "1", JsonConvert.SerializeObject(all) });

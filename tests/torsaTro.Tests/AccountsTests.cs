@@ -3,6 +3,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using MailServer;
 using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 
 using torsaTro.Models;
 using Xamarin.Essentials;
@@ -296,6 +297,7 @@ namespace torsaTro.Tests
             Assert.Contains("Quarterly", screen);
             screen = Tap("Monthly", "row");
             Assert.Contains("== PaymentPage", screen);
+            Assert.Contains("1 months", screen);
             var printed = Console(() => Tap("Pay 199"));
             Assert.Contains("Launcher: open https://www.subscriptions.example/Home/", printed);
             Assert.Single(Server.Accounts.Find(email).Orders, o => o.Payment_Status);   // nothing paid by the app
@@ -306,6 +308,14 @@ namespace torsaTro.Tests
         [Fact]
         public void Account_settings_show_the_subscription_and_link_an_account()
         {
+            // a friend's account with one record, and the token of its last login
+            var friend = NewAccount("acct1friend", paid: true);
+            LogInPaid(friend, Pass);
+            var friendAccount = Server.Accounts.Find(friend);
+            var token = friendAccount.Token;
+            lock (Server.Birth.Lock)
+                Server.Birth.Put(friendAccount.Userid, JObject.FromObject(new { Name = "Friend Kid", Date = "5", Month = "6", Year = "1990", Hour = "10", Minutes = "30", Seconds = "0",
+                    catid = Server.Birth.Of(friendAccount.Userid).Groups[0].catid, status = 1 }));
             var email = NewAccount("acct1", paid: true);
             LogInPaid(email, Pass);
             var screen = Tap("Account Settings");
@@ -316,11 +326,36 @@ namespace torsaTro.Tests
             int n = EventCount();
             Tap("Link", "button");
             Assert.Contains("Toast: Required Field Empty", EventsSince(n));
-            Act("type 2 friend@accounts.example");               // Email Id* (the entries have no placeholder)
+            Act("type 2 " + friend);                             // Email Id* (the entries have no placeholder)
             Act("type 3 tok-1");                                 // Token*
+            n = EventCount();
+            Tap("Link", "button");
+            Assert.Contains("Toast: No account with this Email Id and Token", EventsSince(n));
+            Tap("Link Account", "row");
+            Act("type 2 " + friend);
+            Act("type 3 " + token);
             Tap("Link", "button");
             var linked = On(() => torsaTro.Gen_Classes.clsGen.getUserLinkAccByPref());
-            Assert.Contains(linked, l => l.email == "friend@accounts.example" && l.Token == "tok-1" && l.AppName == "Kundli Chakra 2023");
+            Assert.Contains(linked, l => l.email == friend && l.userid == friendAccount.Userid && l.AppName == "Kundli Chakra 2023");
+
+            // the friend's groups and records open from this account, picked by the friend's e-mail
+            Act("back");
+            Act("back");
+            WaitFor("== HomePage");
+            Tap("Dasha Phal");
+            Tap("Open", "button");
+            WaitFor("== openTorsatro");
+            Act("pick " + On(() => Screen.Find(friend, "picker")) + " 2");
+            Assert.Contains("Friend Kid", WaitFor("Record Found: 1"));
+        }
+
+        [Fact]
+        public void An_ended_plan_is_told_so_at_login()
+        {
+            var email = NewAccount("ended1");
+            Server.Accounts.MarkPaid(email, DateTime.Today.AddYears(-2));   // a yearly plan that ended a year ago
+            var screen = LogIn(email, Pass, "Your Current Subscription is expired");
+            Assert.Contains("Renew", screen);
         }
 
         // ---- J8 updates

@@ -75,7 +75,7 @@ namespace torsaTro.Tests
             Assert.Equal(14, On(() => clsAstroCalc.pp.Length));
             Assert.NotEmpty(On(() => clsAstroCalc.lagnachart));
             // the chart cache: birth fields + place, seven values, the record last
-            var cached = On(() => JsonConvert.DeserializeObject<List<string>>(Preferences.Get("19438151030028.40N77.13E5.30".Replace(".", ""), "[]")));
+            var cached = On(() => JsonConvert.DeserializeObject<List<string>>(Preferences.Get("1943_8_15_10_30_0_2840N_7713E_530", "[]")));
             Assert.Equal(7, cached.Count);
             Assert.Equal("Asha Rao", JsonConvert.DeserializeObject<torsatro>(cached[6]).Name);
             Assert.Contains("Asha Rao", On(() => Application.Current.Properties["bd"].ToString()));
@@ -96,9 +96,8 @@ namespace torsaTro.Tests
             Tap("Jaipur", "row");
             Assert.Contains("Latt : 26.55", WaitFor("== Dialog: Jaipur"));
             Tap("OK", "button");
-            WaitFor("== HomePage");
 
-            Tap("Horoscope Predictions");
+            // the popup shows again, with what was typed and the place
             var screen = WaitFor("== PopupBD");
             Assert.Contains("Jaipur,Jaipur,INDIA", screen);
             Assert.Contains("Enter Name: Kiran", screen);
@@ -367,8 +366,14 @@ namespace torsaTro.Tests
             Type("Enter Name", "Vikram");
             Act("pick " + On(() => Screen.Find("NC Lahiri", "picker")) + " 2");
             Assert.Equal(Ayanamsa.ayanKP, On(() => clsAppSettings.Ayanamsha));
+            Tap("Search Place", "button");
+            Type("Search Place", "Jai");
+            Tap("Jaipur", "row");
+            Tap("OK", "button");
+            WaitFor("== bdnew");
             Tap("image kundicon.png | Show");
-            WaitFor("== kund");
+            Assert.Contains("Vikram  ", WaitFor("== kund"));
+            Assert.Contains(" Jaipur,INDIA", Act("show"));        // the header's city and country
             Assert.Equal("Vikram", On(() => clsAstroCalc.currentBirthdta.Name));
             Assert.Equal(14, On(() => clsAstroCalc.pp.Length));
             Assert.Null(Phone.HeadlessPlatform.Device.LoadingText);

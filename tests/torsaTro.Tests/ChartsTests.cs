@@ -351,10 +351,16 @@ namespace torsaTro.Tests
             Assert.Contains("Moon / Navamsa (shown)", s);
             Assert.Contains("Design02S | " + (c.Sign(2) + 1) + " | ", s);
             Assert.Contains("14-11-1985", s);
-            // Again from the Kundli tab, back to the first birth.
+            // Again from the Kundli tab, back to the first birth, at a place searched from the popup:
+            // it shows again when the place page closes.
             ShowTab("Kundli");
             PhoneSession.Tap("Edit");
             PhoneSession.FillBirth("Asha", 5, 6, 1990, 10, 20);
+            PhoneSession.Tap("India", "button");
+            PhoneSession.Type("Search Place", "Jai");
+            PhoneSession.Tap("Jaipur", "row");
+            PhoneSession.Tap("OK", "button");
+            Assert.Contains("Jaipur,Jaipur,INDIA", PhoneSession.WaitFor("== PopupBD"));
             PhoneSession.Tap("Ok", "button");
             s = PhoneSession.WaitFor("Asha");
             c = Birth();

@@ -163,6 +163,14 @@ namespace torsaTro.Tests
             Assert.Contains("tab: Dasha (shown)", s);
             Assert.Contains("tab: Pratyantar Dasha", s);
             Assert.Contains("tab: Yogini Dasha", s);
+            // a tab header's Edit redraws these tabs for the new birth, on the same tab
+            Tap("Yogini Dasha", "tab");
+            Tap("Edit");
+            FillBirth("Ravi", 14, 11, 1985, 6, 45);
+            Tap("Ok", "button");
+            s = WaitFor("Ravi  14-11-1985");
+            Assert.Contains("tab: Yogini Dasha (shown)", s);
+            Assert.DoesNotContain("tab: Kundli", s);
         }
 
         [Fact]

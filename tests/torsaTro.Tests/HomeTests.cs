@@ -260,6 +260,20 @@ namespace torsaTro.Tests
             Assert.Contains("Rashi: " + ApiServer.Chart.Signs[c.Sign(2)], s);
             Assert.Contains("Nakshatra: " + ApiServer.Chart.Naks[c.Nak(2)], s);
             Assert.Contains("Tithi: " + c.TithiName, s);
+
+            // a place searched from the popup: the popup shows again; cancelled, the page keeps its person
+            Tap("Birth Details", "button");
+            Type("Enter Name", "Meera");
+            Tap("India", "button");
+            Type("Search Place", "Jai");
+            Tap("Jaipur", "row");
+            Tap("OK", "button");
+            s = WaitFor("== PopupBD");
+            Assert.Contains("Enter Name: Meera", s);
+            Assert.Contains("Jaipur,Jaipur,INDIA", s);
+            s = Tap("Cancel", "button");
+            Assert.Contains("Ravi Kumar", s);
+            Assert.DoesNotContain("Meera", s);
         }
 
         [Fact]

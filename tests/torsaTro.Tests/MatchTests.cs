@@ -152,12 +152,19 @@ namespace torsaTro.Tests
             var neha = Chart.OfPerson(mm, "F");
             Assert.Contains("Neha - Lagna Chart", s);
             Assert.Contains("Ascendant   " + Chart.Signs[neha.Sign(0)] + "   " + Chart.DMS(neha.Deg(0)), s.Split("Neha - Lagna Chart")[1]);
+            Page(4);                                          // the Ashtkoot pages load for Neha
+            Page(5);
+            Page(0);
             Act("pick " + Named("pkrBd") + " 1");
             s = WaitFor("Priya - Lagna Chart");
             Assert.DoesNotContain("Neha", s.Split("options:")[0]);
             s = Page(1);
             Assert.Contains("Rahul\nDate: 7/3/1990", s);
             Assert.Contains("Priya\nDate: 21/11/1992", s);
+            // and again for Priya when shown after the change
+            var k = Kootas(Pair().m, Pair().f);
+            Assert.Contains("\nTotal\n36\n" + k.marks.Sum(), Page(4));
+            Assert.Contains(" (Rahul) and " + k.female[0] + " (Priya) give ", Page(5));
         }
 
         [Fact]

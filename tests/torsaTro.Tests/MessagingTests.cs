@@ -89,6 +89,13 @@ namespace torsaTro.Tests
             Assert.Equal("Ravi", kept.ReceiverName);
             Assert.Contains("Compose test", kept.Content);
             Assert.Single(Newtonsoft.Json.Linq.JObject.Parse(kept.Content)["BirthDetails"]);
+
+            // the next message carries nothing of the last one's
+            Tap("OK", "button");
+            Type("Enter Subjects", "Plain note");
+            Type("Enter Text Here", "nothing attached");
+            Assert.Contains("Message Sent Successfully", Tap("Send", "button"));
+            Assert.Empty(Newtonsoft.Json.Linq.JObject.Parse(Server.Messaging.Messages.Last().Content)["BirthDetails"]);
         }
 
         [Fact]

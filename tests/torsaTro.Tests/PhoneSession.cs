@@ -50,9 +50,8 @@ namespace torsaTro.Tests
                 Xamarin.Essentials.Preferences.Clear();
                 Screen.Closed = false;
                 Screen.DropDialogs(); // a new start shows no alert left open by the last run
-                // a new process holds no chart yet (the app's statics)
-                torsaTro.AstroClasses.clsAstroCalc.pp = null;
-                torsaTro.AstroClasses.clsAstroCalc.currentBirthdta = null;
+                // a new process holds no chart yet (the app's statics as they start)
+                typeof(torsaTro.AstroClasses.clsAstroCalc).TypeInitializer.Invoke(null, null);
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
                 var app = new App();
                 app.SendStart();

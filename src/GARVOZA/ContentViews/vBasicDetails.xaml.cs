@@ -64,11 +64,12 @@ namespace GARVOZA.ContentViews
         }
         private async void chkPopResult()
         {
-            await PopupNavigation.Instance.PushAsync(popupBd);
-            await popupBd.PopupClosedTask;
+            // shown again over this header's page after Search Place
+            Element page = this;
+            while (!(page is Page)) page = page.Parent;
             // Only an "Ok" close sets blnOpen; any other result leaves it false from the click
             // handler.
-            if (popupBd.PopupClosedTask.Result == "Ok")
+            if (await popupBd.ShowUntilClosed((Page)page) == "Ok")
             {
                 blnOpen = true;
                 

@@ -19,7 +19,7 @@ namespace torsaTro.AstroClasses
         public static double[] pp;
         public static double[] ppF2;
         public static int[,] varga;
-        public static List<Dictionary<string, string>> lagnachart = new List<Dictionary<string, string>>();
+        public static List<Dictionary<string, string>> lagnachart; // null: no chart held yet
         public static List<Dictionary<string, string>> navamsachart = new List<Dictionary<string, string>>();
         public static List<Dictionary<string, string>> lstPP = new List<Dictionary<string, string>>();
         public static torsatro currentBirthdta;

@@ -48,13 +48,13 @@ namespace torsaTro.Pages
         }
 
         /// <summary>
-        /// Shows the birth-data popup and waits for it to close. On "Ok" the popup itself has
-        /// already set clsAstroCalc.pp (PopupBD.getStartupVals), which the callers check next.
+        /// Shows the birth-data popup until it closes with Ok or Cancel (again after Search Place).
+        /// On "Ok" the popup itself has already set clsAstroCalc.pp (PopupBD.getStartupVals), which
+        /// the callers check next.
         /// </summary>
         async Task chkPopResult()
         {
-            await PopupNavigation.Instance.PushAsync(popup, true);
-            await popup.PopupClosedTask;
+            await popup.ShowUntilClosed(this);
         }
 
         /// <summary>

@@ -812,6 +812,7 @@ namespace torsaTro.Pages
                             // setLattLongValue parses.
                             setLattLongValue(pd.latitude + pd.latsign, pd.longitude + pd.longsign, pd.zone + pd.zonesign);
                             bd.Place = pd.placename;
+                            bd.City = pd.cityname;
                             bd.Country = pd.country;
                             bd.TimeZone = pd.Timezone;
                             btnSearchPlace.Text = pd.placename + "," + pd.cityname + "," + pd.country;

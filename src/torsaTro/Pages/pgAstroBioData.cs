@@ -77,9 +77,9 @@ namespace torsaTro.Pages
 
         async void btnBd_Clicked(object sender, EventArgs e)
         {
-            var popup = new PopupBD(11) { bd = bd };
-            await PopupNavigation.Instance.PushAsync(popup, true);
-            if (await popup.PopupClosedTask == "Ok")
+            // a copy: the page keeps its record and reply until the popup's Ok
+            var popup = new PopupBD(11) { bd = bd.ShallowCopy() };
+            if (await popup.ShowUntilClosed(this) == "Ok")
             {
                 bd = popup.bd;
                 json = popup.JsoncResult;

@@ -32,6 +32,27 @@ namespace torsaTro.Popups
 		// "Ok" after a submit, "Place" or "Open" when a page was opened to choose from, "Cancel".
 		public Task<string> PopupClosedTask { get { return taskCompletionSource.Task; } }
 
+		/// <summary>
+		/// Shows the popup and returns how it closed. Search Place closes it to open the place page:
+		/// it shows again once page, the one it was shown over, appears again, with what was typed
+		/// and the place chosen, until it closes otherwise.
+		/// </summary>
+		public async Task<string> ShowUntilClosed(Page page)
+		{
+			while (true)
+			{
+				await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(this, true);
+				string result = await PopupClosedTask;
+				if (result != "Place")
+					return result;
+				var back = new TaskCompletionSource<bool>();
+				EventHandler appeared = null;
+				appeared = (s, e) => { page.Appearing -= appeared; back.TrySetResult(true); };
+				page.Appearing += appeared;
+				await back.Task;
+			}
+		}
+
 		public PopupBD(int popupPage)
 		{
 			InitializeComponent();
@@ -191,7 +212,7 @@ namespace torsaTro.Popups
 		}
 		private async void btnSearchPlace_Clicked(object sender, EventArgs e)
 		{
-			// The caller shows the popup again when the place page closes (matchMakingBD "Place").
+			// The caller shows the popup again when the place page closes (ShowUntilClosed, matchMakingBD "Place").
 			setBdValues(true);
 			searchplace opensearchplace = new searchplace();
 			opensearchplace.SavingType = 0;
@@ -231,11 +252,10 @@ namespace torsaTro.Popups
 			clsUserDetails userdet = App.userdet;
 			if (setBdValues(false))
 			{
-				// The cache key is the birth fields concatenated with no separator, and the dots
-				// are stripped from latitude, longitude and time zone. Different inputs can
-				// therefore produce the same key, for example Month "1" with Date "12" and Month
-				// "11" with Date "2".
-				string xprefvalue = bd.Year + bd.Month + bd.Date + bd.Hour + bd.Minutes + bd.Seconds + bd.Lattitude.Replace(".", "") + bd.Longitude.Replace(".", "") + bd.TimeZone.Replace(".", "");
+				// The cache key is the birth fields joined by "_", with the dots stripped from
+				// latitude, longitude and time zone, so Month "1" with Date "12" and Month "11"
+				// with Date "2" give different keys.
+				string xprefvalue = string.Join("_", bd.Year, bd.Month, bd.Date, bd.Hour, bd.Minutes, bd.Seconds, bd.Lattitude.Replace(".", ""), bd.Longitude.Replace(".", ""), bd.TimeZone.Replace(".", ""));
 				string filename = xprefvalue;
 				if (Preferences.ContainsKey(filename))
 				{
@@ -312,7 +332,13 @@ namespace torsaTro.Popups
 				if(popupPage == 0)
 				{
 					horoscopePage hpage = (horoscopePage) Navigation.NavigationStack.FirstOrDefault(x => x is horoscopePage);
-					if(hpage==null)
+					// a Dasha Phal tab's header: its tabs are redrawn for the new birth, as the hub's are
+					if (Navigation.NavigationStack.LastOrDefault() is Pages.DashaPages.tabDashaPhal dpage)
+					{
+						dpage.selectedpage = this.horoscopeIndex;
+						dpage.setPage();
+					}
+					else if(hpage==null)
 					{
 						hpage = new horoscopePage();
 						await Navigation.PushAsync(hpage);

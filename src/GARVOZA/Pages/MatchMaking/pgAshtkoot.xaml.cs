@@ -42,7 +42,8 @@ namespace GARVOZA.Pages.MatchMaking
             try
             {
                 DependencyService.Get<torsaTro.Interfaces.IActivityIndicator>().ShowLoadingPage("Loading...");
-                if (appear == false)
+                // again when the carousel has stored another partner's details since the last load
+                if (appear == false || Xamarin.Forms.Application.Current.Properties["bdMM"].ToString() != JsonConvert.SerializeObject(bdMM))
                 {
                     await Task.Run(() =>
                     {
@@ -61,8 +62,8 @@ namespace GARVOZA.Pages.MatchMaking
             { }
             finally
             {
-                // Setting this in finally means the table loads only on the first appearance, even
-                // if that attempt threw, so returning to the page shows the earlier result.
+                // Setting this in finally means the table loads once for a pair, even if that
+                // attempt threw, so returning to the page shows the earlier result.
                 appear = true;
                 DependencyService.Get<torsaTro.Interfaces.IActivityIndicator>().HideLoadingPage();
             }

@@ -41,9 +41,10 @@ namespace GARVOZA.Pages.MatchMaking
                 DependencyService.Get<IActivityIndicator>().ShowLoadingPage("Loading...");
 
 
-                // The appear flag is set in finally, so the data loads only on the first
-                // appearance, even when loading fails; returning to the page keeps the old grid.
-                if (!appear)
+                // The appear flag is set in finally, so the data loads on the first appearance
+                // and again when the carousel has stored another partner's details, even when
+                // loading fails; returning to the page for the same pair keeps the old grid.
+                if (!appear || Application.Current.Properties["bdMM"].ToString() != JsonConvert.SerializeObject(bdMM))
                 {
                     // Task.Run only hands the work back to the main thread, so the await finishes
                     // once the call is queued, possibly before setData runs, and the loading page

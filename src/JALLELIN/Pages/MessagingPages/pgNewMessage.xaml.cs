@@ -24,8 +24,8 @@ namespace JALLELIN.Pages.MessagingPages
         TaskCompletionSource<string> taskCompletionSource;
         public torsatro bd;
         /// <summary>
-        /// Static, so attached records outlive this page instance and carry over into the next new
-        /// message until removed; AddListOfBirthDetails can replace it with the caller's list.
+        /// Static, so attached records outlive this page instance until the message is sent (or they
+        /// are removed); AddListOfBirthDetails can replace it with the caller's list.
         /// </summary>
         public static List<torsatro> bdAddedLst = new List<torsatro>();
         public pgNewMessage()
@@ -87,6 +87,9 @@ namespace JALLELIN.Pages.MessagingPages
                     // case-insensitive; any other non-empty reply is shown to the user as an
                     // error.
                     if (result.ToLower().Contains("message sent successfully")) {
+                        // the next message starts with nothing attached
+                        bdAddedLst = new List<torsatro>();
+                        lvTorsatro.ItemsSource = bdAddedLst;
                         await this.DisplayAlert("Kundli Chakra 2023", "Message Sent Successfully", "OK");
                     }
                     else

@@ -19,7 +19,7 @@ namespace torsaTro.Pages.PaymentPages
             var layout = new StackLayout { Padding = new Thickness(20) };
             layout.Children.Add(new Label { Text = plan.Plan_Name, FontSize = 20, FontAttributes = FontAttributes.Bold });
             layout.Children.Add(new Label { Text = plan.Description });
-            layout.Children.Add(new Label { Text = plan.Duration + " days" });
+            layout.Children.Add(new Label { Text = plan.Duration + " months" });
             layout.Children.Add(new Label { Text = "Price: " + plan.Price });
             layout.Children.Add(btnPay);
             Content = layout;
