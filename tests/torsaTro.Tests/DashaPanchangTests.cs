@@ -179,6 +179,9 @@ namespace torsaTro.Tests
             LogInPaid(Email);
             OpenFresh("Dasha Phal", "Asha", 5, 3, 1990, 10, 30);
             WaitFor("Maha Dasha");
+            Act("back");
+            Tap("Western Chart");                 // its header's Edit opens the horoscope hub
+            WaitFor("== pgWesternWheel");
             Tap("image editiconWhite.png");
             WaitFor("== PopupBD");
             Tap("Ok", "button");

@@ -48,9 +48,9 @@ namespace torsaTro.Pages
         }
 
         /// <summary>
-        /// Shows the birth-data popup until it closes with Ok or Cancel (again after Search Place).
-        /// On "Ok" the popup itself has already set clsAstroCalc.pp (PopupBD.getStartupVals), which
-        /// the callers check next.
+        /// Shows the birth-data popup (again when the place page of its Search Place closes) and
+        /// waits for it to close. On "Ok" the popup itself has already set clsAstroCalc.pp
+        /// (PopupBD.getStartupVals), which the callers check next.
         /// </summary>
         async Task chkPopResult()
         {
