@@ -50,8 +50,10 @@ namespace torsaTro.Tests
                 Xamarin.Essentials.Preferences.Clear();
                 Screen.Closed = false;
                 Screen.DropDialogs(); // a new start shows no alert left open by the last run
-                // a new process holds no chart yet (the app's statics as they start)
-                typeof(torsaTro.AstroClasses.clsAstroCalc).TypeInitializer.Invoke(null, null);
+                // a new process holds no chart yet (the app's statics)
+                torsaTro.AstroClasses.clsAstroCalc.pp = null;
+                torsaTro.AstroClasses.clsAstroCalc.currentBirthdta = null;
+                torsaTro.AstroClasses.clsAstroCalc.lagnachart = null;
                 Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAllAsync(false);
                 var app = new App();
                 app.SendStart();
