@@ -92,14 +92,15 @@ namespace MailServer
 
             public override Task<SmtpResponse> SaveAsync(ISessionContext context, IMessageTransaction transaction, ReadOnlySequence<byte> buffer, CancellationToken cancellationToken)
             {
+                var bytes = buffer.ToArray();
                 var mail = new Mail
                 {
                     User = context.Authentication.User,
                     From = transaction.From == null ? null : transaction.From.User + "@" + transaction.From.Host,
                     To = transaction.To.Select(t => t.User + "@" + t.Host).ToList(),
-                    Text = Encoding.UTF8.GetString(buffer.ToArray()),
+                    Text = Encoding.UTF8.GetString(bytes),
                 };
-                var message = MimeKit.MimeMessage.Load(new MemoryStream(buffer.ToArray()));
+                var message = MimeKit.MimeMessage.Load(new MemoryStream(bytes));
                 mail.Subject = message.Subject;
                 mail.Body = message.TextBody;
                 lock (host.Mails) host.Mails.Add(mail);
