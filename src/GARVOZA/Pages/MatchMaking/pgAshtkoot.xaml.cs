@@ -48,7 +48,7 @@ namespace GARVOZA.Pages.MatchMaking
                     await Task.Run(() =>
                     {
                         // The work is sent back to the main thread because it sets label text; the
-                        // web call in SetAshkoot therefore also runs on that thread.
+                        // web call in SetAshkoot is handed to a background task from there.
                         Device.BeginInvokeOnMainThread(() =>
                         {
                             if (clsAppSettings.DefaultLanguage != language.English)
@@ -83,11 +83,11 @@ namespace GARVOZA.Pages.MatchMaking
         /// Posts both partners' details and fills the eight koot rows, the total and the verdict.
         /// Any failure leaves the labels that were set before it.
         /// </summary>
-        private void SetAshkoot(torsaTro.Models.clsTorsatroMM bdmm)
+        private async void SetAshkoot(torsaTro.Models.clsTorsatroMM bdmm)
         {
-            string response = clsApi.webResponsePost(JsonConvert.SerializeObject(bdmm), "https://astro.matchservice.example/match/AshtkootGuna?lang=" + clsGen.getselectLangIndex());
             try
             {
+                string response = await Task.Run(() => clsApi.webResponsePost(JsonConvert.SerializeObject(bdmm), "https://astro.matchservice.example/match/AshtkootGuna?lang=" + clsGen.getselectLangIndex()));
                 // The top-level values are strings, and the three arrays arrive as JSON text
                 // inside them, so each is deserialized a second time.
                 var jsonKundli = JsonConvert.DeserializeObject<Dictionary<string, string>>(response);
