@@ -89,7 +89,7 @@ namespace GARVOZA.Pages.MatchMaking
             }
         }
 
-        private void SetAshkoot(clsTorsatroMM bdmm)
+        private async void SetAshkoot(clsTorsatroMM bdmm)
         {
             // Order matters: entry i is the title for _lstresult[i], so these eight must stay in
             // the same order as the eight Text keys added below.
@@ -106,9 +106,18 @@ namespace GARVOZA.Pages.MatchMaking
                 clsLanguage.getLanguageString("Happiness"),
                 clsLanguage.getLanguageString("Stability")};
 
-            // This request runs on the main thread, because setData is queued through
-            // BeginInvokeOnMainThread, so the page blocks until the service answers.
-            var response = torsaTro.clsApi.webResponsePost(JsonConvert.SerializeObject(bdmm), "https://astro.example/match/AstkootPred?lang=" + clsGen.getselectLangIndex());
+            // The request runs on a background task so the page stays responsive; the grid is
+            // updated back on the main thread once the service answers.
+            string request = JsonConvert.SerializeObject(bdmm);
+            string url = "https://astro.example/match/AstkootPred?lang=" + clsGen.getselectLangIndex();
+            string response = null;
+            try
+            {
+                response = await Task.Run(() => torsaTro.clsApi.webResponsePost(request, url));
+            }
+            catch (Exception)
+            {
+            }
             // Old rows and children are cleared before parsing, so a failed or empty response
             // leaves the grid blank instead of showing stale results.
             grdPred.Children.Clear();
