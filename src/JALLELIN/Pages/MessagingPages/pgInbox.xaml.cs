@@ -29,7 +29,7 @@ namespace JALLELIN.Pages.MessagingPages
         static ObservableCollection<clsMessageData> InboxLst = new ObservableCollection<clsMessageData>();
 
         /// <summary>
-        /// Sample inbox shown when the service returns nothing usable. Each entry's Content field
+        /// Sample inbox in the service's response format; it is not shown to users. Each entry's Content field
         /// holds another serialized message as an escaped JSON string, so it needs a second
         /// deserialization to read.
         /// </summary>
@@ -97,14 +97,14 @@ namespace JALLELIN.Pages.MessagingPages
                 var responsejson = torsaTro.clsApi.PostApijson("contacts/Inbox", reqjson, "https://api.kc-service.example/" , true );
 
                 // A response without any "MsgID" text, such as an empty array or an error string,
-                // falls back to the sample data. An empty inbox therefore shows the samples.
+                // gives an empty list. An empty inbox therefore shows no messages.
                 if (!string.IsNullOrEmpty(responsejson) && responsejson.Contains("MsgID"))
                 {
                     InboxLst = JsonConvert.DeserializeObject<ObservableCollection<clsMessageData>>(responsejson);
                 }
                 else
                 {
-                    InboxLst = JsonConvert.DeserializeObject<ObservableCollection<clsMessageData>>(jsonTemp);
+                    InboxLst = new ObservableCollection<clsMessageData>();
                 }
 
                 // InboxLst is a new object each time, so the list must be pointed at it again.
