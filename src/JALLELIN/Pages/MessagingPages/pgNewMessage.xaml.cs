@@ -123,7 +123,8 @@ namespace JALLELIN.Pages.MessagingPages
             {
                 // Signed-out users are sent to sign in and no record picker opens.
                 await Navigation.PushAsync(new loginuser(true));
-                await PopupNavigation.Instance.PopAsync(true);
+                if (PopupNavigation.Instance.PopupStack.Count > 0)
+                    await PopupNavigation.Instance.PopAsync(true);
             }
         }
 
