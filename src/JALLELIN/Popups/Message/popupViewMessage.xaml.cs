@@ -145,11 +145,12 @@ namespace JALLELIN.Popups.Message
                 }
                 else
                 {
-                    // An existing horoscopePage is reused: its selected page is set and refreshed
-                    // before it is pushed back.
+                    // An existing horoscopePage is reused: its selected page is set and refreshed,
+                    // and it is pushed only when it is not already the top page.
                     hpage.selectedpage = horoscopeIndex;
                     hpage.setPage();
-                    await Navigation.PushAsync(hpage);
+                    if (Navigation.NavigationStack.LastOrDefault() != hpage)
+                        await Navigation.PushAsync(hpage);
                 }
                 clsGen.stopindicator();
             }
