@@ -10,8 +10,8 @@ namespace JALLELIN.Popups.Reviewppop
     public partial class popupMessages : Rg.Plugins.Popup.Pages.PopupPage
     {
         /// <summary>
-        /// The task completes only when a button is pressed; closing by background tap or back
-        /// never sets a result, so an awaiting caller keeps waiting.
+        /// The task completes with the pressed button's result; closing by background tap or back
+        /// completes it with false.
         /// </summary>
         private TaskCompletionSource<bool> taskCompletionSource;
         public Task<bool> PopupClosedTask => taskCompletionSource.Task;
@@ -44,6 +44,17 @@ namespace JALLELIN.Popups.Reviewppop
         {
             taskCompletionSource.TrySetResult(false);
             Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+        }
+        protected override bool OnBackButtonPressed()
+        {
+            taskCompletionSource.TrySetResult(false);
+            return base.OnBackButtonPressed();
+        }
+        protected override bool OnBackgroundClicked()
+        {
+            if (CloseWhenBackgroundIsClicked)
+                taskCompletionSource.TrySetResult(false);
+            return base.OnBackgroundClicked();
         }
     }
 }
