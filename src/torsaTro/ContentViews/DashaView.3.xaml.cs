@@ -533,10 +533,13 @@ namespace torsaTro.ContentViews
                 lblEndDt.Text = eDate.ToString("dd-MMM-yyyy");
                 // The view model is read again from BindingContext on every call, so a context
                 // assigned after construction is picked up here. If the context is not a DashaVM,
-                // the next line throws and only the log records it.
+                // the view model is not updated on this call.
                 _DashaVM = this.BindingContext as DashaVM;
-                _DashaVM.Dasha = dasha;
-                _DashaVM.CurrentYearNo = curYearNo;
+                if (_DashaVM != null)
+                {
+                    _DashaVM.Dasha = dasha;
+                    _DashaVM.CurrentYearNo = curYearNo;
+                }
 
                 UpdateDasha();
 
@@ -561,9 +564,9 @@ namespace torsaTro.ContentViews
         {
             try
             {
-                // Paging moves three entries at a time. Next only advances while at least three
-                // entries remain beyond the current index.
-                if (curYearNo < (dasha.Count - 3))
+                // Paging moves three entries at a time. Next only advances while a full page of
+                // nine entries remains after the step.
+                if (curYearNo < (dasha.Count - 11))
                 {
                     this.IsBusy = true;
                     curYearNo += 3;
@@ -572,9 +575,9 @@ namespace torsaTro.ContentViews
                     btnPrevious.IsVisible = true;
                 }
 
-                // Next is hidden once the index is within three of the end. With 20 entries, that
-                // happens at index 18 (0, 3 … 18).
-                if (curYearNo >= (dasha.Count - 3))
+                // Next is hidden once a further step would leave fewer than nine entries. With 20
+                // entries, that happens at index 9 (0, 3, 6, 9).
+                if (curYearNo >= (dasha.Count - 11))
                 {
                     btnNext.IsVisible = false;
                 }
@@ -752,10 +755,10 @@ namespace torsaTro.ContentViews
             try
             {
                 // The ClassId holds the row index "0" to "8", set in AddDashaCell. It is used both
-                // to pick the case and to find lblStartN and lblEndN by name.
-                string pName = ((StackLayout)sender).ClassId;
-                Label lbl1 = (Label)this.FindByName("lblStart" + pName);
-                Label lbl2 = (Label)this.FindByName("lblEnd" + pName);
+                // to pick the case and, plus one, to find lblStartN and lblEndN by name.
+                string pName = ((Label)sender).ClassId;
+                Label lbl1 = (Label)this.FindByName("lblStart" + (Convert.ToInt32(pName) + 1));
+                Label lbl2 = (Label)this.FindByName("lblEnd" + (Convert.ToInt32(pName) + 1));
                 // Date labels are always computed from the entry at curYearNo, whichever row was
                 // tapped; the row only selects the offset case.
                 dashaYear y2 = dasha[curYearNo];
@@ -1009,9 +1012,9 @@ namespace torsaTro.ContentViews
         {
             try
             {
-                string pName = ((StackLayout)sender).ClassId;
-                Label lbl1 = (Label)this.FindByName("lblStart" + pName);
-                Label lbl2 = (Label)this.FindByName("lblEnd" + pName);
+                string pName = ((Label)sender).ClassId;
+                Label lbl1 = (Label)this.FindByName("lblStart" + (Convert.ToInt32(pName) + 1));
+                Label lbl2 = (Label)this.FindByName("lblEnd" + (Convert.ToInt32(pName) + 1));
                 dashaYear y2 = dasha[curYearNo];
                 dashaYear y = (dashaYear)y2.Clone();
 
@@ -1158,9 +1161,9 @@ namespace torsaTro.ContentViews
         {
             try
             {
-                string pName = ((StackLayout)sender).ClassId;
-                Label lbl1 = (Label)this.FindByName("lblStart" + pName);
-                Label lbl2 = (Label)this.FindByName("lblEnd" + pName);
+                string pName = ((Label)sender).ClassId;
+                Label lbl1 = (Label)this.FindByName("lblStart" + (Convert.ToInt32(pName) + 1));
+                Label lbl2 = (Label)this.FindByName("lblEnd" + (Convert.ToInt32(pName) + 1));
                 dashaYear y2 = dasha[curYearNo];
                 dashaYear y = (dashaYear)y2.Clone();
 
@@ -1301,7 +1304,7 @@ namespace torsaTro.ContentViews
         {
             try
             {
-                string pName = ((StackLayout)sender).ClassId;
+                string pName = ((Label)sender).ClassId;
                 Label lbl1 = (Label)this.FindByName("lblStart" + pName);
                 Label lbl2 = (Label)this.FindByName("lblEnd" + pName);
                 dashaYear y2 = dasha[curYearNo];
@@ -1452,7 +1455,7 @@ namespace torsaTro.ContentViews
         {
             try
             {
-                string pName = ((StackLayout)sender).ClassId;
+                string pName = ((Label)sender).ClassId;
                 Label lbl1 = (Label)this.FindByName("lblStart" + pName);
                 Label lbl2 = (Label)this.FindByName("lblEnd" + pName);
                 dashaYear y2 = dasha[curYearNo];
@@ -1589,7 +1592,7 @@ namespace torsaTro.ContentViews
         {
             try
             {
-                string pName = ((StackLayout)sender).ClassId;
+                string pName = ((Label)sender).ClassId;
                 Label lbl1 = (Label)this.FindByName("lblStart" + pName);
                 Label lbl2 = (Label)this.FindByName("lblEnd" + pName);
                 dashaYear y2 = dasha[curYearNo];
