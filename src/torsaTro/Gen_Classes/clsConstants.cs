@@ -54,8 +54,8 @@ namespace torsaTro.Gen_Classes
     },
     {
         ""Country"": ""ANGOLA"",
-        ""TimeZone"": null,
-        ""Zone"": ""42.58N""
+        ""TimeZone"": ""1.0"",
+        ""Zone"": ""15.00E""
     },
     {
         ""Country"": ""ANGUILLA"",
@@ -599,8 +599,8 @@ namespace torsaTro.Gen_Classes
     },
     {
         ""Country"": ""LIBYA"",
-        ""TimeZone"": ""-1.0"",
-        ""Zone"": ""15.00W""
+        ""TimeZone"": ""2.0"",
+        ""Zone"": ""30.00E""
     },
     {
         ""Country"": ""LIECHTENSTEIN"",
@@ -709,8 +709,8 @@ namespace torsaTro.Gen_Classes
     },
     {
         ""Country"": ""MONGOLIA"",
-        ""TimeZone"": ""0.48"",
-        ""Zone"": ""12.00E""
+        ""TimeZone"": ""8.0"",
+        ""Zone"": ""120.00E""
     },
     {
         ""Country"": ""MONTSERRAT"",
@@ -834,8 +834,8 @@ namespace torsaTro.Gen_Classes
     },
     {
         ""Country"": ""PHILIPPINES"",
-        ""TimeZone"": ""0.48"",
-        ""Zone"": ""12.00E""
+        ""TimeZone"": ""8.0"",
+        ""Zone"": ""120.00E""
     },
     {
         ""Country"": ""PITCAIRN IS."",
@@ -854,8 +854,8 @@ namespace torsaTro.Gen_Classes
     },
     {
         ""Country"": ""PORTUGAL"",
-        ""TimeZone"": """",
-        ""Zone"": """"
+        ""TimeZone"": ""-0.0"",
+        ""Zone"": ""00.00W""
     },
     {
         ""Country"": ""PUERTO RICO"",
