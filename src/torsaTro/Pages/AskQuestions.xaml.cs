@@ -183,9 +183,9 @@ namespace torsaTro.Pages
 
         private void setEvents(string j)
         {
-            // j is the row's ClassId ("1" to "4"). Only rows 1 through j are read back, so for "3"
-            // the lists are rebuilt from rows 1, 2 and 3.
-            var k = Convert.ToInt32(j) + 1;
+            // j is the row's ClassId ("1" to "4"). All four rows are read back, so a change to any
+            // row keeps the events and dates of the rows after it.
+            var k = 5;
             // Both lists are cleared and refilled together so that each event name stays at the
             // same index as its date.
             vm.ask.lstEvents.Clear();
