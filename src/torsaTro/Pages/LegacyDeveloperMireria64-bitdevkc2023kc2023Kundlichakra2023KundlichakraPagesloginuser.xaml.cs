@@ -69,7 +69,7 @@ namespace torsaTro.Pages
             try
             {
                 await startindicator();
-                _ = Task.Run(async () =>
+                await Task.Run(async () =>
                 {
                     clsUserDetails objUserdetails = new clsUserDetails();
                     objUserdetails.Password = entPassword.Text;
