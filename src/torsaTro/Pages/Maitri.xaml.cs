@@ -5,6 +5,7 @@ using Xamarin.Forms;
 using torsaTro.AstroClasses;
 using torsaTro.ContentViews;
 using System.Runtime.CompilerServices;
+using System.Threading.Tasks;
 using Newtonsoft.Json;
 using torsaTro.Models;
 using Rg.Plugins.Popup.Extensions;
@@ -111,7 +112,8 @@ namespace torsaTro.Pages
             bds.Lattitude = bd.Lattitude;bds.Longitude = bd.Longitude;bds.TimeZone = bd.TimeZone;
             bds.MyAPIKey = clsApi.MyAPIKey;
             // Shows the same birth details in the summary view at the top of the page.
-            vbasic.SetValues(bd);
+            torsatro bdview = bd;
+            Device.BeginInvokeOnMainThread(() => vbasic.SetValues(bdview));
             return JsonConvert.DeserializeObject<List<string[,]>>(clsApi.webResponsePost(JsonConvert.SerializeObject(bds), "https://astro.example/Horo/getMaitri"));
         }
         protected override void OnAppearing()
@@ -135,7 +137,7 @@ namespace torsaTro.Pages
                 setData();
             }
         }
-        public void setData()
+        public async void setData()
         {
             // Only body cells (row and column both above 0) are removed so the planet headers from
             // CreateGrid stay; without this, each refresh would stack new labels over the old
@@ -155,7 +157,15 @@ namespace torsaTro.Pages
                 if (Grid.GetRow(x) > 0 && Grid.GetColumn(x) > 0)
                     grid3.Children.Remove(x);
             });
-            lstres = GetResult();
+            try
+            {
+                lstres = await Task.Run(() => GetResult());
+            }
+            catch (Exception)
+            {
+                await DisplayAlert("Kundli Chakra 2023", "Internet Required", "Ok");
+                return;
+            }
             for (int i = 1; i <= 9; i++)
             {
                 for (int j = 1; j <= 9; j++)
