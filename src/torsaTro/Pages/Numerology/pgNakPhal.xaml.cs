@@ -57,11 +57,10 @@ namespace torsaTro.Pages.Numerology
         {
             startindicator();
             await Task.Run(() => {
-                Device.BeginInvokeOnMainThread(() => {
-                    // Runs on the UI thread via BeginInvokeOnMainThread, so the network post and
-                    // label writes happen there; Task.Run only schedules it, and the await
-                    // finishes before this block runs, so stopindicator can hide the spinner
-                    // early.
+                {
+                    // Runs on a worker thread, so the network post happens there; getResult hands
+                    // the label writes to the UI thread, and the await finishes after the post
+                    // returns, so stopindicator hides the spinner once the request is done.
                     var torsatro = Application.Current.Properties["bd"].ToString();
                     if (string.IsNullOrEmpty(torsatro))
                     {
@@ -76,7 +75,7 @@ namespace torsaTro.Pages.Numerology
                     // Set even if getResult swallowed an error, so a failed load is not retried on
                     // later appearances.
                     appear = true;
-                });
+                }
             });
             stopindicator();
         }
@@ -89,11 +88,18 @@ namespace torsaTro.Pages.Numerology
                 // Expects at least five strings in section order; fewer throw here and leave
                 // earlier labels set, later ones unchanged.
                 var result = JsonConvert.DeserializeObject<string[]>(data);
-                lbl1.Text = result[0];
-                lbl2.Text = result[1];
-                lbl3.Text = result[2];
-                lbl4.Text = result[3];
-                lbl5.Text = result[4];
+                Device.BeginInvokeOnMainThread(() => {
+                    try
+                    {
+                        lbl1.Text = result[0];
+                        lbl2.Text = result[1];
+                        lbl3.Text = result[2];
+                        lbl4.Text = result[3];
+                        lbl5.Text = result[4];
+                    } catch (Exception)
+                    {
+                    }
+                });
             } catch (Exception)
             {
             }
