@@ -50,8 +50,8 @@ namespace torsaTro.Pages.Predictions
                     await Task.Run(() =>
                     {
                         // setData runs on the main thread because it touches labels; the loader
-                        // may hide before it finishes.
-                        Device.BeginInvokeOnMainThread(() => setData());
+                        // hides after it finishes.
+                        return Device.InvokeOnMainThreadAsync(() => setData());
                     });
                     DependencyService.Get<IActivityIndicator>().HideLoadingPage();
                 }
