@@ -171,6 +171,9 @@ namespace torsaTro.Tests
             Tap("Verify OTP");
             var screen = WaitFor("== SetNewPassword");
             Assert.Contains(email, screen);
+            int errors = Phone.HeadlessPlatform.Loop.Errors.Count;
+            Tap("Submit");                                       // nothing typed yet: the page stays, no crash
+            Assert.Empty(Phone.HeadlessPlatform.Loop.Errors.Skip(errors));
             Type("New Password", "fresh42");
             Type("Confirm Password", "fresh42");
             Tap("Submit");

@@ -30,7 +30,7 @@ namespace torsaTro.Pages
         private async void btnSubmit_Clicked(object sender, EventArgs e)
         {
 
-            if (!NewPassword.Text.Equals(ConfirmPassword.Text))
+            if (!string.Equals(NewPassword.Text, ConfirmPassword.Text))
             {
                 await DisplayAlert("Kundli Chakra 2023", "New Password and Confirm Password Should be Same", "Ok");
                 return;
