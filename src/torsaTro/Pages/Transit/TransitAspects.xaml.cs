@@ -96,11 +96,17 @@ namespace torsaTro.Pages.Transit
                 bd.TransitPlace = pl.placename;
                 bd.TransitCountry = pl.country;
 
-                String res = getResult(bd);
-                // Replacing the field raises no change notification, so the list gets the new
-                // collection directly on the next line.
-                obcoll = Newtonsoft.Json.JsonConvert.DeserializeObject<ObservableCollection<clsTransitAspects>>(res);
-                lstAspects.ItemsSource = obcoll;
+                try
+                {
+                    String res = getResult(bd);
+                    // Replacing the field raises no change notification, so the list gets the new
+                    // collection directly on the next line.
+                    obcoll = Newtonsoft.Json.JsonConvert.DeserializeObject<ObservableCollection<clsTransitAspects>>(res);
+                    lstAspects.ItemsSource = obcoll;
+                }
+                catch (Exception)
+                {
+                }
             }
 
             clsGen.stopindicator();
