@@ -176,16 +176,16 @@ namespace torsaTro.Pages
                 email = clsGen.email,
                 publickey = clsGen.publickey 
             });
-            Dispatcher.BeginInvokeOnMainThread(() =>
+            Device.InvokeOnMainThreadAsync(() =>
             {
                 pkrapps.ItemsSource = this.linkedAccounts;
                 pkrapps.SelectedIndex = 0;
-            });
+            }).Wait();
         }
 
         /// <summary>
         /// This is async void, so callers cannot await it. Work started through Task.Run counts as
-        /// finished at the first await in here, such as the confirmation popup.
+        /// finished at the first await in here, such as the hand-off to the main thread.
         /// </summary>
         async void syncNow(clsUserDetails userpref)
         {
@@ -218,6 +218,8 @@ namespace torsaTro.Pages
                         // A first element of "1" marks success. The second element is a JSON
                         // object whose values are themselves JSON strings, so each one is
                         // deserialized a second time below.
+                        await Device.InvokeOnMainThreadAsync(async () =>
+                        {
                         if (clsApi.chkErrstatus(responseSync)[0] == "1")
                         {
                             var myDeserializedClass = JsonConvert.DeserializeObject<Dictionary<string, string>>(JsonConvert.DeserializeObject<string[]>(responseSync)[1]);
@@ -321,6 +323,7 @@ namespace torsaTro.Pages
                                 }
                             }
                         }
+                        });
                     }
                     catch (Exception) { }
 
@@ -334,7 +337,7 @@ namespace torsaTro.Pages
                     Preferences.Set("LoginCredential", JsonConvert.SerializeObject(userpref));
                 }
                 catch(Exception ex) {
-                      await Application.Current.MainPage.DisplayAlert("Kundli Chakra 2023",ex.Message, "OK");
+                      await Device.InvokeOnMainThreadAsync(() => Application.Current.MainPage.DisplayAlert("Kundli Chakra 2023",ex.Message, "OK"));
                 }
             }
             else
@@ -442,7 +445,7 @@ namespace torsaTro.Pages
                     // This reselects the folder chosen before the sync so that the file list stays
                     // on it.
                     lstfoldernames = lstfoldernames.OrderByDescending(x => x.catname).Reverse().ToList();
-                    if (lstfoldernames.Count > 0)
+                    if (lstfoldernames.Count > 0 && selecteditem != null)
                     {
                         stkfolder.SelectedItem = lstfoldernames.FirstOrDefault(x => x.catid == selecteditem.catid && x.userid == selecteditem.userid);
                     }
