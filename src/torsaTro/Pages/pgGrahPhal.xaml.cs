@@ -14,6 +14,7 @@ namespace torsaTro.Pages
     public partial class pgGrahPhal : ContentPage
     {
         public bool appear;
+        private string fetched;
         /// <summary>
         /// Each effect and remedy text gets a trailing period, giving 22 entries in frame order;
         /// empty labels yield ".".
@@ -40,16 +41,11 @@ namespace torsaTro.Pages
                 if (!appear)
                 {
                     DependencyService.Get<IActivityIndicator>().ShowLoadingPage("Loading...");
-                    // setData is marshalled back to the main thread because it touches labels, so
-                    // the HTTP call inside it also runs on the UI thread.
-                    await System.Threading.Tasks.Task.Run(() =>
-                    {
-
-                        Device.BeginInvokeOnMainThread(() =>
-                        {
-                            setData();
-                        });
-                    });
+                    // The HTTP call runs off the UI thread; setData then fills the labels on the
+                    // main thread once the await resumes.
+                    torsatro req = clsGen.getCurrnettorsatro();
+                    fetched = await System.Threading.Tasks.Task.Run(() => getResult(req));
+                    setData();
                     DependencyService.Get<IActivityIndicator>().HideLoadingPage();
                 }
             }
@@ -63,7 +59,9 @@ namespace torsaTro.Pages
         {
             var pl = AstroClasses.clsAstroCalc.getPlanetNamesFull();
             torsatro bd = clsGen.getCurrnettorsatro();
-            var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(getResult(bd));
+            string json = fetched ?? getResult(bd);
+            fetched = null;
+            var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(json);
             // Keys run "1-" to "11-", matching the eleven frames; pl is indexed from 1 too, so
             // pl[0] is never shown. A missing key throws KeyNotFoundException, which the catch in
             // OnAppearing swallows after the labels already filled stay filled.
