@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using torsaTro.Gen_Classes;
@@ -24,7 +25,8 @@ namespace torsaTro.Pages
         async void setResult()
         {
             await clsGen.startindicator();
-            string ret = getResult(entName.Text, pkrGender.SelectedItem.ToString());
+            string name = entName.Text, gender = pkrGender.SelectedItem.ToString();
+            string ret = await Task.Run(() => getResult(name, gender));
 
             // Deserializes the service's JSON into a list of clsName rows for the list view.
             List<clsName> lstNames = Newtonsoft.Json.JsonConvert.DeserializeObject<List<clsName>>(ret);
