@@ -31,15 +31,24 @@ namespace torsaTro.Pages
         private async void setResult()
         {
             await torsaTro.Gen_Classes.clsGen.startindicator();
-            var bd = AstroClasses.clsAstroCalc.currentBirthdta;
-            // The response is a JSON array of strings: element 0 is the starting syllable shown as
-            // the heading, element 1 is itself a JSON list of names, so it is parsed a second
-            // time.
-            string[] data = JsonConvert.DeserializeObject<string[]>(getResult(bd));
-            var result = JsonConvert.DeserializeObject<List<clsName>>(data[1]);
-            lstViewNames.ItemsSource = result;
-            lblNaamakshar.Text = data[0];
-            torsaTro.Gen_Classes.clsGen.stopindicator();
+            try
+            {
+                var bd = AstroClasses.clsAstroCalc.currentBirthdta;
+                // The response is a JSON array of strings: element 0 is the starting syllable shown as
+                // the heading, element 1 is itself a JSON list of names, so it is parsed a second
+                // time.
+                string[] data = JsonConvert.DeserializeObject<string[]>(getResult(bd));
+                var result = JsonConvert.DeserializeObject<List<clsName>>(data[1]);
+                lstViewNames.ItemsSource = result;
+                lblNaamakshar.Text = data[0];
+            }
+            catch (Exception)
+            {
+            }
+            finally
+            {
+                torsaTro.Gen_Classes.clsGen.stopindicator();
+            }
         }
         private string getResult(Models.torsatro bd)
         {
