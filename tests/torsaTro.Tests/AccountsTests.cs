@@ -217,6 +217,8 @@ namespace torsaTro.Tests
             WaitFor("== userProfile");
             Assert.Contains("Toast: Password Changed Successfully", EventsSince(n));
             Assert.Equal("prof777", Server.Accounts.Find(email).Password);
+            // the saved login holds the new password, so the next start logs in with it
+            Assert.Equal("prof777", JsonConvert.DeserializeObject<clsUserDetails>(On(() => Preferences.Get("LoginCredential", ""))).Password);
             Tap("Logout");
             var screen = Tap("Ok");
             Assert.Contains("== loginuser", screen);

@@ -111,6 +111,7 @@ namespace torsaTro.Pages
                     stopindicator();
                     if (resFinal.Equals("Successfull"))
                     {
+                        Preferences.Set("LoginCredential", JsonConvert.SerializeObject(logindetails));
                         DependencyService.Get<IToastMessage>().Show("Password Changed Successfully");
                     }
                 }
