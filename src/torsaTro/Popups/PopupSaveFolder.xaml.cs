@@ -80,7 +80,7 @@ namespace torsaTro.Popups
 		}
 		void Button_Clicked(System.Object sender, System.EventArgs e)
 		{
-			taskCompletionSource.SetResult("Cancel");
+			taskCompletionSource.TrySetResult("Cancel");
 			Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
 		}
 
@@ -102,7 +102,7 @@ namespace torsaTro.Popups
 			Filename = entFileName.Text;
 			// The result is set before the pop, and save and Filename are assigned first, so
 			// callers awaiting PopupClosedTask can read them.
-			taskCompletionSource.SetResult(selecteditem.catid);
+			taskCompletionSource.TrySetResult(selecteditem.catid);
 			try
 			{
 				Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
