@@ -75,11 +75,12 @@ namespace torsaTro.Popups
                 var d = Convert.ToInt32(lstchart.FirstOrDefault(x => x["Planets"] == "2")["Rashi"]);
                 var d2 = lagnarashi - d;
 
-                // This rewrites "Rashi" inside the shared list in place, so the lagna chart built
-                // just above sees the same dictionaries. The "- 1" turns each value into a 0..11
+                // This rewrites "Rashi" in a copy of the list, so the lagna chart built just above
+                // and the shared list keep their values. The "- 1" turns each value into a 0..11
                 // index. Example: lagna 5, d=9 gives d2=-4; a rashi of 3 becomes 3-4-1 = -2, which
                 // wraps to 10.
-                foreach (Dictionary<string, string> xdr in lstchart)
+                var moonlst = lstchart.Select(x => new Dictionary<string, string>(x)).ToList();
+                foreach (Dictionary<string, string> xdr in moonlst)
                 {
                     var xyz = Convert.ToInt32(xdr["Rashi"]) + d2 - 1;
                     // A single wrap is enough while Rashi values are 1..12, because then xyz stays
@@ -95,7 +96,7 @@ namespace torsaTro.Popups
 
                     xdr["Rashi"] = xyz.ToString();
                 }
-                var moonchart = new ContentViews.NorthChart1(lstchart, 0, mooncharttype, false, 0, 0, Tooltype.lagnachart, false,true, false);
+                var moonchart = new ContentViews.NorthChart1(moonlst, 0, mooncharttype, false, 0, 0, Tooltype.lagnachart, false,true, false);
                 gridLagnaChart.Children.Add(chart);
                 gridMoonChart.Children.Add(moonchart);
                 moonchart.setRashiNo(1);
@@ -143,6 +144,8 @@ namespace torsaTro.Popups
             // Convert.ToInt16 throws on text that is not numeric. An invalid day/month combination
             // makes the DateTime constructor throw before the loading page is hidden.
             var d1 = new DateTime(Convert.ToInt16(bd.Year), Convert.ToInt16(bd.Month), Convert.ToInt16(bd.Date), Convert.ToInt16(bd.Hour), Convert.ToInt16(bd.Minutes), Convert.ToInt16(bd.Seconds));
+            var d0 = d1;
+            bool failed = false;
 
             // The popup's buttons only send ClassId "4", "5" or "6". Any other id, including null,
             // falls through to seconds.
@@ -174,7 +177,7 @@ namespace torsaTro.Popups
 
 
             // bd is the same object as clsAstroCalc.currentBirthdta, so the new time is already
-            // visible elsewhere even when the request below fails.
+            // visible elsewhere until the request below fails and the old time is restored.
             bd.Date = d1.Day.ToString();
             bd.Month = d1.Month.ToString();
             bd.Year = d1.Year.ToString();
@@ -184,12 +187,11 @@ namespace torsaTro.Popups
 
             // This is a blocking call made on the UI thread. The short delay above lets the
             // loading page render before the thread is blocked.
-            string result = clsApi.PostApijson("Horo/getbasicval", JsonConvert.SerializeObject(bd), "https://astro.example/", false);
-
-            // Any failure while parsing or redrawing is swallowed. The old charts stay on screen
-            // while bd keeps the new time.
+            // Any failure while requesting, parsing or redrawing restores the old time in bd and
+            // tells the user. The old charts stay on screen.
             try
             {
+                string result = clsApi.PostApijson("Horo/getbasicval", JsonConvert.SerializeObject(bd), "https://astro.example/", false);
                 Dictionary<string, string> dx = JsonConvert.DeserializeObject<Dictionary<string, string>>(result);
                 ppos = astro.getpp(JsonConvert.DeserializeObject<double[]>(dx["ppraw"]), true);
                 lstchart = JsonConvert.DeserializeObject<List<Dictionary<string, string>>>(dx["lagnachartdetailed"]);
@@ -206,17 +208,28 @@ namespace torsaTro.Popups
             }
             catch (Exception)
             {
+                bd.Date = d0.Day.ToString();
+                bd.Month = d0.Month.ToString();
+                bd.Year = d0.Year.ToString();
+                bd.Hour = d0.Hour.ToString();
+                bd.Minutes = d0.Minute.ToString();
+                bd.Seconds = d0.Second.ToString();
+                failed = true;
             }
 
 
             DependencyService.Get<IActivityIndicator>().HideLoadingPage();
+            if (failed)
+            {
+                await DisplayAlert("Error", "Could not update the chart. Please try again.", "OK");
+            }
 
 
 
         }
 
         /// <summary>
-        /// Drag-to-close: only downward drags (TotalY &gt; 0) that start the drag are recorded.
+        /// Drag-to-close: the drag offset is recorded while the drag runs.
         /// </summary>
         private async void PanGestureRecognizer_PanUpdated(object sender, PanUpdatedEventArgs e)
         {
@@ -234,6 +247,7 @@ namespace torsaTro.Popups
 
                 case GestureStatus.Running:
 
+                    Verticaltransition = e.TotalY;
                     // Once the recorded offset exceeds 75, the frame slides down and the top popup
                     // is removed. The stack check stops PopAsync from running when nothing is
                     // open.
@@ -263,6 +277,8 @@ namespace torsaTro.Popups
 
                 case GestureStatus.Completed:
 
+                    Verticaltransition = 0;
+                    await RecordPlayFrame.TranslateTo(0, 0, 250);
                     break;
             }
         }
