@@ -46,7 +46,7 @@ namespace torsaTro.Popups {
 		}
 
 		private void cancel_Clicked(object sender, EventArgs e) {
-			taskCompletionSource.SetResult("Cancel");
+			if (!taskCompletionSource.TrySetResult("Cancel")) return;
 			PopupNavigation.Instance.PopAsync(true);
 		}
 
@@ -70,7 +70,7 @@ namespace torsaTro.Popups {
 				email = entuserid.Text
 			};
 
-			taskCompletionSource.SetResult("Ok");
+			if (!taskCompletionSource.TrySetResult("Ok")) return;
 			PopupNavigation.Instance.PopAsync(true);
 
 		}
