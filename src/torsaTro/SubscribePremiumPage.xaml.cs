@@ -58,21 +58,27 @@ namespace torsaTro
             clsValidateUser A = new clsValidateUser();
 
             // Runs synchronously from the constructor, so the page is not built until the service
-            // replies; a failed call or a reply without "AllOrders" or "AllPlans" keys throws
-            // here.
-            Dictionary<string, string> DicRes =
-      JsonConvert.DeserializeObject<Dictionary<string, string>>(clsApi.PostApijson("subscription/getSubscriptionDetails", JsonConvert.SerializeObject(A), "https://api.service.example/", false));
-            // Stored in clsGen so OnAppearing can re-read it later, for example after the payment
-            // page updates it.
-            clsGen.AllOrders = JsonConvert.DeserializeObject<ObservableCollection<Orders>>(DicRes["AllOrders"]);
+            // replies; a failed call or a reply without "AllOrders" or "AllPlans" keys is caught
+            // here and leaves the lists empty.
+            try
+            {
+                Dictionary<string, string> DicRes =
+          JsonConvert.DeserializeObject<Dictionary<string, string>>(clsApi.PostApijson("subscription/getSubscriptionDetails", JsonConvert.SerializeObject(A), "https://api.service.example/", false));
+                // Stored in clsGen so OnAppearing can re-read it later, for example after the payment
+                // page updates it.
+                clsGen.AllOrders = JsonConvert.DeserializeObject<ObservableCollection<Orders>>(DicRes["AllOrders"]);
 
-            plans = JsonConvert.DeserializeObject<ObservableCollection<SubscriptionPlans>>(DicRes["AllPlans"]);
-            orders = clsGen.AllOrders;
+                plans = JsonConvert.DeserializeObject<ObservableCollection<SubscriptionPlans>>(DicRes["AllPlans"]);
+                orders = clsGen.AllOrders;
 
-            // ItemsSource is set directly because change notices go through baseVM, not this
-            // page's BindingContext, so bindings to plans and orders never refresh.
-            lvPlans.ItemsSource = plans;
-            lstActiveOrders.ItemsSource = orders;
+                // ItemsSource is set directly because change notices go through baseVM, not this
+                // page's BindingContext, so bindings to plans and orders never refresh.
+                lvPlans.ItemsSource = plans;
+                lstActiveOrders.ItemsSource = orders;
+            }
+            catch (Exception)
+            {
+            }
 
         }
 
