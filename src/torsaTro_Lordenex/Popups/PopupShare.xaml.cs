@@ -96,9 +96,9 @@ namespace torsaTro_Lordenex.Popups
             // The sections appear in the shared text in the order of these calls. Each helper
             // appends to text and leaves it unchanged when its request fails.
             getPlanetPosition(ref text, bd, planets);
-            // getPAnchang may overwrite bd's place fields with the saved transit place, so it runs
-            // after getPlanetPosition here.
-            getPAnchang(ref text, bd, datetime);
+            // getPAnchang may overwrite the place fields of the object it is given with the saved
+            // transit place, so it is given a copy of bd here.
+            getPAnchang(ref text, JsonConvert.DeserializeObject<torsatro>(jsonbd), datetime);
             getAvakhada(ref text, jsonbd);
             getGhat(ref text, jsonbd);
 
@@ -204,8 +204,8 @@ namespace torsaTro_Lordenex.Popups
                 DependencyService.Get<IShare>().Share(text);
             }
             // Completes the awaiting caller before the popup is popped. A second completion of the
-            // same source would throw.
-            taskCompletionSource.SetResult(true);
+            // same source is ignored.
+            taskCompletionSource.TrySetResult(true);
             await PopupNavigation.Instance.PopAsync();
         }
         private async void btnSharePanchang_Clicked(object sender, EventArgs e)
@@ -290,7 +290,7 @@ namespace torsaTro_Lordenex.Popups
             ShareTest sh = new ShareTest();
             sh.ShareText(text);
 
-            taskCompletionSource.SetResult(true);
+            taskCompletionSource.TrySetResult(true);
             await PopupNavigation.Instance.PopAsync();
             // The loading page is hidden only after the popup has been popped.
             DependencyService.Get<IActivityIndicator>().HideLoadingPage();
@@ -370,7 +370,16 @@ namespace torsaTro_Lordenex.Popups
             // The hora table is indexed by [row, column]. Column 0 is an index into planets and
             // column 1 is the printed text. Rows 1-12 are the day horas and rows 13-24 the night
             // horas, so the table needs at least 25 rows. Row 0 is never read.
-            string[,] htable = JsonConvert.DeserializeObject<string[,]>(resjob);
+            if (clsApi.chkErrstatus(resjob)[0] == "0") return;
+            string[,] htable;
+            try
+            {
+                htable = JsonConvert.DeserializeObject<string[,]>(resjob);
+            }
+            catch (JsonException)
+            {
+                return;
+            }
 
             text = text + "🌄 *" + clsLanguage.getLanguageString("Day Hora") + "* 🌄\n";
 
