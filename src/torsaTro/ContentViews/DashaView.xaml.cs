@@ -393,9 +393,8 @@ namespace torsaTro.ContentViews
         private string[] GetPlnameWithSignification(int plname, string stackname)
         {
             string[] arylbl = new string[2];
-            // The row is matched by substring search on the Planets text, and the first match
-            // wins.
-            var rowplanets = lst.FirstOrDefault(x => x["Planets"] != null && x["Planets"].Contains(plname.ToString()));
+            // The row is the one whose Planets text is the planet index.
+            var rowplanets = lst.FirstOrDefault(x => x["Planets"] == plname.ToString());
             int NL = Convert.ToInt16(rowplanets["NakshatraLord"]);
             int SL = Convert.ToInt16(rowplanets["SubLord"]);
             PlotNLSL(plname, NL, SL, stackname);
@@ -407,7 +406,7 @@ namespace torsaTro.ContentViews
         private string GetPlnameWithSignification(string plname, string stackname)
         {
             int plindex = Array.IndexOf(PlNames, plname);
-            var rowplanets = lst.FirstOrDefault(x => x["Planets"] != null && x["Planets"].Contains(plindex.ToString()));
+            var rowplanets = lst.FirstOrDefault(x => x["Planets"] == plindex.ToString());
             int NL = Convert.ToInt16(rowplanets["NakshatraLord"]);
             int SL = Convert.ToInt16(rowplanets["SubLord"]);
             PlotNLSL(plindex, NL, SL, stackname);
@@ -522,7 +521,7 @@ namespace torsaTro.ContentViews
         private List<StackLayout> getRLNLSL(int val, bool addsignification)
         {
             List<StackLayout> ary = new List<StackLayout>();
-            var rowplanets = lst.FirstOrDefault(x => x["Planets"] != null && x["Planets"].Contains(val.ToString()));
+            var rowplanets = lst.FirstOrDefault(x => x["Planets"] == val.ToString());
             Label[] lb = new Label[3];
             string[] Quratals = new string[3] { "NL-RL : ", "NL-NL : ", "NL-SL : " };
             int[] levelkp = new int[3] { Convert.ToInt16(rowplanets["SignLord"]), Convert.ToInt16(rowplanets["NakshatraLord"]), Convert.ToInt16(rowplanets["SubLord"]) };

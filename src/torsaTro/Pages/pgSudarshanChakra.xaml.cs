@@ -105,11 +105,10 @@ namespace torsaTro.Pages
             var szW = gridLagnaChart.Width;
 
             var diamondLagna = lagnachart[0];
-            // Both lookups use Contains on the "Planets" string, not equality, so "1" also matches
-            // any entry whose value holds a 1, such as "10". If nothing matches, FirstOrDefault
-            // gives null and the Rashi lookup below throws.
-            var diamondMoon = lagnachart.FirstOrDefault(x => x["Planets"].Contains("2"));
-            var diamondSun = lagnachart.FirstOrDefault(x => x["Planets"].Contains("1"));
+            // Both lookups take the entry whose "Planets" string is the planet index. If nothing
+            // matches, FirstOrDefault gives null and the Rashi lookup below throws.
+            var diamondMoon = lagnachart.FirstOrDefault(x => x["Planets"] == "2");
+            var diamondSun = lagnachart.FirstOrDefault(x => x["Planets"] == "1");
 
 
             if (clsAppSettings.ChartStyle == chartstyle.Northern)
