@@ -137,6 +137,8 @@ namespace torsaTro.Popups
 			await Task.Delay(50);
 			DateTime dt = new System.DateTime(Convert.ToInt16(bd.Year), Convert.ToInt16(bd.Month),
 					Convert.ToInt16(bd.Date), Convert.ToInt16(bd.Hour), Convert.ToInt16(bd.Minutes), Convert.ToInt16(bd.Seconds));
+			var d0 = dt;
+			bool failed = false;
 
 			// ClassId values come from the XAML: 1 day, 2 month, 3 year, 4 hour, 5 minute, 6
 			// second. Any other id falls to seconds.
@@ -163,8 +165,8 @@ namespace torsaTro.Popups
 					dt = dt.AddSeconds(value);
 					break;
 			}
-			// bd is written back before the request, so the stepped time stays in bd even if the
-			// response below fails to parse.
+			// bd is written back before the request; if the response below fails, the old time is
+			// restored.
 			bd.Date = dt.Day.ToString();
 			bd.Month = dt.Month.ToString();
 			bd.Year = dt.Year.ToString();
@@ -175,7 +177,8 @@ namespace torsaTro.Popups
 			string sttuss = clsApi.PostApijson("Horo/getbasicval", bdjson, "https://astro.astro-app.example/", false);
 
 			// Each key read here must be present in the response. A missing key or bad JSON throws
-			// before the shared clsAstroCalc state is touched, and the old chart stays on screen.
+			// before the shared clsAstroCalc state is touched, the old chart stays on screen and the
+			// user is told.
 			try
 			{
 				Dictionary<string, string> lstres = JsonConvert.DeserializeObject<Dictionary<string, string>>(sttuss);
@@ -198,9 +201,19 @@ namespace torsaTro.Popups
 			}
 			catch (Exception)
 			{
-
+				bd.Date = d0.Day.ToString();
+				bd.Month = d0.Month.ToString();
+				bd.Year = d0.Year.ToString();
+				bd.Hour = d0.Hour.ToString();
+				bd.Minutes = d0.Minute.ToString();
+				bd.Seconds = d0.Second.ToString();
+				failed = true;
 			}
 			DependencyService.Get<IActivityIndicator>().HideLoadingPage();
+			if (failed)
+			{
+				await DisplayAlert("Error", "Could not update the chart. Please try again.", "OK");
+			}
 		}
 		/// <summary>
 		/// Drags the frame down only (TotalY &gt; 0). Releasing after more than 75 units slides it
