@@ -33,8 +33,8 @@ namespace JALLELIN.Pages.MessagingPages
             torsaTro.Gen_Classes.clsGen.stopindicator();
         }
         /// <summary>
-        /// These are sample messages shown when the server returns no usable data. The second one
-        /// is unread and has default dates for read and received.
+        /// These are sample messages in the service's response format; they are not shown to users.
+        /// The second one is unread and has default dates for read and received.
         /// </summary>
         string jsonTemp = @"[
     {
@@ -82,15 +82,14 @@ namespace JALLELIN.Pages.MessagingPages
                 });
                 var res = torsaTro.clsApi.PostApijson("contacts/Sent", js, "https://api.messaging-service.example/");
                 // A response is used only if it is non-empty and contains the text "MsgID".
-                // Anything else, including an empty list from the server, falls back to the sample
-                // data.
+                // Anything else, including an empty list from the server, gives an empty list.
                 if (!String.IsNullOrEmpty(res) && res.Contains("MsgID"))
                 {
                     SentLst = JsonConvert.DeserializeObject<System.Collections.ObjectModel.ObservableCollection<Models.clsMessageData>>(res);
                 }
                 else
                 {
-                    SentLst = JsonConvert.DeserializeObject<System.Collections.ObjectModel.ObservableCollection<Models.clsMessageData>>(jsonTemp);
+                    SentLst = new System.Collections.ObjectModel.ObservableCollection<Models.clsMessageData>();
                 }
                 // Clearing ItemsSource first makes the ListView rebind, because SentLst is
                 // replaced by a new collection instead of being changed in place.
