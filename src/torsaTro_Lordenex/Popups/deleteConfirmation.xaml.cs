@@ -16,7 +16,7 @@ namespace torsaTro_Lordenex.Popups
 	{
 		TaskCompletionSource<bool> taskCompletionSource = new TaskCompletionSource<bool>();
 		/// <summary>
-		/// Completes with true for Delete, false for No.
+		/// Completes with true for Delete, false for No or for closing it by background tap or back.
 		/// </summary>
 		public Task<bool> PopupClosedTask => taskCompletionSource.Task;
 
@@ -36,6 +36,17 @@ namespace torsaTro_Lordenex.Popups
 		{
 			taskCompletionSource.TrySetResult(false);
 			Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopAsync(true);
+		}
+		protected override bool OnBackButtonPressed()
+		{
+			taskCompletionSource.TrySetResult(false);
+			return base.OnBackButtonPressed();
+		}
+		protected override bool OnBackgroundClicked()
+		{
+			if (CloseWhenBackgroundIsClicked)
+				taskCompletionSource.TrySetResult(false);
+			return base.OnBackgroundClicked();
 		}
 	}
 }
