@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of accounts, passwords, plans, orders, subscription requests, updates (issue: accounts).
+// Stand-in for the app's remote services: the routes of accounts, passwords, plans, orders, subscription requests, updates.
 using System.Globalization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;

@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of birth records, groups, sync, war time, places (issue: birth details).
+// Stand-in for the app's remote services: the routes of birth records, groups, sync, war time, places.
 // Records and groups are kept per user in memory for the server's lifetime (BirthStore).
 using System.Globalization;
 using Microsoft.AspNetCore.Builder;

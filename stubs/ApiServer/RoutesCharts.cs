@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of chart pages: kundli, planet tables, aspects, SBC, avakhada, ghat, transit (issue: charts).
+// Stand-in for the app's remote services: the routes of chart pages: kundli, planet tables, aspects, SBC, avakhada, ghat, transit.
 // Every value comes from the chart rule (Chart.cs, Chart.Charts.cs) of the posted birth record.
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;

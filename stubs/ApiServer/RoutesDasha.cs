@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of dasha, panchang, hora, daily lagna, muhurta lists (issue: dasha/panchang).
+// Stand-in for the app's remote services: the routes of dasha, panchang, hora, daily lagna, muhurta lists.
 // Each reply is computed from the birth record in the request body by the chart rule (Chart.cs, Chart.Panchang.cs).
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;

@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of home and start-up data, language table (issue: home/navigation).
+// Stand-in for the app's remote services: the routes of home and start-up data, language table.
 using System.Collections.Concurrent;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;

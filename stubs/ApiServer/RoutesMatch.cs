@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of match making (issue: match). Each reply is
+// Stand-in for the app's remote services: the routes of match making. Each reply is
 // computed from the request by the chart rule (Chart.cs) and the koota tables (Chart.Match.cs); the
 // texts are plain text built from those values.
 using Microsoft.AspNetCore.Builder;

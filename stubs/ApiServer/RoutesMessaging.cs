@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of messages, questions, support, sharing (issue: messaging).
+// Stand-in for the app's remote services: the routes of messages, questions, support, sharing.
 // Messages between accounts, support messages and asked questions are kept in memory for the server's lifetime.
 using System.Collections.Concurrent;
 using Microsoft.AspNetCore.Builder;

@@ -1,4 +1,4 @@
-// Stand-in for the app's remote services: the routes of numerology, names, predictions, Lal Kitab (issue: numerology/predictions).
+// Stand-in for the app's remote services: the routes of numerology, names, predictions, Lal Kitab.
 // Every reply is computed from the request: numerology by the standard tables (Numerology.cs), charts by
 // the chart rule (Chart.cs) and the tables of Chart.Numerology.cs; texts are plain text built from them.
 using Microsoft.AspNetCore.Builder;

@@ -58,7 +58,7 @@ namespace torsaTro.Tests
             return sw.ToString();
         }
 
-        // ---- J1 log in
+        // ---- log in
 
         [Fact]
         public void Log_in_saves_the_login_and_the_next_start_opens_home()
@@ -119,7 +119,7 @@ namespace torsaTro.Tests
             Assert.DoesNotContain("Launcher: open", output);
         }
 
-        // ---- J2 register
+        // ---- register
 
         [Fact]
         public void Register_keeps_the_account_and_fills_the_login_page()
@@ -153,7 +153,7 @@ namespace torsaTro.Tests
             Assert.Equal(Pass, Server.Accounts.Find(email).Password);
         }
 
-        // ---- J3 forgot password -> new password
+        // ---- forgot password -> new password
 
         [Fact]
         public void Forgot_password_mails_an_otp_and_the_new_password_logs_in()
@@ -199,7 +199,7 @@ namespace torsaTro.Tests
             Assert.Equal(Pass, Server.Accounts.Find(email).Password);
         }
 
-        // ---- J4 profile
+        // ---- profile
 
         [Fact]
         public void Profile_changes_the_password_and_logs_out()
@@ -244,7 +244,7 @@ namespace torsaTro.Tests
             Assert.Equal(Pass, Server.Accounts.Find(email).Password);
         }
 
-        // ---- J5 plan expired -> request a plan
+        // ---- plan expired -> request a plan
 
         static void OpenPlanExpired(string email, bool withPhone = true)
         {
@@ -288,7 +288,7 @@ namespace torsaTro.Tests
             Assert.Empty(Server.Accounts.Find(email).Orders);
         }
 
-        // ---- J6 premium plans and my orders
+        // ---- premium plans and my orders
 
         [Fact]
         public void Premium_plans_show_orders_and_plans_and_a_plan_opens_payment()
@@ -308,7 +308,7 @@ namespace torsaTro.Tests
             Assert.Single(Server.Accounts.Find(email).Orders, o => o.Payment_Status);   // nothing paid by the app
         }
 
-        // ---- J7 my subscription and link account
+        // ---- my subscription and link account
 
         [Fact]
         public void Account_settings_show_the_subscription_and_link_an_account()
@@ -363,7 +363,7 @@ namespace torsaTro.Tests
             Assert.Contains("Renew", screen);
         }
 
-        // ---- J8 updates
+        // ---- updates
 
         [Fact]
         public void Updates_show_a_newer_store_version()
@@ -383,7 +383,7 @@ namespace torsaTro.Tests
             finally { Server.StoreVersion = "1.0"; }
         }
 
-        // ---- J9 error messages
+        // ---- error messages
 
         [Fact]
         public void A_blocked_device_is_told_so_at_login()

@@ -12,7 +12,7 @@ using static torsaTro.Tests.PhoneSession;
 
 namespace torsaTro.Tests
 {
-    /// <summary>Birth details and the chart data (issue 6): PopupBD, searchplace, the pickers, groups, open, sync, recent, bdnew, bdList.</summary>
+    /// <summary>Birth details and the chart data: PopupBD, searchplace, the pickers, groups, open, sync, recent, bdnew, bdList.</summary>
     public class BirthDataTests : IDisposable
     {
         /// <summary>Logs in a fresh account of this class, as a new app process would start (no chart, no record in use).</summary>

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace torsaTro.Tests
 {
-    /// <summary>Charts (issue 7): the horoscope hub and its chart pages, each reached from the home page.</summary>
+    /// <summary>Charts: the horoscope hub and its chart pages, each reached from the home page.</summary>
     public class ChartsTests
     {
         const string Email = "charts@mail.example";

@@ -1,4 +1,4 @@
-// Tests of issue 8 (dasha, panchang, hora, daily lagna, muhurta lists, Vastu compass), through the app's own pages.
+// Tests of dasha, panchang, hora, daily lagna, muhurta lists and the Vastu compass, through the app's own pages.
 using System.Globalization;
 using System.Text.RegularExpressions;
 using ApiServer;

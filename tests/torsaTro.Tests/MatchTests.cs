@@ -8,7 +8,7 @@ using static torsaTro.Tests.PhoneSession;
 
 namespace torsaTro.Tests
 {
-    /// <summary>Match making (issue 9): the two-person form, several partners and the result carousel, match by name, maitri.</summary>
+    /// <summary>Match making: the two-person form, several partners and the result carousel, match by name, maitri.</summary>
     public class MatchTests
     {
         /// <summary>Number of the n-th (1-based) control of a kind whose caption is exactly text.</summary>

@@ -5,7 +5,7 @@ using static torsaTro.Tests.PhoneSession;
 
 namespace torsaTro.Tests
 {
-    /// <summary>Issue 10: numerology, name search and naamkaran, predictions, Lal Kitab, grah paribhasha.</summary>
+    /// <summary>Numerology, name search and naamkaran, predictions, Lal Kitab, grah paribhasha.</summary>
     public class NumerologyPredictionTests
     {
         const string Email = "numerology@mail.example";
