@@ -14,7 +14,7 @@ namespace torsaTro.ContentViews
 {
     public partial class DashaView : ContentView
     {
-        private void sub_ApplySetting(object sEnder, EventArgs e)
+        private void sub_ApplySetting(object sender, EventArgs e)
         {
         }
         /// <summary>
@@ -430,7 +430,7 @@ namespace torsaTro.ContentViews
                 FindtbAndSetText("End" + (i + 1), datestart);
             }
         }
-        private void md_Tapped(object sEnder, EventArgs e)
+        private void md_Tapped(object sender, EventArgs e)
         {
             // Header taps jump to a level and reset its position to the first period. The antar
             // and pratyantar headers also hide the frames of deeper levels.
@@ -438,7 +438,7 @@ namespace torsaTro.ContentViews
             mdindex = 0;
             PlotDasha();
         }
-        private void ad_tapped(object sEnder, EventArgs e)
+        private void ad_tapped(object sender, EventArgs e)
         {
             currentPlottedDasha = 0;
             antrindex = 0;
@@ -446,14 +446,14 @@ namespace torsaTro.ContentViews
             frmSD.IsVisible = false;
             PlotDasha();
         }
-        private void Pd_tapped(object sEnder, EventArgs e)
+        private void Pd_tapped(object sender, EventArgs e)
         {
             currentPlottedDasha = 1;
             pantarindex = 0;
             frmSD.IsVisible = false;
             PlotDasha();
         }
-        private void Sd_tapped(object sEnder, EventArgs e)
+        private void Sd_tapped(object sender, EventArgs e)
         {
             currentPlottedDasha = 2;
             sookshmantr = 0;
@@ -684,12 +684,12 @@ namespace torsaTro.ContentViews
                 FindtbAndSetText("End" + (i + 1), datestart);
             }
         }
-        private void MahaDasha_Tapped(object sEnder, EventArgs e)
+        private void MahaDasha_Tapped(object sender, EventArgs e)
         {
             // The tapped label's ClassId holds its row position. From the maha list, a tap opens
             // that row's antars. From any deeper level it returns to the antar list of the maha
             // already chosen, and the tapped row is ignored.
-            int index = Convert.ToInt32(((Label)sEnder).ClassId);
+            int index = Convert.ToInt32(((Label)sender).ClassId);
             indexDasha = 0;
             if(indexDasha == 0 && currentPlottedDasha == -1)
             {
@@ -702,9 +702,9 @@ namespace torsaTro.ContentViews
             }
             PlotDasha();
         }
-        private void AntarDasha_Tapped(object sEnder, EventArgs e)
+        private void AntarDasha_Tapped(object sender, EventArgs e)
         {
-            int index = Convert.ToInt32(((Label)sEnder).ClassId);
+            int index = Convert.ToInt32(((Label)sender).ClassId);
             indexDasha = 1;
             // From the antar list, a tap opens that row's pratyantars. From a deeper level it
             // returns to the pratyantar list of the antar already chosen.
@@ -719,9 +719,9 @@ namespace torsaTro.ContentViews
             }
             PlotDasha();
         }
-        private void PrytAntarDasha_Tapped(object sEnder, EventArgs e)
+        private void PrytAntarDasha_Tapped(object sender, EventArgs e)
         {
-            int index = Convert.ToInt32(((Label)sEnder).ClassId);
+            int index = Convert.ToInt32(((Label)sender).ClassId);
             indexDasha = 2;
             // From the pratyantar list, a tap opens that row's sookshams.
             if (indexDasha == 2 && currentPlottedDasha == 1)
@@ -735,7 +735,7 @@ namespace torsaTro.ContentViews
             }
             PlotDasha();
         }
-        private void SookshamDasha_Tapped(object sEnder, EventArgs e)
+        private void SookshamDasha_Tapped(object sender, EventArgs e)
         {
         }
                 private void searchCombination(int mdpl, int adpl,int pdpl,int sdpl)

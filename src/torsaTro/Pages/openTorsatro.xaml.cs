@@ -261,11 +261,11 @@ namespace torsaTro.Pages
                                         // or appends it if missing.
                                         if (x.status == 1)
                                         {
-                                            var INdEX = lstbd.IndexOf(matchedTorsatro);
-                                            if (INdEX >= 0)
+                                            var index = lstbd.IndexOf(matchedTorsatro);
+                                            if (index >= 0)
                                             {
-                                                lstbd.RemoveAt(INdEX);
-                                                lstbd.Insert(INdEX, x);
+                                                lstbd.RemoveAt(index);
+                                                lstbd.Insert(index, x);
                                             }
                                             else
                                             {

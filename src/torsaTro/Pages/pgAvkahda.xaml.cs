@@ -60,10 +60,10 @@ namespace torsaTro.Pages
         public async void setData()
         {
             await startindicator();
-            clsLanguage cLanguageS = new clsLanguage();
-            // With DefaultLanguage 0 the grid keeps its XAML texts unchanged.
-            if (clsAppSettings.DefaultLanguage != 0)
-                cLanguageS.LoadLanguage(mainGrid);
+            clsLanguage lang = new clsLanguage();
+            // With English the grid keeps its XAML texts unchanged.
+            if (clsAppSettings.DefaultLanguage != language.English)
+                lang.LoadLanguage(mainGrid);
 
             // Requires the "bd" property to already hold a serialized torsatro; a missing key
             // throws here.
