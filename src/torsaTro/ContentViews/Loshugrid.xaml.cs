@@ -56,8 +56,8 @@ namespace torsaTro.ContentViews
                     // Zero has no cell in the grid, so its digits are skipped.
                     if (c.ToString() != "0")
                     {
-                        ((Label)this.FindByName<Label>("lbl" + c.ToString())).Text = ((Label)this.FindByName<Label>("lbl" + c.ToString())).Text + c.ToString();
-                        ((Label)this.FindByName<Label>("lbln" + c.ToString())).IsVisible = false;
+                        this.FindByName<Label>("lbl" + c.ToString()).Text = this.FindByName<Label>("lbl" + c.ToString()).Text + c.ToString();
+                        this.FindByName<Label>("lbln" + c.ToString()).IsVisible = false;
 
                         // A digit repeated in the date is appended again to its cell but removed
                         // from nos only once.

@@ -62,7 +62,7 @@ namespace torsaTro.Popups
 
             gridLagnaChart.Children.Clear();
             gridMoonChart.Children.Clear();
-            if ((int)clsAppSettings.ChartStyle == 0)
+            if (clsAppSettings.ChartStyle == chartstyle.Northern)
             {
                 // The North chart is given lagna+1, while the moon chart below is given 0 and
                 // takes its positions from the already-rotated values.

@@ -53,9 +53,9 @@ namespace GARVOZA.Pages.MatchMaking
                     {
                         Device.BeginInvokeOnMainThread(() =>
                         {
-                            // Any language other than index 0 asks for label reloading before and
+                            // Any language other than English asks for label reloading before and
                             // after the data is set.
-                            if (clsAppSettings.DefaultLanguage != 0)
+                            if (clsAppSettings.DefaultLanguage != language.English)
                             {
                                 this.LoadDefaultLabels();
                             }
@@ -83,7 +83,7 @@ namespace GARVOZA.Pages.MatchMaking
             // properties; OnAppearing would not catch it, since it runs in the queued callback.
             bdMM = JsonConvert.DeserializeObject<clsTorsatroMM>(Application.Current.Properties["bdMM"].ToString());
             SetAshkoot(bdMM);
-            if (clsAppSettings.DefaultLanguage != 0)
+            if (clsAppSettings.DefaultLanguage != language.English)
             {
                 LoadResultLabels();
             }

@@ -77,10 +77,10 @@ namespace torsaTro.Pages.Predictions
                 // Each key must carry the sign index after its first underscore; a key without one
                 // throws, and the catch in OnAppearing only hides the loader.
                 int r = Convert.ToInt32(i.Key.Split('_')[1]);
-                ((Label)this.FindByName<Label>("lblpl" + j.ToString())).Text = planets[j] + " (" + rashi[r] + ")";
+                this.FindByName<Label>("lblpl" + j.ToString()).Text = planets[j] + " (" + rashi[r] + ")";
                 List<string> dd = Newtonsoft.Json.JsonConvert.DeserializeObject<List<string>>(i.Value);
                 if (dd.Any(x => !string.IsNullOrEmpty(x)))
-                    ((Label)this.FindByName<Label>("lbl1Rasph" + j.ToString())).Text += string.Join("\n", dd);
+                    this.FindByName<Label>("lbl1Rasph" + j.ToString()).Text += string.Join("\n", dd);
                 j++;
             }
             appear = true;
