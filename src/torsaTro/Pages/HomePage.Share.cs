@@ -174,7 +174,7 @@ namespace torsaTro.Pages
         /// Unlike the almanac share, it has no hora section, and the person's name is added under
         /// the header.
         /// </summary>
-        private async void btnSharfenvoZa_Clicked(object sender, EventArgs e)
+        private async void btnShareKundli_Clicked(object sender, EventArgs e)
         {
             // Permission is checked before connectivity, so a refused permission returns silently
             // with no alert.
