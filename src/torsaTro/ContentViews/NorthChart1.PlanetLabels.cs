@@ -52,7 +52,7 @@ namespace torsaTro.ContentViews
             }
         }
 
-        void djd(Line x) {
+        void removeLine(Line x) {
             this.absolute.Children.Remove(x);         
         }
 

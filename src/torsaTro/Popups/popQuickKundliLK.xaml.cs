@@ -50,15 +50,15 @@ namespace torsaTro.Popups
             lblname.Text = bd.Name + " " + bd.Date + "/" + bd.Month + "/" + bd.Year + " " + bd.Hour + ":" + bd.Minutes + ":" + bd.Seconds + " Hrs";
             lblplace.Text = bd.Place + " " + bd.Country + " " + bd.Lattitude + "  " + bd.Longitude + "  " + bd.TimeZone;
 
-            string test1 = clsLanguage.getLanguageString("Lal Kitab") + " ";
+            string lalkitab = clsLanguage.getLanguageString("Lal Kitab") + " ";
             string lagnachart = clsLanguage.getLanguageString("Lagna Chart");
-            string lgcharttype = test1 + lagnachart;
+            string lgcharttype = lalkitab + lagnachart;
 
             string mooncharrt = clsLanguage.getLanguageString("Moon Chart");
-            string mooncharttype = test1 + mooncharrt;
+            string mooncharttype = lalkitab + mooncharrt;
 
             string planetpos = clsLanguage.getLanguageString("Planet Positions");
-            string ppostype = test1 + planetpos;
+            string ppostype = lalkitab + planetpos;
 
             gridLagnaChart.Children.Clear();
             gridMoonChart.Children.Clear();
@@ -82,19 +82,19 @@ namespace torsaTro.Popups
                 var moonlst = lstchart.Select(x => new Dictionary<string, string>(x)).ToList();
                 foreach (Dictionary<string, string> xdr in moonlst)
                 {
-                    var xyz = Convert.ToInt32(xdr["Rashi"]) + d2 - 1;
-                    // A single wrap is enough while Rashi values are 1..12, because then xyz stays
+                    var rashi = Convert.ToInt32(xdr["Rashi"]) + d2 - 1;
+                    // A single wrap is enough while Rashi values are 1..12, because then rashi stays
                     // within -12..22.
-                    if (xyz >= 12)
+                    if (rashi >= 12)
                     {
-                        xyz -= 12;
+                        rashi -= 12;
                     }
-                    else if (xyz < 0)
+                    else if (rashi < 0)
                     {
-                        xyz += 12;
+                        rashi += 12;
                     }
 
-                    xdr["Rashi"] = xyz.ToString();
+                    xdr["Rashi"] = rashi.ToString();
                 }
                 var moonchart = new ContentViews.NorthChart1(moonlst, 0, mooncharttype, false, 0, 0, Tooltype.lagnachart, false,true, false);
                 gridLagnaChart.Children.Add(chart);
