@@ -112,8 +112,7 @@ namespace torsaTro.Pages
             bds.Lattitude = bd.Lattitude;bds.Longitude = bd.Longitude;bds.TimeZone = bd.TimeZone;
             bds.MyAPIKey = clsApi.MyAPIKey;
             // Shows the same birth details in the summary view at the top of the page.
-            torsatro bdview = bd;
-            Device.BeginInvokeOnMainThread(() => vbasic.SetValues(bdview));
+            Device.BeginInvokeOnMainThread(() => vbasic.SetValues(bd));
             return JsonConvert.DeserializeObject<List<string[,]>>(clsApi.webResponsePost(JsonConvert.SerializeObject(bds), "https://astro.example/Horo/getMaitri"));
         }
         protected override void OnAppearing()

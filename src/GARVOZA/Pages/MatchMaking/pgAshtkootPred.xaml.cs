@@ -108,12 +108,10 @@ namespace GARVOZA.Pages.MatchMaking
 
             // The request runs on a background task so the page stays responsive; the grid is
             // updated back on the main thread once the service answers.
-            string request = JsonConvert.SerializeObject(bdmm);
-            string url = "https://astro.example/match/AstkootPred?lang=" + clsGen.getselectLangIndex();
             string response = null;
             try
             {
-                response = await Task.Run(() => torsaTro.clsApi.webResponsePost(request, url));
+                response = await Task.Run(() => torsaTro.clsApi.webResponsePost(JsonConvert.SerializeObject(bdmm), "https://astro.example/match/AstkootPred?lang=" + clsGen.getselectLangIndex()));
             }
             catch (Exception)
             {
