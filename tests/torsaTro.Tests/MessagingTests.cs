@@ -60,8 +60,6 @@ namespace torsaTro.Tests
             SaveRecord(record);
             Tap("Share Chart (Messages)");
             Tap("+", "button");
-            // the picker syncs off the UI thread and then lists the records anew (checks cleared): choose after that
-            On(() => Screen.Settle(() => Phone.HeadlessPlatform.Device.LoadingText == null));
             WaitFor(record);
             // the records synced from the account's earlier saves are listed too: check this one's row
             int row = On(() => { Screen.Render(); return Screen.Controls.Where(c => c.Kind == "row").ToList().FindIndex(c => c.Caption.Contains(record)) + 1; });
