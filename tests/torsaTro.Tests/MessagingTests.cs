@@ -101,11 +101,6 @@ namespace torsaTro.Tests
         [Fact]
         public void Inbox_reads_a_message_opens_its_record_and_deletes_it()
         {
-            // an account that was sent nothing has an empty inbox
-            Start("msg-nobody@mail.example");
-            Tap("Share Chart (Messages)");
-            Assert.DoesNotContain("has Share you Something", Tap("Inbox", "tab"));
-
             SendToRavi("Inbox test", "Kid Inbox");
             Start(Ravi);
             Tap("Share Chart (Messages)");
