@@ -12,6 +12,7 @@ using Xamarin.Essentials;
 using FFImageLoading.Forms;
 using Xamarin.Forms.Shapes;
 using System.Linq;
+using System.Text.RegularExpressions;
 using torsaTro.Gen_Classes;
 using Xamarin.Forms.Internals;
 
@@ -69,7 +70,7 @@ namespace torsaTro.ContentViews
             if (rotate != 0 && text == "0") return;
             if (isLalkitab && (text == "0" || text == "10" || text == "11" || text == "12") ) return;
 
-            var item = lstmain.FirstOrDefault(xn => xn["Planets"] == text);
+            var item = lstmain.FirstOrDefault(xn => xn["Planets"] != null && Regex.Split(xn["Planets"], @"\D+").Contains(text));
             StackLayout stkmain = new StackLayout()
             {
                 Orientation = StackOrientation.Horizontal,

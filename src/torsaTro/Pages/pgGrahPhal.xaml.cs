@@ -14,6 +14,7 @@ namespace torsaTro.Pages
     public partial class pgGrahPhal : ContentPage
     {
         public bool appear;
+        private string fetched;
         /// <summary>
         /// Each effect and remedy text gets a trailing period, giving 22 entries in frame order;
         /// empty labels yield ".".
@@ -43,7 +44,8 @@ namespace torsaTro.Pages
                     // The HTTP call runs off the UI thread; setData then fills the labels on the
                     // main thread once the await resumes.
                     torsatro req = clsGen.getCurrnettorsatro();
-                    setData(await System.Threading.Tasks.Task.Run(() => getResult(req)));
+                    fetched = await System.Threading.Tasks.Task.Run(() => getResult(req));
+                    setData();
                     DependencyService.Get<IActivityIndicator>().HideLoadingPage();
                 }
             }
@@ -53,9 +55,12 @@ namespace torsaTro.Pages
             }
         }
 
-        public void setData(string json)
+        public void setData()
         {
             var pl = AstroClasses.clsAstroCalc.getPlanetNamesFull();
+            torsatro bd = clsGen.getCurrnettorsatro();
+            string json = fetched ?? getResult(bd);
+            fetched = null;
             var dic = JsonConvert.DeserializeObject<Dictionary<string, string>>(json);
             // Keys run "1-" to "11-", matching the eleven frames; pl is indexed from 1 too, so
             // pl[0] is never shown. A missing key throws KeyNotFoundException, which the catch in
