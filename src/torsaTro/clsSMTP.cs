@@ -42,7 +42,7 @@ namespace torsaTro
             {
 
                 var mail = new MailMessage();
-                mail.From = new MailAddress("otp.sender@mail.example");  // Sender's mail address
+                mail.From = new MailAddress(clsSetting.SmtpUser);  // Sender's mail address
                 mail.Subject = subject;                         // Mail subject
                 mail.Body = text;                               // Mail body text
                 mail.To.Add(email);                             // Receiver's email address will be added here
@@ -52,7 +52,7 @@ namespace torsaTro
                 smtp.Port = clsSetting.SmtpPort;                // for gmail, port is 587
                 smtp.UseDefaultCredentials = false;             // This will end default credentials
                 smtp.EnableSsl = true;                          // For gmail, need to enable ssl
-                smtp.Credentials = new NetworkCredential("otp.sender@mail.example", "YOUR_SMTP_PASSWORD");
+                smtp.Credentials = new NetworkCredential(clsSetting.SmtpUser, clsSetting.SmtpPassword);
 
                 await Task.Run(() => smtp.Send(mail));                          // Sending process to send email
 

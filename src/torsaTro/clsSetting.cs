@@ -42,6 +42,9 @@ namespace torsaTro
         public static string ApiBaseUrl;
         public static string SmtpHost = "smtp.gmail.com";
         public static int SmtpPort = 587;
+        /// <summary>The account the OTP mails are sent from; its password is set here, not in the mail code.</summary>
+        public static string SmtpUser = "otp.sender@mail.example";
+        public static string SmtpPassword = "YOUR_SMTP_PASSWORD";
 
         public static string ApiUrl(string url)
         {

@@ -236,6 +236,13 @@ namespace torsaTro.Tests
             var s = ShowTab("Sudarshan Chakra");
             Assert.Contains("Design02S | " + (c.Sign(0) + 1) + " | ", s);
             Assert.Contains(Chart.DMS(c.Deg(2)), s);                   // the Moon's row of the details table
+            // the diagonals span the laid-out ring
+            Assert.True(PhoneSession.On(() =>
+            {
+                var page = (torsaTro.Pages.pgSudarshanChakra)PhoneSession.Screen.CurrentPage;
+                var grid = page.FindByName<Xamarin.Forms.Grid>("SunchartGrid");
+                return grid.Width > 0 && page.FindByName<Xamarin.Forms.Shapes.Line>("line1").X2 == grid.Width;
+            }));
             // A Quick Show step reloads it without stacking the details table.
             PhoneSession.Tap("Quick Show", "button");
             PhoneSession.WaitFor("== popQuickKundli");

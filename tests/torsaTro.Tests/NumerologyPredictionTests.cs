@@ -172,6 +172,8 @@ namespace torsaTro.Tests
             Type("Enter Name", "Rohan Mehta");
             // Rohan Mehta (Chaldean) → 3, friends 1,2,3,9 hold Asha's 2
             Assert.Contains("row: Rohan Mehta | 3 | ✔️", Act("tap 3"));
+            Type("DD", "2");
+            Assert.Contains("entry: DD: 2\n", Type("DD", "2x"));     // a letter is rolled back
             Type("DD", "31"); Type("MM", "02"); Type("YYYY", "1990");
             n = EventCount();
             Act("tap 9");

@@ -211,8 +211,8 @@ namespace torsaTro.Pages
             torsatro bd = clsAstroCalc.currentBirthdta;
             if (bd == null) bd = clsGen.getdefaultBd();
 
-            // Serialized before getPAnchang can replace the place with the transit place. Avakhada
-            // and ghat therefore use the person's own place.
+            // Avakhada and ghat use the person's own place; getPAnchang, which may put the saved
+            // transit place on the object it is given, gets a copy, so the open chart keeps its place.
             string json_torsatro = JsonConvert.SerializeObject(bd);
             string[] planets = AstroClasses.clsAstroCalc.getPlanetNames();
 
@@ -222,10 +222,9 @@ namespace torsaTro.Pages
             str += bd.Name + "\n";
             str += datetime + "\n " + bd.City + ", " + bd.Place + ", " + bd.Country + "\n";
 
-            // Planet positions come first here. They are computed from the person's place before
-            // getPAnchang changes bd.
+            // Planet positions are computed from the person's place.
             getPlanetPosition(ref str, bd, planets);
-            getPAnchang(ref str, bd, datetime);
+            getPAnchang(ref str, JsonConvert.DeserializeObject<torsatro>(json_torsatro), datetime);
             getAvakhada(ref str, json_torsatro);
             getGhat(ref str, json_torsatro);
             str += footer;

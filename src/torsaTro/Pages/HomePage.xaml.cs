@@ -947,7 +947,8 @@ namespace torsaTro.Pages
             // Each helper appends its section to resultKundli in turn, so this order is the order
             // of the shared text.
             getPlanetPosition(ref resultKundli, bd, planetNames);
-            getPAnchang(ref resultKundli, bd, date);
+            // a copy: getPAnchang may put the saved transit place on it
+            getPAnchang(ref resultKundli, JsonConvert.DeserializeObject<torsatro>(bdData), date);
 
             getAvakhada(ref resultKundli, bdData);
 

@@ -82,9 +82,9 @@ namespace torsaTro.Pages
 
         void btnDate_Clicked(object sender, EventArgs e)
         {
-            // The view and its selectedDate are set on a pool thread rather than the UI thread;
-            // BindDate and the other Bind calls in this file are also queued the same way.
-            Task.Run(() =>
+            // The view and its selectedDate are set on the UI thread; BindDate and the other Bind
+            // calls in this file are queued there the same way.
+            Device.BeginInvokeOnMainThread(() =>
             {
                 dateview.IsVisible = true;
                 dateview.selectedDate = birthObj.DateofBirth;
@@ -98,7 +98,7 @@ namespace torsaTro.Pages
             if (dateview.selectedmonth > 0)
             {
                 birthObj.DateofBirth = dateview.selectedDate;
-                Task.Run(() => { BindDate(); });
+                Device.BeginInvokeOnMainThread(() => { BindDate(); });
             }
             else
                 birthObj.DateofBirth = DateTime.Now.AddDays(-1);
@@ -120,14 +120,14 @@ namespace torsaTro.Pages
             if (dateview.selectedmonth > 0)
             {
                 birthObj.DateofBirth = dateview.selectedDate;
-                Task.Run(() => { BindDate(); });
+                Device.BeginInvokeOnMainThread(() => { BindDate(); });
             }
         }
         #region Month
         void btnMonth_Clicked(object sender, EventArgs e)
         {
 
-            Task.Run(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 Monthview.IsVisible = true;
                 Monthview.selectedDate = birthObj.DateofBirth;
@@ -142,7 +142,7 @@ namespace torsaTro.Pages
                 // time. AddMonths clamps the day to the target month's length: from 31 Jan,
                 // picking month 2 gives 28 or 29 Feb.
                 birthObj.DateofBirth = birthObj.DateofBirth.AddMonths(Monthview.selectedmonth - birthObj.DateofBirth.Month);
-                Task.Run(() => { BindMonth(); });
+                Device.BeginInvokeOnMainThread(() => { BindMonth(); });
             }
             else
                 birthObj.DateofBirth = DateTime.Now.AddDays(-1);
@@ -159,7 +159,7 @@ namespace torsaTro.Pages
             if (Monthview.selectedmonth > 0)
             {
                 birthObj.DateofBirth = birthObj.DateofBirth.AddMonths(Monthview.selectedmonth - birthObj.DateofBirth.Month);
-                Task.Run(() => { BindMonth(); });
+                Device.BeginInvokeOnMainThread(() => { BindMonth(); });
             }
         }
 
@@ -171,7 +171,7 @@ namespace torsaTro.Pages
         #region year
         void btnyear_Clicked(object sender, EventArgs e)
         {
-            Task.Run(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 yearview.IsVisible = true;
                 yearview.selectedDate = birthObj.DateofBirth;
@@ -186,7 +186,7 @@ namespace torsaTro.Pages
                 // and time. AddYears clamps 29 Feb to 28 Feb when the target year is not a leap
                 // year.
                 birthObj.DateofBirth = birthObj.DateofBirth.AddYears(yearview.selectedyear - birthObj.DateofBirth.Year);
-                Task.Run(() => { BindYear(); });
+                Device.BeginInvokeOnMainThread(() => { BindYear(); });
             }
             else
                 birthObj.DateofBirth = DateTime.Now.AddDays(-1);
@@ -209,7 +209,7 @@ namespace torsaTro.Pages
             if (yearview.selectedyear > 0)
             {
                 birthObj.DateofBirth = birthObj.DateofBirth.AddYears(yearview.selectedyear - birthObj.DateofBirth.Year);
-                Task.Run(() => { BindYear(); });
+                Device.BeginInvokeOnMainThread(() => { BindYear(); });
             }
         }
         #endregion
@@ -217,7 +217,7 @@ namespace torsaTro.Pages
         #region Hour
         void btnHour_Clicked(object sender, EventArgs e)
         {
-            Task.Run(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 hourview.IsVisible = true;
                 hourview.selectedDate = birthObj.DateofBirth;
@@ -232,7 +232,7 @@ namespace torsaTro.Pages
                 // year views, which test > 0. The offset replaces the hour: at 14h, picking 9 adds
                 // -5 hours and leaves minutes and seconds as they are.
                 birthObj.DateofBirth = birthObj.DateofBirth.AddHours(hourview.selectedhour - birthObj.DateofBirth.Hour);
-                Task.Run(() => { BindHour(); });
+                Device.BeginInvokeOnMainThread(() => { BindHour(); });
             }
             else
                 birthObj.DateofBirth = DateTime.Now.AddDays(-1);
@@ -250,7 +250,7 @@ namespace torsaTro.Pages
             if (hourview.selectedhour >= 0)
             {
                 birthObj.DateofBirth = birthObj.DateofBirth.AddHours(hourview.selectedhour - birthObj.DateofBirth.Hour);
-                Task.Run(() => { BindHour(); });
+                Device.BeginInvokeOnMainThread(() => { BindHour(); });
             }
 
         }
@@ -263,7 +263,7 @@ namespace torsaTro.Pages
         #region minutes
         void btnMinutes_Clicked(object sender, EventArgs e)
         {
-            Task.Run(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 minutesview.IsVisible = true;
                 minutesview.selectedDate = birthObj.DateofBirth;
@@ -277,7 +277,7 @@ namespace torsaTro.Pages
                 // Offsetting by the difference replaces only the minute: at 10:45, picking 5 adds
                 // -40 minutes and gives 10:05 with no carry into the hour.
                 birthObj.DateofBirth = birthObj.DateofBirth.AddMinutes(minutesview.selectedminutes - birthObj.DateofBirth.Minute);
-                Task.Run(() => { BindMinutes(); });
+                Device.BeginInvokeOnMainThread(() => { BindMinutes(); });
             }
 
             else
@@ -296,7 +296,7 @@ namespace torsaTro.Pages
             if (minutesview.selectedminutes >= 0)
             {
                 birthObj.DateofBirth = birthObj.DateofBirth.AddMinutes(minutesview.selectedminutes - birthObj.DateofBirth.Minute);
-                Task.Run(() => { BindMinutes(); });
+                Device.BeginInvokeOnMainThread(() => { BindMinutes(); });
             }
         }
 
@@ -308,7 +308,7 @@ namespace torsaTro.Pages
         #region seconds
         void btnSeconds_Clicked(object sender, EventArgs e)
         {
-            Task.Run(() =>
+            Device.BeginInvokeOnMainThread(() =>
             {
                 secondsview.IsVisible = true;
                 secondsview.selectedDate = birthObj.DateofBirth;
@@ -322,7 +322,7 @@ namespace torsaTro.Pages
                 // Replaces only the second; the difference stays within -59..59, so the minute and
                 // hour do not change.
                 birthObj.DateofBirth = birthObj.DateofBirth.AddSeconds(secondsview.selectedseconds - birthObj.DateofBirth.Second);
-                Task.Run(() => { BindSeconds(); });
+                Device.BeginInvokeOnMainThread(() => { BindSeconds(); });
             }
 
             else
@@ -341,7 +341,7 @@ namespace torsaTro.Pages
             if (secondsview.selectedseconds >= 0)
             {
                 birthObj.DateofBirth = birthObj.DateofBirth.AddSeconds(secondsview.selectedseconds - birthObj.DateofBirth.Second);
-                Task.Run(() => { BindSeconds(); });
+                Device.BeginInvokeOnMainThread(() => { BindSeconds(); });
             }
         }
         #endregion

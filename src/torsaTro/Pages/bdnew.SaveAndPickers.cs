@@ -56,7 +56,7 @@ namespace torsaTro.Pages
                     {
                         token = clsGen.Token;
                         userid = clsGen.userid;
-                        clsGen.Token = popup.linkedAccounts.First(x => x.userid == bd.Userid).Token;
+                        clsGen.Token = popup.linkedAccounts.First(x => x.userid == popup.selecteditem.userid).Token;
                         clsGen.userid = popup.selecteditem.userid;
                     }
                     else

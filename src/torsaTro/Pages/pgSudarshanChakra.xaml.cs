@@ -28,7 +28,8 @@ namespace torsaTro.Pages
             arrnak = clsAstroCalc.getNakNamesFull();
             arrplFull = clsAstroCalc.getPlanetNames();
             clsGen.CurrentPage = "pgSudarshanChakra";
-
+            // The first appearance comes before layout; once the ring has its size it is drawn again.
+            SunchartGrid.SizeChanged += (s, e) => setData();
         }
 
         protected override void OnAppearing()
@@ -82,8 +83,8 @@ namespace torsaTro.Pages
             }
             vbasic.SetValues(bd);
 
-            // Height and Width are -1 until the page has been laid out, so the diagonals, and the
-            // chart sizes read below, only come out right once the grid has a real size.
+            // Height and Width are -1 until the page has been laid out; SizeChanged calls this again
+            // with the real size.
             var fsize = SunchartGrid.Height;
             var width = SunchartGrid.Width;
 

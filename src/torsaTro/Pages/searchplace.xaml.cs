@@ -1599,8 +1599,12 @@ namespace torsaTro.Pages
             if (selectedCountry != null)
             {
                 item.country = selectedCountry.Country.ToString();
-                item.zone = selectedCountry.Zone.ToString().Substring(0, selectedCountry.Zone.Length - 1);
-                item.zonesign = selectedCountry.Zone.ToString().Substring(selectedCountry.Zone.Length - 1);
+                // a country listed without a zone (PORTUGAL) leaves the place's own zone
+                if (selectedCountry.Zone.Length > 0)
+                {
+                    item.zone = selectedCountry.Zone.ToString().Substring(0, selectedCountry.Zone.Length - 1);
+                    item.zonesign = selectedCountry.Zone.ToString().Substring(selectedCountry.Zone.Length - 1);
+                }
 
                 item.Timezone = selectedCountry.TimeZone;
             }

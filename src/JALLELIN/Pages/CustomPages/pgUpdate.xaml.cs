@@ -45,8 +45,8 @@ namespace JALLELIN.Pages.CustomPages
         }
         /// <summary>
         /// The helpers run in sequence on the UI thread. btnCheckApp_Clicked is async void and not
-        /// awaited, so this handler finishes while the update check may still be running. The
-        /// indicator started here is never stopped in this method.
+        /// awaited, so this handler finishes while its alert may still be open. The indicator is
+        /// stopped once the three have run.
         /// </summary>
         private async void btnUpdateAll_Clicked(object sender, EventArgs e)
         {
@@ -57,6 +57,7 @@ namespace JALLELIN.Pages.CustomPages
             btnUpdateAtlas_Clicked(sender, e);
             DependencyService.Get<IActivityIndicator>().UpdateText("Checking New Update in App");
             btnCheckApp_Clicked(sender, e);
+            clsGen.stopindicator();
         }
         private async void btnCancel_Clicked(object sender, EventArgs e)
         {

@@ -347,7 +347,7 @@ namespace JALLELIN.Popups.Message
         public event PropertyChangedEventHandler PropertyChanged;
         public virtual void OnPropertyChanged([CallerMemberName] string propertyname = null)
         {
-            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyname));
+            base.OnPropertyChanged(propertyname);
         }
 
         private void stkfolder_ItemSelected(object sender, SelectedItemChangedEventArgs e)

@@ -34,8 +34,8 @@ namespace torsaTro.Pages.Numerology
                     DisplayAlert("Kundli Chakra 2023", "Internet Required to Continue", "Ok");
                     return;
                 }
-                // This line throws if the "Prediction" key is missing, since it sits outside the
-                // try block.
+                // Not stored yet: built first, as the good-qualities page does.
+                if (!App.Current.Properties.ContainsKey("Prediction")) clsNumerology.getnumPRedictionres();
                 var J = App.Current.Properties["Prediction"].ToString();
                 try
                 {

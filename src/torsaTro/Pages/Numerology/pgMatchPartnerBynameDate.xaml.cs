@@ -197,10 +197,8 @@ namespace torsaTro.Pages.Numerology
             }
             catch(Exception ex)
             {
+                // A non-numeric value is set back, as the month entry does.
                 EntDD.Text = e.OldTextValue;
-                // On a non-numeric value the text is set back and then forward to the rejected
-                // input, so the entry keeps the rejected input.
-                EntDD.Text = e.NewTextValue;
             }
         }
         void entMonth_TextChanged(System.Object sender, Xamarin.Forms.TextChangedEventArgs e)

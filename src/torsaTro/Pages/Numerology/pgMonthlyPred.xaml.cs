@@ -48,11 +48,13 @@ namespace torsaTro.Pages.Numerology
             string ss = "";
             try
             {
-                // A missing key leaves ss empty, and the parse below then fails quietly.
                 ss = Application.Current.Properties["DailyPrediction"].ToString();
             }
             catch (Exception)
             {
+                // Not stored yet: fetched here, as the yearly page does.
+                torsaTro.AstroClasses.clsPredictions.getDailyPredictionres();
+                ss = Application.Current.Properties["DailyPrediction"].ToString();
             }
 
             try

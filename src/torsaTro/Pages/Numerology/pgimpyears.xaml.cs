@@ -24,8 +24,8 @@ namespace torsaTro.Pages.Numerology {
                     return;
                 }
 
-                // Read outside the try, so a missing "Prediction" key throws here instead of being
-                // ignored like the parsing errors below.
+                // Not stored yet: built first, as the good-qualities page does.
+                if (!Application.Current.Properties.ContainsKey("Prediction")) clsNumerology.getnumPRedictionres();
                 var predictions = Application.Current.Properties["Prediction"].ToString();
                 try {
                     
