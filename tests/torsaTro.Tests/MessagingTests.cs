@@ -60,6 +60,10 @@ namespace torsaTro.Tests
             SaveRecord(record);
             Tap("Share Chart (Messages)");
             Tap("+", "button");
+            // the picker syncs off the UI thread, then lists the records anew (checks cleared) and
+            // fills its accounts picker (ALL first): choose after that
+            On(() => Screen.Settle(() => Rg.Plugins.Popup.Services.PopupNavigation.Instance.PopupStack.OfType<JALLELIN.Popups.Message.popupOpenBD>()
+                .LastOrDefault()?.linkedAccounts?.Any(a => a.AppName == "ALL") == true));
             WaitFor(record);
             // the records synced from the account's earlier saves are listed too: check this one's row
             int row = On(() => { Screen.Render(); return Screen.Controls.Where(c => c.Kind == "row").ToList().FindIndex(c => c.Caption.Contains(record)) + 1; });
