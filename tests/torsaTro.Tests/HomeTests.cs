@@ -156,12 +156,15 @@ namespace torsaTro.Tests
                 Xamarin.Essentials.Preferences.Set("TransitPlace", Newtonsoft.Json.JsonConvert.SerializeObject(new torsaTro.Models.placeList
                     { placename = "Jaipur", cityname = "Jaipur", country = "INDIA", latitude = "26.55", latsign = "N", longitude = "75.49", longsign = "E", Timezone = "5.30" }));
             });
-            string place = On(() => torsaTro.AstroClasses.clsAstroCalc.currentBirthdta.Place);
-            int shared = Phone.HeadlessPlatform.Device.Events.Count;
-            TapExact("Share Kundli Text");
-            On(() => Screen.Settle(() => Phone.HeadlessPlatform.Device.Events.Skip(shared).Any(x => x.StartsWith("Share: "))));
-            Assert.Equal(place, On(() => torsaTro.AstroClasses.clsAstroCalc.currentBirthdta.Place));
-            On(() => Xamarin.Essentials.Preferences.Remove("TransitPlace"));
+            try
+            {
+                string place = On(() => torsaTro.AstroClasses.clsAstroCalc.currentBirthdta.Place);
+                int shared = Phone.HeadlessPlatform.Device.Events.Count;
+                TapExact("Share Kundli Text");
+                On(() => Screen.Settle(() => Phone.HeadlessPlatform.Device.Events.Skip(shared).Any(x => x.StartsWith("Share: "))));
+                Assert.Equal(place, On(() => torsaTro.AstroClasses.clsAstroCalc.currentBirthdta.Place));
+            }
+            finally { On(() => Xamarin.Essentials.Preferences.Remove("TransitPlace")); }
         }
 
         static string LastEvent() => Phone.HeadlessPlatform.Device.Events.LastOrDefault();
