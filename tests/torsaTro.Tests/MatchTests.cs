@@ -138,15 +138,19 @@ namespace torsaTro.Tests
             Tap("New", "button");
             Popup("Rahul", false, 7, 3, 1990, 10, 30);
             Tap("in item 1: New");
-            Popup("Priya", true, 21, 11, 1992, 6, 45);
+            Popup("Asha", true, 4, 4, 1991, 9, 0);
             Tap("Add More");
+            Tap("in item 2: New");                            // Asha's card gets Priya
+            Popup("Priya", true, 21, 11, 1992, 6, 45);
             Tap("in item 1: New");
             Popup("Neha", true, 2, 8, 1993, 14, 5, warHour: 1, warMin: 30);
             var s = WaitFor("Neha");
+            Assert.DoesNotContain("Asha", s);
             Assert.Contains("Rahul  7/3/1990 10:30:0", s);   // the first person is not changed by the partners' popups
             Assert.Contains("Priya  21/11/1992 6:45:0", s);
             Tap("Continue");
             s = WaitFor("Neha - Lagna Chart");
+            Assert.DoesNotContain("Asha", s);                 // the partners are the two cards
             var mm = JObject.Parse(On(() => Application.Current.Properties["bdMM"].ToString()));
             mm["FWarTimeHour"] = 1; mm["FWarTimeMin"] = 30;   // war time 1:30 as picked
             var neha = Chart.OfPerson(mm, "F");

@@ -272,6 +272,15 @@ namespace torsaTro.Tests
             Assert.Contains("Night Hora", Shared(() => TapExact("Share Panchang")));
             Assert.Contains("play.google.com", Shared(() => Tap("Share App Link", "button")));
             Assert.Empty(Phone.HeadlessPlatform.Loop.Errors.Skip(errors));
+            On(() => torsaTro.Gen_Classes.clsGen.NetConnected = false);
+            try
+            {
+                TapExact("Share Panchang");                     // offline: the alert, and no loading indicator left
+                WaitFor("Internet Required");
+                Tap("OK", "button");
+                Assert.Null(On(() => Phone.HeadlessPlatform.Device.LoadingText));
+            }
+            finally { On(() => torsaTro.Gen_Classes.clsGen.NetConnected = true); }
         }
 
         [Fact]

@@ -80,7 +80,7 @@ namespace torsaTro.Gen_Classes
 				clsDateTime c;
 				c = new clsDateTime ();
 				c.currdate = new DateTime (DateTime.Now.Year,DateTime.Now.Month,DateTime.Now.Day);
-				// For age zero or less, days are left at zero and temp stays at the birth date.
+				// temp starts at the last birthday (the birth date for age zero or less).
 				if (this.age > 0) {
 					temp = this.dob.AddYears (this.age);
 					c.mydays = (int)(c.currdate - temp).TotalDays;
@@ -102,6 +102,8 @@ namespace torsaTro.Gen_Classes
 				if (DateTime.Now.Day < temp.Day) months -= 1;
 
 				temp=temp.AddMonths(months);
+				// the days left after the whole months
+				c.mydays = (int)(c.currdate - temp).TotalDays;
 
 				c.mymonth = months;
 

@@ -803,6 +803,8 @@ namespace torsaTro.Gen_Classes
                         {
                             continue;
                         }
+                        // a category folder that is new here is made first
+                        Directory.CreateDirectory(Path.GetDirectoryName(newfile));
                         if (!File.Exists(newfile))
                         {
                             File.Create(newfile).Close();

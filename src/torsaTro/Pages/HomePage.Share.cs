@@ -32,6 +32,7 @@ namespace torsaTro.Pages
 			await clsGen.startindicator();
 			if(!clsGen.NetConnected)
             {
+                clsGen.stopindicator();
                 await DisplayAlert("Kundli Chakra 2023", "Internet Required", "OK");
                 return;
             }
@@ -417,13 +418,13 @@ namespace torsaTro.Pages
         /// <summary>
         /// Expects a 2-D array with at least 25 rows. Row 0 is never read, rows 1–12 are the day
         /// hora and rows 13–24 the night hora. Column 0 is a planet index into planets, and column
-        /// 1 is the time text. There is no error-status check, so an error reply fails when it is
-        /// deserialized or indexed.
+        /// 1 is the time text. An error reply leaves the hora out, as in getGhat.
         /// </summary>
         private void getHora(ref string text, string jsonbd, string[] planets)
         {
             text += "\n\n";
             string s = clsApi.PostApijson("panchang/hora?lang=" + clsGen.getselectLangIndex().ToString(), jsonbd, "https://astro-api.example/", false);
+            if (clsApi.chkErrstatus(s)[0] == "0") return;
             String[,] rows = Newtonsoft.Json.JsonConvert.DeserializeObject<String[,]>(s);
             text += "🌄 *" + clsLanguage.getLanguageString("Day Hora").ToString() + "* 🌄\n";
 

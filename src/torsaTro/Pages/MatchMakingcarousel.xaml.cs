@@ -99,7 +99,8 @@ namespace torsaTro.Pages
             }
             catch (Exception ex)
             {
-
+                // An earlier partner's result is not shown as this one's.
+                Application.Current.Properties.Remove("MatchMakinResult");
             }
             finally
             {

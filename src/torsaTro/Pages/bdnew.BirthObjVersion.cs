@@ -93,17 +93,16 @@ namespace torsaTro.Pages
         async void dateview_btnClose(object sender, EventArgs e)
         {
             dateview.IsVisible = false;
-            // A month of 0 or less is read as no pick. Closing then resets the birth date to this
-            // moment one day back, so the time part changes as well.
+            // A month of 0 or less is read as no pick. Closing then keeps the birth date and time.
             if (dateview.selectedmonth > 0)
             {
                 birthObj.DateofBirth = dateview.selectedDate;
                 Device.BeginInvokeOnMainThread(() => { BindDate(); });
             }
             else
-                birthObj.DateofBirth = DateTime.Now.AddDays(-1);
+                return;
 
-            // Runs on both paths, so a reset date is stored as well as a picked one.
+            // Only a picked date is stored.
             SaveDateTimeTolocal();
         }
         void dateview_btnNextChange(object sender, EventArgs e)
@@ -145,7 +144,7 @@ namespace torsaTro.Pages
                 Device.BeginInvokeOnMainThread(() => { BindMonth(); });
             }
             else
-                birthObj.DateofBirth = DateTime.Now.AddDays(-1);
+                return;
             SaveDateTimeTolocal();
         }
         void Monthview_btnNextChange(object sender, EventArgs e)
@@ -189,7 +188,7 @@ namespace torsaTro.Pages
                 Device.BeginInvokeOnMainThread(() => { BindYear(); });
             }
             else
-                birthObj.DateofBirth = DateTime.Now.AddDays(-1);
+                return;
 
             SaveDateTimeTolocal();
         }
@@ -235,7 +234,7 @@ namespace torsaTro.Pages
                 Device.BeginInvokeOnMainThread(() => { BindHour(); });
             }
             else
-                birthObj.DateofBirth = DateTime.Now.AddDays(-1);
+                return;
 
             SaveDateTimeTolocal();
         }
@@ -281,7 +280,7 @@ namespace torsaTro.Pages
             }
 
             else
-                birthObj.DateofBirth = DateTime.Now.AddDays(-1);
+                return;
 
             SaveDateTimeTolocal();
         }
@@ -326,7 +325,7 @@ namespace torsaTro.Pages
             }
 
             else
-                birthObj.DateofBirth = DateTime.Now.AddDays(-1);
+                return;
             SaveDateTimeTolocal();
         }
         void secondsview_btnPreviousChange(object sender, EventArgs e)

@@ -116,8 +116,10 @@ namespace torsaTro.Pages
 
                         bd.catid = popup.selecteditem.catid;
                         String JsonData = JsonConvert.SerializeObject(bd);
-                        await SaveData(JsonData, backingFile); //Save the File
-                        await DisplayAlert("Saved", "Torsatro Saved", "Ok"); //Notify the User
+                        if (await SaveData(JsonData, backingFile)) //Save the File
+                            await DisplayAlert("Saved", "Torsatro Saved", "Ok"); //Notify the User
+                        else
+                            await DisplayAlert("Kundli Chakra 2023", "Error Saving Data", "Ok");
                     }
                     else
                     {
@@ -138,7 +140,7 @@ namespace torsaTro.Pages
             return "Bd" + r.Next(0, 9999999).ToString();
         }
 
-        public async Task SaveData(string Data, string filename)
+        public async Task<bool> SaveData(string Data, string filename)
         {
             try
             {
@@ -150,9 +152,11 @@ namespace torsaTro.Pages
                         await writer.WriteLineAsync(Data);
                     }
                 }
+                return true;
             }
             catch (Exception)
             {
+                return false;
             }
         }
 

@@ -1051,7 +1051,7 @@ namespace torsaTro.Pages
                 using (var reader = new StreamReader(filePath))
                 {
                     json = await reader.ReadToEndAsync();
-                    var finalJson = JsonConvert.DeserializeObject(json);
+                    var finalJson = JsonConvert.DeserializeObject<torsatro>(json);
                     var dataToparse = (torsatro)finalJson;
                     var item = dataToparse.Cast;
                 }

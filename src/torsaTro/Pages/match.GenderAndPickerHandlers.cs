@@ -366,6 +366,8 @@ namespace torsaTro.Pages
 
             locator1.GetPositionAsync().ContinueWith(t =>
             {
+                // A refused, failed or timed-out request hides the loading page again.
+                if (t.IsFaulted || t.IsCanceled) { Device.BeginInvokeOnMainThread(() => DependencyService.Get<IActivityIndicator>().HideLoadingPage()); return; }
                 GetAddressFromLatLon(t.Result.Latitude, t.Result.Longitude, "male");
             });
         }
@@ -379,6 +381,8 @@ namespace torsaTro.Pages
 
             locator1.GetPositionAsync().ContinueWith(t =>
             {
+                // A refused, failed or timed-out request hides the loading page again.
+                if (t.IsFaulted || t.IsCanceled) { Device.BeginInvokeOnMainThread(() => DependencyService.Get<IActivityIndicator>().HideLoadingPage()); return; }
                 GetAddressFromLatLon(t.Result.Latitude, t.Result.Longitude, "Female");
             });
 

@@ -551,8 +551,10 @@ namespace torsaTro.Pages
                         bd.torsatroId = CreateRandomId();
                         bd.catid = popup.selecteditem.catid;
                         string json = JsonConvert.SerializeObject(bd);
-                        await SaveData(json, backingFile, torsatrofolder);
-                        await DisplayAlert("Saved", "Torsatro Saved", "Ok");
+                        if (await SaveData(json, backingFile, torsatrofolder))
+                            await DisplayAlert("Saved", "Torsatro Saved", "Ok");
+                        else
+                            await DisplayAlert("Kundli Chakra", "Error Saving Data", "Ok");
                     }
                 }
             }
@@ -561,7 +563,7 @@ namespace torsaTro.Pages
             }
 
         }
-        public async Task SaveData(string Data, string filename, string folder)
+        public async Task<bool> SaveData(string Data, string filename, string folder)
         {
             try
             {
@@ -572,11 +574,12 @@ namespace torsaTro.Pages
                 {
                     await writer.WriteLineAsync(Data);
                 }
-
+                return true;
 
             }
             catch (Exception e)
             {
+                return false;
             }
 
 

@@ -6,6 +6,7 @@ using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -200,6 +201,8 @@ namespace torsaTro.Pages
         private async void btAddNewSecond_Clicked(object sender, EventArgs e)
         {
             popup.blnSecondPerson = true;
+            // The card whose New was tapped is the one filled, as with its Open.
+            index = lstSecondPerson.IndexOf(((Button)sender).CommandParameter.ToString());
             // The popup then starts from a copy of the last entered person (Properties["bd"]), so
             // editing it does not change the person already chosen.
             popup.bd = null;
@@ -238,17 +241,17 @@ namespace torsaTro.Pages
             string text = bd.Name + "  " + bd.Date + "/" + bd.Month + "/" + bd.Year + " " + bd.Hour + ":" + bd.Minutes + ":" + bd.Seconds + "\n";
             text += bd.Place + " " + bd.City + " " + bd.Country;
             // The slot at index is replaced rather than appended, so the card the user tapped
-            // shows the new person. index is 0 unless btnOpen2 set it, which means the "New" path
-            // always fills the top card.
+            // shows the new person. torsatroVals holds the filled cards only, in the cards' order:
+            // pos is the number of filled cards above this one, and a filled card's person is
+            // replaced.
+            int pos = lstSecondPerson.Take(index).Count(x => x != "");
+            if (lstSecondPerson[index] != "") torsatroVals.RemoveAt(pos);
             lstSecondPerson.RemoveAt(index);
             lstSecondPerson.Insert(index, text);
             // The source is reset to null first so the CollectionView redraws the replaced item.
             cvSecondPerson.ItemsSource = null;
             cvSecondPerson.ItemsSource = lstSecondPerson;
-            // This inserts where the list replaces. Filling the same card twice leaves
-            // torsatroVals longer than lstSecondPerson, and the two lists no longer line up one
-            // to one.
-            torsatroVals.Insert(index, bd);
+            torsatroVals.Insert(pos, bd);
         }
         private void btnOpen_Clicked(object sender, EventArgs e)
         {
@@ -259,7 +262,7 @@ namespace torsaTro.Pages
             string text = ((Button)sender).CommandParameter.ToString();
             // IndexOf returns the first match. Several empty cards share the text "", so tapping
             // any empty card targets the first one. If no card matches, the result is -1, and
-            // RemoveAt(-1) in addToCollection throws.
+            // addToCollection throws at that index.
             index = lstSecondPerson.IndexOf(text);
             open("Female");
         }

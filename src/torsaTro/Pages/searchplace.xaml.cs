@@ -111,8 +111,8 @@ namespace torsaTro.Pages
                             "}," +
                             "{" +
                                 "\"Country\": \"ANGOLA\"," +
-                                "\"TimeZone\": null," +
-                                "\"Zone\": \"42.58N\"" +
+                                "\"TimeZone\": \"1.0\"," +
+                                "\"Zone\": \"15.00E\"" +
 
                             "}," +
                             "{" +
@@ -1042,8 +1042,8 @@ namespace torsaTro.Pages
                             "}," +
                             "{" +
                                 "\"Country\": \"PHILIPPINES\"," +
-                                "\"TimeZone\": \"0.48\"," +
-                                "\"Zone\": \"12.00E\"" +
+                                "\"TimeZone\": \"8.0\"," +
+                                "\"Zone\": \"120.00E\"" +
 
                             "}," +
                             "{" +

@@ -80,6 +80,7 @@ namespace JALLELIN.Popups.Message
         public popupOpenBD(string gender = "")
         {
             InitializeComponent();
+            savingtype = gender;
         }
 
         private void GeneratedictColor(List<string> lstusrs)
@@ -318,12 +319,15 @@ namespace JALLELIN.Popups.Message
                         }
 
                     }
-                    catch (Exception ex) { }
+                    catch (Exception ex)
+                    {
+                        await Application.Current.MainPage.DisplayAlert("Kundli Chakra 2023", ex.Message, "OK");
+                    }
 
 
-                    // Everything is saved even when the post failed and the inner catch swallowed
-                    // the error. The local list, groups and accounts are written back as they
-                    // stand.
+                    // Everything is saved even when the post failed (the user was told above). The
+                    // local list, groups and accounts are written back as they stand; the sync
+                    // time is not advanced, so the same changes are sent again next time.
                     getlist = JsonConvert.SerializeObject(lstbd);
                     Preferences.Set("BDLIST", getlist);
                     Preferences.Set("BDCategory", JsonConvert.SerializeObject(lstfoldernames));

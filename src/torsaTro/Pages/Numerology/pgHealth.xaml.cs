@@ -57,9 +57,9 @@ namespace torsaTro.Pages.Numerology
 
         private void appearMatchPage()
         {
-            // This read is outside the try, so a missing key throws here.
-            string pred = Application.Current.Properties["Prediction"].ToString();
                     try {
+                        // A missing key throws here and leaves the labels as they are.
+                        string pred = Application.Current.Properties["Prediction"].ToString();
                         lblh.Text = "";
                         lblh2.Text = "";
            
