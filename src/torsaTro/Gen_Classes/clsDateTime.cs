@@ -83,9 +83,7 @@ namespace torsaTro.Gen_Classes
 				// temp starts at the last birthday (the birth date for age zero or less).
 				if (this.age > 0) {
 					temp = this.dob.AddYears (this.age);
-					c.mydays = (int)(c.currdate - temp).TotalDays;
-				} else
-					c.mydays = 0;
+				}
 				// Adjust if the target month is at the top
 				if (temp.Month<this.dob.Month) {
 					temp = temp.AddYears (-1);
